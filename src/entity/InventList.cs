@@ -1,0 +1,14 @@
+namespace SYNOLOR.entity {
+    class InventList {
+        public int xuhao { get; set; }
+        public string year { get; set; }
+        public string name { get; set; }
+        public string number { get; set; }
+        public string type { get; set; }
+        public string owner { get; set; }
+        public string partner { get; set; }
+        public string paiming { get; set; }
+        public string gongxian { get; set; }
+        public string other { get; set; }
+    }
+}

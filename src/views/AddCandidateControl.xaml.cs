@@ -1,0 +1,206 @@
+using SYNOLOR.util;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace SYNOLOR.views
+{
+    /// <summary>
+    /// AddCandidateControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class AddCandidateControl : UserControl
+    {
+        /// <summary>
+        /// A zero-interval timer makes Timer_Tick run after the current selection change has
+        /// finished, so clearing the text is not overwritten by the ComboBox.
+        /// </summary>
+        System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer();
+        public AddCandidateControl()
+        {
+            InitializeComponent();
+            //添加学部选项
+            initXuebu();
+            //DatePicker中指定的日期不在指定范围内的边界终点
+            birth.DisplayDateEnd=DateTime.Now;
+            //防止点击无响应
+            timer.Interval = new TimeSpan(0, 0, 0);
+            timer.Tick += new EventHandler(Timer_Tick);
+        }
+        private void Timer_Tick(object sender, EventArgs e)
+        {
+            timer.Stop();
+            //当点击为第一项（手工填写）时清空文本
+            if (type.SelectedValue != null && type.SelectedValue.ToString() == "System.Windows.Controls.ComboBoxItem: （手工填写）")
+            {
+                //自动清空为空
+                type.Text = "";
+            }
+        }
+        /// <summary>
+        /// 添加学部选项
+        /// </summary>
+        private void initXuebu()
+        {
+            xuebu.Items.Clear();
+            xuebu.ItemsSource = Sql.getValidXuebu(DBUTils.getCon().CreateCommand()).DefaultView;
+            xuebu.SelectedValuePath = "ID";
+            xuebu.DisplayMemberPath = "名称";
+            xuebu.SelectedIndex = 0;
+        }
+        /// <summary>
+        /// 保存事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            string str1 = name.Text;
+            string str2 = gender.Text;
+            string str3 = birth.Text;
+            string str4 = type.Text;
+            string str8 = number.Text;
+            string str11 = xuebu.Text;
+
+            // Every starred field must be non-empty; the department check also makes SelectedValue
+            // below non-null.
+            if (str1.Length == 0 || str2.Length == 0 || str3.Length == 0 || str4.Length == 0 || str8.Length == 0 || str11.Length == 0)
+            {
+                MsgUtils.showMyInfo("请将信息填写完整(带*号的项都为必填项)", MsgUtils.INFO);
+                return;
+            }
+            string str13 = xuebu.SelectedValue.ToString();
+            if (str4.Length > 10)
+            {
+                MsgUtils.showMyInfo("证件类型名称过长", MsgUtils.INFO);
+                return;
+            }
+            // Duplicates are checked on the pair of ID type and number, so the same number under
+            // another type is accepted.
+            System.Data.DataTable dataReader = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), str4, str8);
+            if (Convert.ToInt32(dataReader.Rows[0][0].ToString()) > 0)
+            {
+                MsgUtils.showMyInfo("证件号为:" + str8 + "的信息已存在，请勿重复添加", MsgUtils.ERROR);
+                return;
+            }
+            if (str4 == "身份证")
+            {
+                // The length check lets 15 or 18 characters through; CheckUtils.checkIdCard then
+                // checks the format.
+                if (str8.Length != 18 && str8.Length != 15)
+                {
+                    MsgUtils.showMyInfo("请填写18位身份证号码", MsgUtils.INFO);
+                    return;
+                }
+                if (!CheckUtils.checkIdCard(number.Text))
+                {
+                    MsgUtils.showMyInfo("身份证格式有误", MsgUtils.INFO);
+                    return;
+                }
+            }
+            // Input is disabled until enableTrue at the end so the user cannot act while the
+            // notification is still shown.
+            MsgUtils.enableFalse();//防止右下角弹层补消失期间，用户做其他操作，导致事件不正常
+            // The generated uuid is used to read back the database ID of the new row, which the
+            // supplementary record and the details page need.
+            string uuid = StringUtils.getUUID();
+            Dictionary<string, Object> data = new Dictionary<string, Object>();
+            data.Add("uuid", uuid);
+            data.Add("name", str1);
+            data.Add("gender", str2);
+            data.Add("birth", StringUtils.parse(str3));
+            data.Add("type", str4);
+            data.Add("number", str8);
+            data.Add("xuebu", str13);
+            dataReader = Sql.getYear(DBUTils.getCon().CreateCommand());
+            data.Add("year", dataReader.Rows[0][0]);
+            dataReader = Sql.getLXBMID(DBUTils.getCon().CreateCommand());
+            // Missing settings rows are stored as empty strings, while the year query is assumed
+            // to always return a row.
+            data.Add("bmid", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+            dataReader = Sql.getTJDWMC(DBUTils.getCon().CreateCommand());
+            data.Add("dwmc", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+            dataReader = Sql.getTJDWFZR(DBUTils.getCon().CreateCommand());
+            data.Add("dmfzr", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+            dataReader = Sql.getLXBMLBID(DBUTils.getCon().CreateCommand());
+            data.Add("lxbulb", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+
+            string id = "";
+            try
+            {
+                Sql.insertCandidate(DBUTils.getCon().CreateCommand(), data);
+                dataReader = Sql.getCandidateByUUID(DBUTils.getCon().CreateCommand(), uuid);
+
+                Dictionary<string, string> bdata = new Dictionary<string, string>();
+                id = dataReader.Rows[0][0].ToString();
+                bdata.Add("a", id);
+                bdata.Add("b", uuid);
+                bdata.Add("c", Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString());
+                Sql.insertCandidateBuchong(DBUTils.getCon().CreateCommand(), bdata);
+
+                clear();
+                MsgUtils.showMyInfo("信息添加成功", MsgUtils.SUCCESS);
+                //添加成功后跳转到候选人列表详情页面
+                HomeWindow win = ((App.Current.MainWindow) as HomeWindow);
+                // After a save the workspace switches to the candidate list section and opens the
+                // new candidate's details; this assumes the main window is a HomeWindow.
+                win.setLeftClose(1);
+                win.setLeftClose(2);
+                win.setLeftClose(3);
+                win.setLeftOpen(0);
+                win.clearColor();
+                (win.lv1.Content as TextBlock).Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#0491FF"));
+                win.title.Content = "候选人列表/编辑候选人";
+                CandidateListControl control = new CandidateListControl();
+                control.toInfo(id,uuid);
+                win.content.Content = control;
+            }
+            catch (Exception e1)
+            {
+                // When any step after the insert fails, the candidate row is deleted by id; if the
+                // failure came before id was read, id is still empty.
+                Sql.deleteCandidate(DBUTils.getCon().CreateCommand(), id);
+                MsgUtils.showMyInfo("信息添加失败", MsgUtils.ERROR);
+            }
+            MsgUtils.enableTrue();
+        }
+        /// <summary>
+        /// 初始化界面数据
+        /// </summary>
+        private void clear()
+        {
+            name.Text = "";
+            number.Text = "";
+            gender.Text = "男";
+            // These values match the XAML defaults so the form looks as it did when first opened.
+            birth.Text = "1956/01/01";
+            type.Text = "身份证";
+            xuebu.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// 防止点击无响应
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Type_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            timer.Start();
+        }
+
+        /// <summary>
+        ///当为只读状态时，点击下拉框文本框无反应
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Birth_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            DatePicker datePicker = sender as DatePicker;
+            // Any left click on the picker opens the calendar, so a date can be chosen without
+            // typing.
+            datePicker.IsDropDownOpen = true;
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using SYNOLOR.util;
+using System.Data;
+
+namespace SYNOLOR.views.candidate
+{
+    /// <summary>
+    /// ConcatInfoControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class ConcatInfoControl : UserControl
+    {
+        private string id;
+        private string uuid;
+        private string lxID = "";
+        private CandidateListControl candidateListControl;
+
+        public ConcatInfoControl(string ID, string UUID, CandidateListControl candidateListControl)
+        {
+            InitializeComponent();
+            this.id = ID;
+            this.uuid = UUID;
+            // Loads the saved values before candidateListControl is assigned. The TextChanged
+            // events raised by filling the boxes then see null and leave flag1 alone. Assign the
+            // field first and freshly loaded data would show as unsaved.
+            getLXFS();
+            this.candidateListControl = candidateListControl;
+        }
+
+        private void getLXFS()
+        {
+            // Column 0 holds this record's own ID, and columns 7 to 17 fill the boxes in the order
+            // the Save handler reads them back. With no row, lxID stays "" and every box stays
+            // empty.
+            DataTable dt = Sql.getCandidateLXFS(DBUTils.getCon().CreateCommand(), id);
+            if (dt.Rows.Count != 0)
+            {
+                lxID = dt.Rows[0][0].ToString();
+                yddd.Text = dt.Rows[0][7].ToString();
+                gddd.Text = dt.Rows[0][8].ToString();
+                cz.Text = dt.Rows[0][9].ToString();
+                dzyx.Text = dt.Rows[0][10].ToString();
+                txdz.Text = dt.Rows[0][11].ToString();
+                yzbm.Text = dt.Rows[0][12].ToString();
+                poxm.Text = dt.Rows[0][13].ToString();
+                jtdz.Text = dt.Rows[0][14].ToString();
+                jtyzbm.Text = dt.Rows[0][15].ToString();
+                lxr.Text = dt.Rows[0][16].ToString();
+                lxdh.Text = dt.Rows[0][17].ToString();
+            }
+        }
+
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            string f1 = yddd.Text;
+            string f2 = gddd.Text;
+            string f3 = cz.Text;
+            string f4 = dzyx.Text;
+            string f5 = txdz.Text;
+            string f6 = yzbm.Text;
+            string f7 = poxm.Text;
+            string f8 = jtdz.Text;
+            string f9 = jtyzbm.Text;
+            string f10 = lxr.Text;
+            string f11 = lxdh.Text;
+
+            // The fields labelled with * in the form are not enforced. The user is only asked to
+            // confirm, and can save with them empty.
+            if (f1=="" || f4 =="" || f5 == "" || f6 == "")
+            {
+                if (MsgUtils.showMyConfirm("有必填项未填，是否保存") == MsgUtils.Cancel)
+                {
+                    return;
+                }
+            }
+
+            // Mobile and fax are validated only when something was typed, so an empty value
+            // passes.
+            if (f1!="" && (!CheckUtils.checkMobilePhone(f1)))
+            {
+                MsgUtils.showMyInfo("移动电话格式错误", MsgUtils.INFO);
+                return;
+            }
+
+            if (!CheckUtils.checkTelePhone(f2))
+            {
+                MsgUtils.showMyInfo("固定电话格式错误", MsgUtils.INFO);
+                return;
+            }
+
+            if (f3!="" && (!CheckUtils.checkFax(f3)))
+            {
+                MsgUtils.showMyInfo("传真格式错误", MsgUtils.INFO);
+                return;
+            }
+
+            if (!CheckUtils.checkEmail(f4))
+            {
+                MsgUtils.showMyInfo("电子邮箱格式错误", MsgUtils.INFO);
+                return;
+            }
+
+            MsgUtils.enableFalse();
+            Dictionary<string, string> dic = new Dictionary<string, string>();
+            dic.Add("a", f1);
+            dic.Add("b", f2);
+            dic.Add("c",f3);
+            dic.Add("d", f4);
+            dic.Add("e", f5);
+            dic.Add("f", f6);
+            dic.Add("g", f7);
+            dic.Add("h", f8);
+            dic.Add("i", f9);
+            dic.Add("j", f10);
+            dic.Add("k", f11);
+            // The year comes from the database, not the local clock.
+            dic.Add("l", Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString());
+            dic.Add("m", id);
+            dic.Add("n", uuid);
+
+            try
+            {
+                // The save replaces rather than updates. It removes the row loaded at startup and
+                // any remaining rows for this candidate, then inserts one fresh row.
+                if (lxID != "")
+                {
+                    Sql.deleteCandidateLXFS(DBUTils.getCon().CreateCommand(), lxID);
+                }
+                Sql.deleteCandidateLXFSByUser(DBUTils.getCon().CreateCommand(), id);
+                Sql.insertCandidateLXFS(DBUTils.getCon().CreateCommand(), dic);
+                // flag1 is cleared only on success, so after a failed save the unsaved marker
+                // stays visible.
+                candidateListControl.flag1.Visibility = Visibility.Hidden;
+                MsgUtils.showMyInfo("联系方式保存成功", MsgUtils.SUCCESS);
+            }
+            catch(Exception)
+            {
+                MsgUtils.showMyInfo("联系方式保存失败", MsgUtils.ERROR);
+            }
+            MsgUtils.enableTrue();
+        }
+
+        private void TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (candidateListControl != null)
+            {
+                candidateListControl.flag1.Visibility = Visibility.Visible;
+            }
+        }
+    }
+}
