@@ -40,56 +40,56 @@ namespace SYNOLOR.util
             // NPOI font heights are in twentieths of a point, so 22 * 20 is 22 pt.
             font.FontHeight = 22 * 20;
             cs1.SetFont(font);
-            cs1.Alignment = HorizontalAlignment.CENTER;
-            cs1.VerticalAlignment = VerticalAlignment.CENTER;
+            cs1.Alignment = HorizontalAlignment.Center;
+            cs1.VerticalAlignment = VerticalAlignment.Center;
             IFont font1 = wb.CreateFont();
             font1.FontName = "宋体";
             font1.FontHeight = (short)(9 * 20);
             cs.SetFont(font1);
-            cs.Alignment = HorizontalAlignment.CENTER;
-            cs.VerticalAlignment = VerticalAlignment.CENTER;
+            cs.Alignment = HorizontalAlignment.Center;
+            cs.VerticalAlignment = VerticalAlignment.Center;
             IFont font2 = wb.CreateFont();
             font2.FontName = "黑体";
             font2.FontHeight = 12 * 20;
             cs2.SetFont(font2);
-            cs2.Alignment = HorizontalAlignment.CENTER;
-            cs2.VerticalAlignment = VerticalAlignment.CENTER;
-            cs2.BorderBottom = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cs2.BorderTop = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cs2.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cs2.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            cs2.Alignment = HorizontalAlignment.Center;
+            cs2.VerticalAlignment = VerticalAlignment.Center;
+            cs2.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs2.BorderTop = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs2.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cs2.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
             cs3.SetFont(font2);
-            cs3.Alignment = HorizontalAlignment.CENTER;
-            cs3.VerticalAlignment = VerticalAlignment.CENTER;
-            cs3.BorderBottom = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cs3.BorderTop = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cs3.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            cs3.BorderRight = NPOI.SS.UserModel.BorderStyle.MEDIUM;
+            cs3.Alignment = HorizontalAlignment.Center;
+            cs3.VerticalAlignment = VerticalAlignment.Center;
+            cs3.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs3.BorderTop = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs3.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            cs3.BorderRight = NPOI.SS.UserModel.BorderStyle.Medium;
             IFont font3 = wb.CreateFont();
             font3.FontName = "宋体";
             font3.FontHeight = 9 * 20;
             cs4.SetFont(font3);
-            cs4.Alignment = HorizontalAlignment.RIGHT;
-            cs4.VerticalAlignment = VerticalAlignment.CENTER;
+            cs4.Alignment = HorizontalAlignment.Right;
+            cs4.VerticalAlignment = VerticalAlignment.Center;
             IFont font4 = wb.CreateFont();
             font4.FontName = "宋体";
             font4.FontHeight = 10.5 * 20;
             content.SetFont(font4);
-            content.Alignment = HorizontalAlignment.CENTER;
-            content.VerticalAlignment = VerticalAlignment.CENTER;
-            content.BorderBottom = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            content.BorderTop = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            content.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            content.BorderRight = NPOI.SS.UserModel.BorderStyle.THIN;
+            content.Alignment = HorizontalAlignment.Center;
+            content.VerticalAlignment = VerticalAlignment.Center;
+            content.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
+            content.BorderTop = NPOI.SS.UserModel.BorderStyle.Medium;
+            content.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            content.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
 
 
             contentlast.SetFont(font4);
-            contentlast.Alignment = HorizontalAlignment.CENTER;
-            contentlast.VerticalAlignment = VerticalAlignment.CENTER;
-            contentlast.BorderBottom = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            contentlast.BorderTop = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            contentlast.BorderLeft = NPOI.SS.UserModel.BorderStyle.THIN;
-            contentlast.BorderRight = NPOI.SS.UserModel.BorderStyle.MEDIUM;
+            contentlast.Alignment = HorizontalAlignment.Center;
+            contentlast.VerticalAlignment = VerticalAlignment.Center;
+            contentlast.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
+            contentlast.BorderTop = NPOI.SS.UserModel.BorderStyle.Medium;
+            contentlast.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+            contentlast.BorderRight = NPOI.SS.UserModel.BorderStyle.Medium;
             // "1" and "2" select their own names. Any other type value, including "5", gets the
             // special-channel sheet name.
             ISheet sheet = wb.CreateSheet(type == "1" ? "院士提名" : (type == "2" ? "有关学术团体提名" : "特别通道提名"));
@@ -382,7 +382,7 @@ namespace SYNOLOR.util
             cellstyleContent.SetFont(font);
             // Every cell in the workbook shares this one wrapping style.
             cellstyleContent.WrapText = true;//自动换行
-            cellstyleContent.VerticalAlignment = VerticalAlignment.CENTER;
+            cellstyleContent.VerticalAlignment = VerticalAlignment.Center;
             // Creates one sheet per columnMap entry with a header row at row 0. Data rows then
             // start at row 1.
             foreach (KeyValuePair<string, string[]> kvp in columnMap)

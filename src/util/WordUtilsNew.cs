@@ -506,7 +506,7 @@ namespace SYNOLOR.util
                     //判断是否国防单位
                     else if (BoolUtils.workGZY(workTable.Rows[0]["所属部门ID"].ToString()))
                     {
-                        replace(doc, "unitDept", Sql.getDICBWBYId(DBUTils.getCon().CreateCommand(), workTable.Rows[0]["所属部门ID"].ToString()).Rows[0]["名称"].ToString());
+                        replace(doc, "unitDept", Sql.getDICBWBYId(DBUTils.getCon().CreateCommand(), workTable.Rows[0]["所属部门其他"].ToString()).Rows[0]["名称"].ToString());
                     }
                     //中国人名解放军
                     else if (workTable.Rows[0]["所属部门ID"].ToString() == "8888")

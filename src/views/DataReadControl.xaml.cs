@@ -465,8 +465,8 @@ namespace SYNOLOR.views
                 }
                 if (flag == 1)
                 {
-                    // Walks backwards so that the table at index 0, presumably the candidate
-                    // table, is inserted first; check depends on that row to resolve 候选人ID.
+                    // Walks backwards from index Length-4, the candidate table, so its row is
+                    // inserted first; check depends on that row to resolve 候选人ID.
                     for (int s = StringUtils.tables.Length - 4; s >= 0; s--)
                     {
                         columns = new List<List<string>>();

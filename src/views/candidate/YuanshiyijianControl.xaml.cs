@@ -71,7 +71,7 @@ namespace SYNOLOR.views.candidate
                 this.ysIds.Remove(yuanshiyijianList.yuanshiId);
             }
 
-            List<CommonObj> list = new List<CommonObj>();
+            List<DropDownList> list = new List<DropDownList>();
             DataTable dt = new DataTable();
             // The id list is passed only when it is non-empty; otherwise the plain per-division
             // query is used.
@@ -84,7 +84,7 @@ namespace SYNOLOR.views.candidate
             }
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                CommonObj commonObj = new CommonObj();
+                DropDownList commonObj = new DropDownList();
                 commonObj.ID = dt.Rows[i]["ID"].ToString();
                 commonObj.名称 = dt.Rows[i]["姓名"].ToString();
                 list.Add(commonObj);
@@ -370,12 +370,12 @@ namespace SYNOLOR.views.candidate
                 }
                 else
                 {
-                    MsgUtils.showMyInfo("操作失败", MsgUtils.SUCCESS);
+                    MsgUtils.showMyInfo("操作失败", MsgUtils.ERROR);
                 }
             }
             catch (Exception)
             {
-                MsgUtils.showMyInfo("操作失败", MsgUtils.SUCCESS);
+                MsgUtils.showMyInfo("操作失败", MsgUtils.ERROR);
             }
             // The list is reloaded from the database after both success and failure, so the grid
             // shows what was actually stored. enableTrue always follows the enableFalse in
