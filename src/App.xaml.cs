@@ -9,6 +9,15 @@ namespace SYNOLOR
     public partial class App : Application
     {
         /// <summary>
+        /// Applies the saved background and skin before the first window opens.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            ChangeStyle(AppConfig.CurrentConfig.Background, AppConfig.CurrentConfig.Skin);
+        }
+
+        /// <summary>
         /// Rebuilds the merged dictionaries from scratch, so any dictionary merged elsewhere is
         /// dropped. Both arguments are accent file names under Styles/Accents; an unknown name
         /// throws when Source is set.

@@ -230,6 +230,8 @@ namespace SYNOLOR.views
             {
                 //加载选定的导入数据
                 icv = bindingData.FindAll(t => t.isSelected);
+                //遴选单位信息、遴选委员会及其成员
+                handLX(dt);
                 //遍历数据，处理数据
                 List<CandidateList> twc = handleCandidate(cmd, icv, dt);
                 //完成后关闭数据库连接

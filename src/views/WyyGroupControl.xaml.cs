@@ -126,7 +126,8 @@ namespace SYNOLOR.views
 
         private void Wyy_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (this.wyy.SelectedValue == null || this.members.SelectedItem == null)
+            // Showing the clicked candidate's own committee is not a change.
+            if (this.wyy.SelectedValue == null || this.members.SelectedItem == null || this.wyy.SelectedValue.ToString() == (this.members.SelectedItem as CandidateList).wyhId)
             {
                 return;
             }

@@ -161,6 +161,35 @@ namespace SYNOLOR.views.candidate
             }
         }
 
+        /// <summary>
+        /// Writes the stored document, or the blank template when there is none, to a temporary
+        /// file and opens it in Word; wordApp_DocumentBeforeClose stores it when it is closed.
+        /// </summary>
+        private void Edit_Click(object sender, RoutedEventArgs e)
+        {
+            System.Data.DataTable dt = Sql.getCandidateBuchong(DBUTils.getCon().CreateCommand(), this.id);
+            byte[] data = dt.Rows.Count > 0 ? dt.Rows[0]["主要成就文档"] as byte[] : null;
+            if (data == null || data.Length == 0)
+            {
+                data = Sql.getPrintTemplate(DBUTils.getCon().CreateCommand(), Sql.TMSZYCJ);
+            }
+            randomName = util.StringUtils.getUUID() + ".doc";
+            file = System.IO.Path.Combine(baseDir, randomName);
+            File.WriteAllBytes(file, data);
+            // Held open until the document is stored; Word may still read and write the file.
+            fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            if (app == null)
+            {
+                app = new Microsoft.Office.Interop.Word.Application();
+                app.DocumentBeforeClose += wordApp_DocumentBeforeClose;
+            }
+            doc = app.Documents.Open(file);
+            app.Visible = true;
+            edit.IsEnabled = false;
+            clear.IsEnabled = false;
+            util.MsgUtils.showMyInfo("请在Word中编辑主要成就，关闭文档后自动保存", util.MsgUtils.INFO);
+        }
+
         private void Clear_Click(object sender, RoutedEventArgs e)
         {
             // The stored document is cleared only after confirmation. The counts are hidden

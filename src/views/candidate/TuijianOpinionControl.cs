@@ -36,6 +36,12 @@ namespace SYNOLOR.views.candidate
             {
                 kx.Visibility = System.Windows.Visibility.Visible;
             }
+            //已保存的推荐单位意见
+            System.Data.DataTable dt = Sql.getCandidateBuchong(DBUTils.getCon().CreateCommand(), id);
+            if (dt.Rows.Count > 0)
+            {
+                opinion.Text = dt.Rows[0]["推荐单位意见"].ToString();
+            }
             this.candidateListControl = candidateListControl;
         }
 
