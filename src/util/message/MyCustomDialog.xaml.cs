@@ -160,6 +160,9 @@ namespace SYNOLOR.util.message {
 					window.OkButtonVisibility = Visibility.Visible;
 					break;
 			}
+			// Re-bound so the dialog shows the values set above; the properties raise no change notification.
+			window.DataContext = null;
+			window.DataContext = window;
 			window.ShowDialog();
 
 			// This will hold the result based
