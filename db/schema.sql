@@ -6,8 +6,8 @@
 -- Column ORDER matters: many views read "select *" results by position (Rows[i][N]). Each table
 -- below notes the positions read. Columns the code never names but whose place a positional read
 -- needs are called 备用N (spare) and say so.
--- Keys: UUID columns hold StringUtils.getUUID values, a GUID inside single quotes (38 chars),
--- which the code pastes unquoted into "in (...)". 是否删除 is '是'/'否'. 是否有效 is '是' text in
+-- Keys: UUID columns hold StringUtils.getUUID values, a bare GUID (36 chars). Callers that paste
+-- a list of them into "in (...)" quote each one. 是否删除 is '是'/'否'. 是否有效 is '是' text in
 -- every dictionary except 字典党派, where Sql.cs tests 是否有效=1.
 -- Every table that refers to 候选人 does so by a named FOREIGN KEY on 候选人ID: 数据存盘 and the
 -- .mdb export of 打印提名书 read them from MSysRelationships (column 4 = table, 7 = name) and drop

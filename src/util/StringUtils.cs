@@ -62,11 +62,11 @@ namespace SYNOLOR.util
         }
 
         /// <summary>
-        /// 新的唯一键，带单引号，可直接拼入 in (...)
+        /// 新的唯一键（不带引号的GUID），按参数存入；拼入 in (...) 时由调用处加单引号
         /// </summary>
         public static string getUUID()
         {
-            return "'" + Guid.NewGuid().ToString() + "'";
+            return Guid.NewGuid().ToString();
         }
 
         public static DateTime parse(string str)

@@ -82,7 +82,7 @@ namespace SYNOLOR.views
                 return;
             }
 
-            List<string> UUIDs = selected.Select(t => t.UUID).Distinct().ToList();
+            List<string> UUIDs = selected.Select(t => "'" + t.UUID + "'").Distinct().ToList();
             try
             {
 

@@ -329,7 +329,7 @@ namespace SYNOLOR.views
                     }
                     // Column 1 is taken as the committee UUID, used to delete existing committees
                     // and members before reinserting.
-                    uuids.Add(dt.Rows[i][1].ToString());
+                    uuids.Add("'" + dt.Rows[i][1].ToString() + "'");
 
                 }
                 Sql.deleteWyhBatch(DBUTils.getCon().CreateCommand(), uuids);

@@ -250,7 +250,7 @@ namespace SYNOLOR.views
                 MsgUtils.showMyInfo("存盘失败！（信息校验未通过，可在“数据交互=》数据校验”进行信息校验）", MsgUtils.INFO);
                 return;
             }
-            var uuids = selected.Select(t => { return t.UUID; }).Distinct().ToList();
+            var uuids = selected.Select(t => { return "'" + t.UUID + "'"; }).Distinct().ToList();
             try
             {
                 // The timestamp in the temporary name keeps each save apart from earlier copies

@@ -107,7 +107,7 @@ namespace SYNOLOR.views
                     // Members are kept or dropped by the committee UUID, not by the committee ID.
                     // A committee inserted in this same pass has no uuid in the list yet, so its
                     // members are untouched here.
-                    ids = lxWyyLists.FindAll(t => t.uuid != null && t.uuid != "").Select(t => t.uuid).Distinct().ToList();
+                    ids = lxWyyLists.FindAll(t => t.uuid != null && t.uuid != "").Select(t => "'" + t.uuid + "'").Distinct().ToList();
                     if (ids.Count != 0)
                     {
                         Sql.deleteLXWYHMemberByNOTUUIDS(DBUTils.getCon().CreateCommand(), ids);

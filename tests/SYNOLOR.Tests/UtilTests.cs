@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using SYNOLOR.util;
@@ -35,16 +34,13 @@ namespace SYNOLOR.Tests
         }
 
         [Fact]
-        public void StringUtils_uuid_is_a_quoted_sql_literal()
+        public void StringUtils_uuid_is_a_bare_guid()
         {
             string a = StringUtils.getUUID(), b = StringUtils.getUUID();
             Assert.NotEqual(a, b);
-            Assert.Matches("^'[0-9a-f-]{36}'$", a);
-            Assert.DoesNotContain("&", a);
-            // As Sql.deleteData joins them: each key stands as its own literal in the list.
-            string list = "(" + String.Join(",", new List<string> { a, b }) + ")";
-            Assert.Equal("(" + a + "," + b + ")", list);
-            Assert.Equal(4, list.Split('\'').Length - 1);
+            // Stored as bound; callers quote it for "in (...)" and CandidateListControl splits "ID&UUID" on '&'.
+            Assert.Matches("^[0-9a-f-]{36}$", a);
+            Assert.True(Guid.TryParse(a, out _));
         }
 
         [Fact]
