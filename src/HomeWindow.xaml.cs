@@ -64,6 +64,11 @@ namespace SYNOLOR
         private void change(object sender, EventArgs e)
         {
             timer1.Stop();
+            // The saved dark theme needs the left menu transparent, as RadioButton_Background_Click sets it.
+            if (AppConfig.CurrentConfig.Background == "BaseDark")
+            {
+                left.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#00ffffff"));
+            }
         }
         /// <summary>
         /// 获取当前软件版本

@@ -40,12 +40,12 @@ namespace SYNOLOR.Properties {
             get { return ResourceManager.GetString("dbpwd", resourceCulture); }
         }
 
-        /// <summary>数据包压缩密码</summary>
+        /// <summary>FileUtils.ZipFile/unZipFile 的压缩包密码（两方法目前无调用）</summary>
         internal static string zippassword {
             get { return ResourceManager.GetString("zippassword", resourceCulture); }
         }
 
-        /// <summary>修改提名渠道的密码</summary>
+        /// <summary>选择提名渠道6时要求输入的密码（该渠道仅在 AppConfig.xml 中 Blank 为 true 时列出）</summary>
         internal static string qudaoPassword {
             get { return ResourceManager.GetString("qudaoPassword", resourceCulture); }
         }

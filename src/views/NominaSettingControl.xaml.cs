@@ -49,6 +49,8 @@ namespace SYNOLOR.views
             // Called directly: with no channel selected, SelectedValue is null and change()
             // throws.
             change();
+            // change() picks the first department; the stored one is shown instead.
+            buwei.SelectedValue = Sql.getLXBMID(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
 
             string istmdw = Sql.getISTMDW(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
             if (istmdw == "1")

@@ -454,7 +454,25 @@ namespace SYNOLOR.views.candidate
 
         private void KeyUp(object sender, KeyEventArgs e)
         {
+            // Text typed over a picked 职称 drops the pick, so it is saved as the 其他 value.
+            if (sender == zhicheng && zhicheng.SelectedItem != null && (zhicheng.SelectedItem as DropDownList).名称 != zhicheng.Text)
+            {
+                dropPick(zhicheng);
+            }
             mark();
+        }
+
+        /// <summary>
+        /// Clears the pick of an editable box and keeps its typed text and caret.
+        /// </summary>
+        internal static void dropPick(ComboBox box)
+        {
+            TextBox input = box.Template.FindName("PART_EditableTextBox", box) as TextBox;
+            int caret = input.CaretIndex;
+            string text = box.Text;
+            box.SelectedIndex = -1;
+            box.Text = text;
+            input.CaretIndex = caret;
         }
 
         private static string value(Selector box)

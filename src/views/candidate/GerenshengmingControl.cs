@@ -251,6 +251,9 @@ namespace SYNOLOR.views.candidate
                 this.cfV.IsReadOnly = false;
                 this.cfV.Opacity = 1;
             }
+            // A stored text other than "无" or empty means the box was ticked when saved.
+            this.renzhi.IsChecked = renzhi != "" && renzhi != "无";
+            this.gb.IsChecked = gb != "" && gb != "无";
             // Texts are set after the checkboxes, so the Checked handlers clearing kxddV and cfV
             // do not wipe the loaded values.
             this.kxddV.Text = kxdd;

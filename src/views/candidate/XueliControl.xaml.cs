@@ -480,6 +480,12 @@ namespace SYNOLOR.views.candidate
 
         private void KeyUp(object sender, KeyEventArgs e)
         {
+            // Text typed over a picked entry drops the pick, so it is saved as the 其他 value.
+            ComboBox box = sender as ComboBox;
+            if (box.SelectedItem != null && (box.SelectedItem as DropDownList).名称 != box.Text)
+            {
+                BaseInfoControl.dropPick(box);
+            }
             mark();
         }
 
