@@ -1,7 +1,8 @@
 // Plain stand-in for the Aspose.Words document library: the PDF that Document.Save(path,
 // SaveFormat.Pdf) writes and the pages that Document.PageCount counts, handing on to PDFsharp.
 // The document's paragraphs (table cell paragraphs included, in document order) are laid out
-// as plain text; pictures, tables and fonts of the document are not drawn.
+// as plain text; pictures, tables and fonts of the document are not drawn, but for the check boxes
+// written in "Wingdings 2", which are shown as "√" (checked) and "□" (empty).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,7 +40,7 @@ namespace Aspose.Words
                 pages[pages.Count - 1].Add(line);
             };
             foreach (var p in doc.BodyElement.Descendants<W.Paragraph>())
-                foreach (var piece in Paragraph.TextOf(p).Replace("\t", "    ").Split('\n'))
+                foreach (var piece in PdfText(p).Replace("\t", "    ").Split('\n'))
                 {
                     var line = new StringBuilder();
                     int width = 0;
@@ -58,6 +59,22 @@ namespace Aspose.Words
                     add(line.ToString());
                 }
             return pages;
+        }
+
+        /// <summary>
+        /// The paragraph's text for the PDF. A run in "Wingdings 2" is a check box there ("R"
+        /// checked, "£" empty), written as "√" and "□", which the PDF font has.
+        /// </summary>
+        private static string PdfText(W.Paragraph p)
+        {
+            var copy = (W.Paragraph)p.CloneNode(true);
+            foreach (var t in copy.Descendants<W.Text>())
+            {
+                var fonts = t.Parent is W.Run ? ((W.Run)t.Parent).RunProperties?.RunFonts : null;
+                if (fonts != null && fonts.Ascii != null && fonts.Ascii.Value == "Wingdings 2")
+                    t.Text = t.Text.Replace("R", "√").Replace("£", "□");
+            }
+            return Paragraph.TextOf(copy);
         }
 
         internal static void Save(Document doc, string path)

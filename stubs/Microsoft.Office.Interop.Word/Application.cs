@@ -1,7 +1,11 @@
 // A plain stand-in for Word's COM interop (Microsoft.Office.Interop.Word): the document is edited in
-// the program Windows associates with its file, and closing that program closes the document.
+// the program Windows associates with its file. The close is told from the file: about once a second
+// it is tried for writing; once it has been seen held (the editor keeps an open document from being
+// written) and can be written again, the document counts as closed. A handle that shares writing,
+// as the caller's own reading handle does, does not count as held.
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Threading;
 
 namespace Microsoft.Office.Interop.Word
@@ -19,7 +23,7 @@ namespace Microsoft.Office.Interop.Word
 
         public bool Visible { get; set; }
 
-        /// <summary>Raised, on the thread that opened the document, when its program exits.</summary>
+        /// <summary>Raised, on the thread that opened the document, when its file is freed by the editor.</summary>
         public event DocumentBeforeCloseEventHandler DocumentBeforeClose;
 
         /// <summary>Forgets the open documents; their programs are left to the user.</summary>
@@ -28,30 +32,65 @@ namespace Microsoft.Office.Interop.Word
             Documents.list.Clear();
         }
 
+        /// <summary>The watch of each shown document, kept here so that it is not collected.</summary>
+        readonly Dictionary<Document, Timer> watches = new Dictionary<Document, Timer>();
+
         /// <summary>
-        /// Shows the file in its program and raises DocumentBeforeClose when that program exits.
-        /// A null process (the file handed to a program already running) cannot be watched.
+        /// Shows the file in its program and, on the caller's context, raises DocumentBeforeClose
+        /// once the file has been held by that program and is free again.
         /// </summary>
         internal void show(Document doc)
         {
             SynchronizationContext context = SynchronizationContext.Current;
-            Process process = Process.Start(new ProcessStartInfo(doc.FullName) { UseShellExecute = true });
-            if (process == null)
+            Process.Start(new ProcessStartInfo(doc.FullName) { UseShellExecute = true });
+            bool seenHeld = false;
+            SendOrPostCallback check = o =>
             {
-                return;
-            }
-            process.Exited += (s, e) =>
-            {
-                if (context != null)
+                if (!watches.ContainsKey(doc))
                 {
-                    context.Post(o => closing(doc), null);
+                    return;
+                }
+                if (!Documents.list.Contains(doc) || (seenHeld && !held(doc.FullName)))
+                {
+                    watches[doc].Dispose();
+                    watches.Remove(doc);
+                    closing(doc);
                 }
                 else
                 {
-                    closing(doc);
+                    seenHeld = seenHeld || held(doc.FullName);
                 }
             };
-            process.EnableRaisingEvents = true;
+            watches[doc] = new Timer(o =>
+            {
+                if (context != null)
+                {
+                    context.Post(check, null);
+                }
+                else
+                {
+                    lock (watches)
+                    {
+                        check(null);
+                    }
+                }
+            }, null, 1000, 1000);
+        }
+
+        /// <summary>True while another program keeps the file from being written.</summary>
+        static bool held(string path)
+        {
+            try
+            {
+                using (new FileStream(path, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+                {
+                }
+                return false;
+            }
+            catch (IOException)
+            {
+                return true;
+            }
         }
 
         /// <summary>
