@@ -91,10 +91,10 @@ namespace SYNOLOR.util
                 // When both Word and PDF are requested, only the .doc is offered for saving here.
                 // The PDF stays in the temporary folder.
                 FileInfo pathTmp = new FileInfo(path + "/" + keys[0]["xuebu"] + "-" + keys[0]["name"] + "-" + keys[0]["number"] + (createDoc ? ".doc" : (createPdf ? ".pdf" : "")));
-                SaveFileDialog sfd = new SaveFileDialog();
+                SaveFileDialog sfd = System.Windows.Application.Current.Dispatcher.Invoke(() => new SaveFileDialog());
                 sfd.Filter = "word(*" + (createDoc ? ".doc" : (createPdf ? ".pdf" : "")) + ")|*" + (createDoc ? ".doc" : (createPdf ? ".pdf" : ""));
                 sfd.FileName = pathTmp.Name;
-                if (sfd.ShowDialog() == true)
+                if (System.Windows.Application.Current.Dispatcher.Invoke(() => sfd.ShowDialog()) == true)
                 {
                     try
                     {
@@ -114,8 +114,8 @@ namespace SYNOLOR.util
                 {
                     using (s = new ZipOutputStream(fsOut))
                     {
-                        SaveFileDialog sfd = new SaveFileDialog();
-                        if (sfd.ShowDialog() == true)
+                        SaveFileDialog sfd = System.Windows.Application.Current.Dispatcher.Invoke(() => new SaveFileDialog());
+                        if (System.Windows.Application.Current.Dispatcher.Invoke(() => sfd.ShowDialog()) == true)
                         {
                             try
                             {
