@@ -103,7 +103,7 @@ namespace SYNOLOR
             {
                 ConfirmPasswordWindow.Result r = ConfirmPasswordWindow.showDialog();
                 if (r.status == ConfirmPasswordWindow.no) return;
-                if (r.password != Properties.Resources.qudaoPassword)
+                if (StringUtils.sha256(r.password) != Properties.Resources.qudaoPassword)
                 {
                     MsgUtils.showMyInfo("密码错误，保存失败", MsgUtils.ERROR);
                     return;
@@ -128,13 +128,15 @@ namespace SYNOLOR
             MsgUtils.enableFalse();
             try
             {
-                // These five updates are separate commands with no transaction, so a failure
+                // These seven updates are separate commands with no transaction, so a failure
                 // midway leaves earlier ones saved before the error message.
                 Sql.updateLXBMLBID(DBUTils.getCon().CreateCommand(), qdId);//保存联系部门类别ID
                 Sql.updateLXBMID(DBUTils.getCon().CreateCommand(), bwId);//保存部位ID
                 Sql.updateISTMDW(DBUTils.getCon().CreateCommand(), hasTuantiFlag);
                 Sql.updateTJDWMC(DBUTils.getCon().CreateCommand(), tuantiMc);
                 Sql.updateTJDWFZR(DBUTils.getCon().CreateCommand(), tuantiFzr);
+                Sql.updateLXDWDept(DBUTils.getCon().CreateCommand(), bwId);
+                Sql.updateLXWYHDept(DBUTils.getCon().CreateCommand(), bwId);
                 MsgUtils.enableTrue();
             }
             catch (Exception)
@@ -143,10 +145,6 @@ namespace SYNOLOR
                 MsgUtils.enableTrue();
                 return;
             }
-            // Runs outside the try block, so an exception here escapes the handler and the home
-            // screen is not opened.
-            Sql.updateLXDWDept(DBUTils.getCon().CreateCommand(), bwId);
-            Sql.updateLXWYHDept(DBUTils.getCon().CreateCommand(), bwId);
             MsgUtils.enableFalse();
             try
             {
@@ -171,7 +169,8 @@ namespace SYNOLOR
                 MsgUtils.enableTrue();
             }
             catch (Exception) {
-                MsgUtils.enableTrue();
+                MsgUtils.showMyInfo("提名渠道同步到候选人失败", MsgUtils.ERROR);
+                return;
             }
             MsgUtils.enableTrue();
             toHome();

@@ -105,14 +105,15 @@ namespace SYNOLOR
                 }
                 // The marker is created even if every font step failed, so installation is tried
                 // only once.
-                startupFile.Create();
+                startupFile.Create().Close();
                 //关闭重启
                 System.Windows.Application.Current.Shutdown();
-                // The WPF application is shut down before the Windows Forms restart starts a new
-                // copy; the pause gives the old process time to exit so the single-copy check in
-                // the new one does not stop it.
+                // Shutdown only takes effect once this constructor returns, so the old process
+                // ends at once after the Windows Forms restart starts a new copy, before the
+                // single-copy check in the new one can see it.
                 Thread.Sleep(2000);
                 System.Windows.Forms.Application.Restart();
+                System.Environment.Exit(0);
             }
 
         }

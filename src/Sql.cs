@@ -1860,8 +1860,8 @@ namespace SYNOLOR
         {
             string sql = "update " + table + " set 候选人ID=@b where 候选人UUID=@a";
             cmd.CommandText = sql;
-            cmd.Parameters.AddWithValue("@a", uuid);
             cmd.Parameters.AddWithValue("@b", id);
+            cmd.Parameters.AddWithValue("@a", uuid);
             cmd.ExecuteNonQuery();
         }
 

@@ -45,7 +45,7 @@ namespace SYNOLOR.Properties {
             get { return ResourceManager.GetString("zippassword", resourceCulture); }
         }
 
-        /// <summary>选择提名渠道6时要求输入的密码（该渠道仅在 AppConfig.xml 中 Blank 为 true 时列出）</summary>
+        /// <summary>选择提名渠道6时要求输入的密码的SHA-256值（小写十六进制；该渠道仅在 AppConfig.xml 中 Blank 为 true 时列出）</summary>
         internal static string qudaoPassword {
             get { return ResourceManager.GetString("qudaoPassword", resourceCulture); }
         }

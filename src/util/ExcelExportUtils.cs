@@ -253,10 +253,12 @@ namespace SYNOLOR.util
                 try
                 {
                     // FileMode.Create replaces any existing file of that name.
-                    System.IO.FileStream fileSW = new System.IO.FileStream(fileDialog.FileName, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
-                    wb.Write(fileSW);
-                    wb.Close();
-                    fileSW.Close();
+                    using (System.IO.FileStream fileSW = new System.IO.FileStream(fileDialog.FileName, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
+                    {
+                        wb.Write(fileSW);
+                        wb.Close();
+                        fileSW.Close();
+                    }
                 }
                 catch(Exception e1)
                 {
@@ -1030,10 +1032,12 @@ namespace SYNOLOR.util
             {
                 try
                 {
-                    System.IO.FileStream fileSW = new System.IO.FileStream(fileDialog.FileName, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
-                    wb.Write(fileSW);
-                    wb.Close();
-                    fileSW.Close();
+                    using (System.IO.FileStream fileSW = new System.IO.FileStream(fileDialog.FileName, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
+                    {
+                        wb.Write(fileSW);
+                        wb.Close();
+                        fileSW.Close();
+                    }
                 }
                 catch (Exception e1)
                 {

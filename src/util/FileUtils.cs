@@ -30,9 +30,8 @@ namespace SYNOLOR.util
                 string name = Path.GetFileName(files[i]);
                 //生成目的地址
                 string dest = Path.Combine(toDir, name);
-                // Without the overwrite flag, File.Copy throws if the target file already exists.
-                // Nothing here catches that.
-                File.Copy(files[i], dest);      //复制文件
+                // A file already at the target is overwritten, so a repeated copy completes.
+                File.Copy(files[i], dest, true);      //复制文件
             }
 
             //循环拷贝文件夹，
@@ -175,8 +174,10 @@ namespace SYNOLOR.util
                 zipInputStream.Password = Properties.Resources.zippassword;
                 // Only the first entry is extracted. Any later entries are ignored.
                 zipEntry = zipInputStream.GetNextEntry();
-                byte[] buffer = new byte[zipInputStream.Length];
-                zipInputStream.Read(buffer, 0, buffer.Length);
+                // Read to the entry's end: its size may be unknown until then.
+                MemoryStream content = new MemoryStream();
+                zipInputStream.CopyTo(content);
+                byte[] buffer = content.ToArray();
 
 
                 //write file

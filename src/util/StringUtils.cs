@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace SYNOLOR.util
 {
@@ -67,6 +69,17 @@ namespace SYNOLOR.util
         public static string getUUID()
         {
             return Guid.NewGuid().ToString();
+        }
+
+        /// <summary>
+        /// 字符串（UTF-8）的SHA-256值，小写十六进制；程序只保存口令的此值
+        /// </summary>
+        public static string sha256(string str)
+        {
+            using (SHA256 sha = SHA256.Create())
+            {
+                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(str))).Replace("-", "").ToLower();
+            }
         }
 
         public static DateTime parse(string str)

@@ -64,10 +64,10 @@ namespace SYNOLOR.util
          * */
         public static void exportMultiCandidateBook(List<Dictionary<string, string>> keys, bool createDoc, bool createPdf)
         {
-            // Every generated file is written into this temporary folder first. It is later either
-            // copied to the chosen path (one candidate) or copied as a folder (several
-            // candidates).
-            string path = StringUtils.tmpDic();
+            // Every generated file is written into a new folder under the temporary folder first, so
+            // it holds this export's files alone. It is later either copied to the chosen path (one
+            // candidate) or copied as a folder (several candidates).
+            string path = Directory.CreateDirectory(Path.Combine(StringUtils.tmpDic(), StringUtils.getUUID())).FullName;
             FileInfo dirInfo = new FileInfo(path);
 
             foreach (var item in keys)
@@ -108,7 +108,7 @@ namespace SYNOLOR.util
             {
                 //压缩文件
                 ZipOutputStream s = null;
-                // A .zip next to the temporary folder is created and then left empty. The export
+                // A .zip next to this export's folder is created and then left empty. The export
                 // below copies the folder itself, not an archive.
                 using (FileStream fsOut = new FileStream(new FileInfo(dirInfo.FullName + ".zip").FullName, System.IO.FileMode.Create))
                 {
@@ -119,7 +119,7 @@ namespace SYNOLOR.util
                         {
                             try
                             {
-                                // The whole temporary folder is copied to the path typed in the
+                                // This export's folder is copied to the path typed in the
                                 // dialog, and that path is then opened, which normally shows it in
                                 // Explorer.
                                 FileUtils.CopyDir(dirInfo.FullName, sfd.FileName);

@@ -119,6 +119,23 @@ namespace SYNOLOR.Tests
             Assert.Equal(data, File.ReadAllBytes(back.FullName));
             back.Delete();
             Assert.False(FileUtils.ZipFile(src + ".missing", zip + "2"));
+            // Written to a stream that cannot seek: the entry's size follows its data.
+            using (ZipOutputStream s = new ZipOutputStream(new OneWayStream(zip)))
+            {
+                s.Password = SYNOLOR.Properties.Resources.zippassword;
+                s.PutNextEntry(new ZipEntry("streamed.mdb"));
+                s.Write(data, 0, data.Length);
+            }
+            back = FileUtils.unZipFile(zip);
+            Assert.NotNull(back);
+            Assert.Equal(data, File.ReadAllBytes(back.FullName));
+            back.Delete();
+        }
+
+        class OneWayStream : FileStream
+        {
+            public OneWayStream(string path) : base(path, FileMode.Create) { }
+            public override bool CanSeek => false;
         }
 
         [Fact]
@@ -146,6 +163,9 @@ namespace SYNOLOR.Tests
             FileUtils.CopyDir(from, to);
             Assert.Equal("1", File.ReadAllText(Path.Combine(to, "x.txt")));
             Assert.Equal("2", File.ReadAllText(Path.Combine(to, "a", "b", "y.txt")));
+            File.WriteAllText(Path.Combine(from, "a", "b", "y.txt"), "3");
+            FileUtils.CopyDir(from, to);
+            Assert.Equal("3", File.ReadAllText(Path.Combine(to, "a", "b", "y.txt")));
         }
     }
 }

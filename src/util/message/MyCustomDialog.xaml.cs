@@ -164,6 +164,11 @@ namespace SYNOLOR.util.message {
 			window.DataContext = null;
 			window.DataContext = window;
 			window.ShowDialog();
+			// Closed without a button (title bar, Alt+F4): the buttons did not restore the content.
+			if (mainWindow.Content == gridcontent) {
+				gridcontent.Children.Remove(content);
+				mainWindow.Content = content;
+			}
 
 			// This will hold the result based
 			// on the button the user clicked
