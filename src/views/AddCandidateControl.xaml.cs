@@ -114,22 +114,22 @@ namespace SYNOLOR.views
             data.Add("type", str4);
             data.Add("number", str8);
             data.Add("xuebu", str13);
-            dataReader = Sql.getYear(DBUTils.getCon().CreateCommand());
-            data.Add("year", dataReader.Rows[0][0]);
-            dataReader = Sql.getLXBMID(DBUTils.getCon().CreateCommand());
-            // Missing settings rows are stored as empty strings, while the year query is assumed
-            // to always return a row.
-            data.Add("bmid", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-            dataReader = Sql.getTJDWMC(DBUTils.getCon().CreateCommand());
-            data.Add("dwmc", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-            dataReader = Sql.getTJDWFZR(DBUTils.getCon().CreateCommand());
-            data.Add("dmfzr", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-            dataReader = Sql.getLXBMLBID(DBUTils.getCon().CreateCommand());
-            data.Add("lxbulb", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-
             string id = "";
             try
             {
+                dataReader = Sql.getYear(DBUTils.getCon().CreateCommand());
+                data.Add("year", dataReader.Rows[0][0]);
+                dataReader = Sql.getLXBMID(DBUTils.getCon().CreateCommand());
+                // Missing settings rows are stored as empty strings; a year query without a row
+                // fails the add.
+                data.Add("bmid", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+                dataReader = Sql.getTJDWMC(DBUTils.getCon().CreateCommand());
+                data.Add("dwmc", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+                dataReader = Sql.getTJDWFZR(DBUTils.getCon().CreateCommand());
+                data.Add("dmfzr", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+                dataReader = Sql.getLXBMLBID(DBUTils.getCon().CreateCommand());
+                data.Add("lxbulb", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+
                 Sql.insertCandidate(DBUTils.getCon().CreateCommand(), data);
                 dataReader = Sql.getCandidateByUUID(DBUTils.getCon().CreateCommand(), uuid);
 
@@ -159,9 +159,9 @@ namespace SYNOLOR.views
             }
             catch (Exception e1)
             {
-                // When any step after the insert fails, the candidate row is deleted by id; if the
-                // failure came before id was read, id is still empty.
-                Sql.deleteCandidate(DBUTils.getCon().CreateCommand(), id);
+                // When any step after the insert fails, the candidate row is deleted by its uuid,
+                // which is known even when id was not read yet.
+                Sql.deleteCandidateNotDeleted(DBUTils.getCon().CreateCommand(), uuid);
                 MsgUtils.showMyInfo("信息添加失败", MsgUtils.ERROR);
             }
             MsgUtils.enableTrue();

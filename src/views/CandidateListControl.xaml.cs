@@ -388,15 +388,22 @@ namespace SYNOLOR.views
             if (MsgUtils.OK == MsgUtils.showMyConfirm("确认清空所有候选人数据"))
             {
                 // Input is disabled for the whole clear and enabled again only after the list has
-                // been reloaded.
+                // been reloaded, also when a delete fails.
                 MsgUtils.enableFalse();
-                // Rows are deleted table by table in the order StringUtils.tables lists them, each
-                // on a command from DBUTils.getCon().
-                foreach(string s in StringUtils.tables)
+                try
                 {
-                    Sql.deleteFromTable(DBUTils.getCon().CreateCommand(), s);
+                    // Rows are deleted table by table in the order StringUtils.tables lists them,
+                    // each on a command from DBUTils.getCon().
+                    foreach(string s in StringUtils.tables)
+                    {
+                        Sql.deleteFromTable(DBUTils.getCon().CreateCommand(), s);
+                    }
+                    MsgUtils.showMyInfo("数据已清空", MsgUtils.SUCCESS);
                 }
-                MsgUtils.showMyInfo("数据已清空", MsgUtils.SUCCESS);
+                catch (Exception)
+                {
+                    MsgUtils.showMyInfo("数据清空失败", MsgUtils.ERROR);
+                }
                 this.getCandidateList();
                 MsgUtils.enableTrue();
             }

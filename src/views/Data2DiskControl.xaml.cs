@@ -83,6 +83,7 @@ namespace SYNOLOR.views
             }
 
             List<string> UUIDs = selected.Select(t => "'" + t.UUID + "'").Distinct().ToList();
+            OleDbConnection exportCon = null;
             try
             {
 
@@ -96,7 +97,7 @@ namespace SYNOLOR.views
                 // Exports start from a full copy of the application database. Anything not kept is
                 // then stripped from the copy.
                 File.Copy(AppDomain.CurrentDomain.BaseDirectory + "/" + SYNOLOR.Properties.Resources.databasename + ".mdb", tmpFileInfo.FullName, true);
-                OleDbConnection exportCon = DBUTils.customCon(tmpFileInfo.FullName);
+                exportCon = DBUTils.customCon(tmpFileInfo.FullName);
                 // Constraints are removed first so the table drops and row deletes below are not
                 // blocked by relations. Columns 4 and 7 are read from each constraint row.
                 DataTable cons = Sql.getConstraint(exportCon.CreateCommand());
@@ -117,7 +118,7 @@ namespace SYNOLOR.views
                     Sql.deleteData(exportCon.CreateCommand(), StringUtils.tables[i], UUIDs);
                 }
                 // Closed before the file is copied or deleted, since Access keeps the file locked
-                // while it is open.
+                // while it is open; on an exception the catch closes it.
                 exportCon.Close();
                 SaveFileDialog sfd = new SaveFileDialog();
                 sfd.Filter = "access文件(*.mdb)|*.mdb";
@@ -155,6 +156,10 @@ namespace SYNOLOR.views
             }
             catch (Exception)
             {
+                if (exportCon != null)
+                {
+                    exportCon.Close();
+                }
                 MsgUtils.showMyInfo("数据存盘失败", MsgUtils.ERROR);
             }
         }

@@ -55,6 +55,7 @@ namespace SYNOLOR.views
             MouseWheelEventArgs arg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
             arg.RoutedEvent = UIElement.MouseWheelEvent;
             arg.Source = sender;
+            e.Handled = true;
             list.RaiseEvent(arg); 
         }
        
@@ -84,9 +85,10 @@ namespace SYNOLOR.views
                     // Each row keeps the command of the file it came from, so the later copy reads
                     // dependent tables from that same file.
                     data.ownCmd = e;
-                    // Department name is looked up in the main database; Rows[0] throws when the
-                    // ID is missing there, which stops the whole load.
-                    data.xuebu = Sql.getXuebuById(DBUTils.getCon().CreateCommand(), dr["拟提名学部ID"].ToString()).Rows[0]["名称"].ToString(); ;
+                    // Department name is looked up in the main database; it is left empty when the
+                    // ID is missing there.
+                    DataTable xb = Sql.getXuebuById(DBUTils.getCon().CreateCommand(), dr["拟提名学部ID"].ToString());
+                    data.xuebu = xb.Rows.Count > 0 ? xb.Rows[0]["名称"].ToString() : "";
                     bindingData.Add(data);
                 }
             }
@@ -110,9 +112,9 @@ namespace SYNOLOR.views
                 data.type = dr["证件类型"].ToString();
                 data.number = dr["证件号码"].ToString();
                 data.ownCmd = cmd;
-                // Rows[0] throws if the department ID from the file is absent in the main
-                // database.
-                data.xuebu = Sql.getXuebuById(DBUTils.getCon().CreateCommand(), dr["拟提名学部ID"].ToString()).Rows[0]["名称"].ToString(); ;
+                // Left empty if the department ID from the file is absent in the main database.
+                DataTable xb = Sql.getXuebuById(DBUTils.getCon().CreateCommand(), dr["拟提名学部ID"].ToString());
+                data.xuebu = xb.Rows.Count > 0 ? xb.Rows[0]["名称"].ToString() : "";
                 bindingData.Add(data);
             }
         }
@@ -126,7 +128,8 @@ namespace SYNOLOR.views
             od.Multiselect = true;
             if (od.ShowDialog() == true)
             {
-                // A new selection discards earlier commands without closing their connections.
+                // A new selection closes the earlier commands' connections before discarding them.
+                cmds.ForEach(c => c.Connection.Close());
                 cmds = new List<OleDbCommand>();
                 if (od.FileNames.Length == 1)
                 {
@@ -269,12 +272,12 @@ namespace SYNOLOR.views
          * */
         private void handLX(DataTable dt)
         {
-            //删除遴选单位信息，遴选委员会，遴选委员会成员
-            Sql.clearLXDW(DBUTils.getCon().CreateCommand());
             //获取数据遴选单位信息，遴选委员会，遴选委员会成员
             dt = Sql.getLXDW(tmpCon.CreateCommand());
+            //删除遴选单位信息，遴选委员会，遴选委员会成员
+            Sql.clearLXDW(DBUTils.getCon().CreateCommand());
             // Rows are copied from the file into the main database after the destination tables
-            // are cleared; the clear happens before reading, so a failed read leaves them empty.
+            // are cleared; the file is read first, so a failed read leaves them as they were.
             values = new List<List<object>>();
             List<string> uuids;
 

@@ -116,8 +116,7 @@ namespace SYNOLOR.views
                 // and allows only a count of 0.
                 l.count = "0";
             }
-            // Only the upper bound is checked; a negative number passes here and is saved as is.
-            if (Convert.ToInt32(count.Text) > Convert.ToInt32(l.count))
+            if (Convert.ToInt32(count.Text) < 0 || Convert.ToInt32(count.Text) > Convert.ToInt32(l.count))
             {
                 MsgUtils.showMyInfo("提名得票数应该在0-" + l.count + "之间", MsgUtils.INFO);
                 return;
@@ -170,8 +169,8 @@ namespace SYNOLOR.views
         }
 
         /// <summary>
-        /// Any non-integer, including an empty box or a value too large for Int32
-        /// (OverflowException is not caught and escapes), is reset to "0" when focus leaves.
+        /// Any non-integer, including an empty box or a value too large for Int32, is reset to "0"
+        /// when focus leaves.
         /// </summary>
         private void Count_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -179,15 +178,15 @@ namespace SYNOLOR.views
             {
                 Convert.ToInt32(count.Text);
             }
-            catch(FormatException)
+            catch(Exception)
             {
                 count.Text = "0";
             }
         }
 
         /// <summary>
-        /// Runs on every key release, so clearing the box or typing a sign on its own turns it into
-        /// "0" at once.
+        /// Runs on every key release, so clearing the box, typing a sign on its own or a value too
+        /// large for Int32 turns it into "0" at once.
         /// </summary>
         private void Count_KeyUp(object sender, KeyEventArgs e)
         {
@@ -195,7 +194,7 @@ namespace SYNOLOR.views
             {
                 Convert.ToInt32(count.Text);
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 count.Text = "0";
             }
@@ -223,7 +222,7 @@ namespace SYNOLOR.views
             {
                 l.count = "0";
             }
-            if (Convert.ToInt32(count.Text) > Convert.ToInt32(l.count))
+            if (Convert.ToInt32(count.Text) < 0 || Convert.ToInt32(count.Text) > Convert.ToInt32(l.count))
             {
                 MsgUtils.showMyInfo("提名得票数应该在0-" + l.count + "之间", MsgUtils.INFO);
                 return;

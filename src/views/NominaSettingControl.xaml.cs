@@ -46,9 +46,11 @@ namespace SYNOLOR.views
             {
                 qudao.SelectedValue = lxbmlbid;
             }
-            // Called directly: with no channel selected, SelectedValue is null and change()
-            // throws.
-            change();
+            // With no channel selected, SelectedValue is null and change() is not called.
+            if (qudao.SelectedValue != null)
+            {
+                change();
+            }
             // change() picks the first department; the stored one is shown instead.
             buwei.SelectedValue = Sql.getLXBMID(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
 

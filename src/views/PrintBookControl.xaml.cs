@@ -74,6 +74,7 @@ namespace SYNOLOR.views
             var e2 = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
             e2.RoutedEvent = UIElement.MouseWheelEvent;
             e2.Source = sender;
+            e.Handled = true;
             list.RaiseEvent(e2);
         }
 
@@ -109,7 +110,7 @@ namespace SYNOLOR.views
 
         /// <summary>
         /// Each mouse-up on a row toggles that candidate's selection, so clicking the same row
-        /// twice deselects it.
+        /// twice deselects it. The row stays highlighted after the rebind, for the print button.
         /// </summary>
         private void List_MouseUp(object sender, MouseButtonEventArgs e)
         {
@@ -119,6 +120,7 @@ namespace SYNOLOR.views
                 c.isSelected = !c.isSelected;
                 this.list.ItemsSource = null;
                 this.list.ItemsSource = bindingData;
+                this.list.SelectedItem = c;
             }
         }
 
@@ -251,6 +253,7 @@ namespace SYNOLOR.views
                 return;
             }
             var uuids = selected.Select(t => { return "'" + t.UUID + "'"; }).Distinct().ToList();
+            System.Data.OleDb.OleDbConnection conncopy = null;
             try
             {
                 // The timestamp in the temporary name keeps each save apart from earlier copies
@@ -262,7 +265,7 @@ namespace SYNOLOR.views
                 }
                 System.IO.File.Copy(AppDomain.CurrentDomain.BaseDirectory + "/" + Properties.Resources.databasename + ".mdb", myFile.FullName, true);
 
-                var conncopy = DBUTils.customCon(myFile.FullName);
+                conncopy = DBUTils.customCon(myFile.FullName);
                 // Constraints are dropped first so the table drops and row deletions that follow
                 // are not blocked by relationships.
                 var star = Sql.getConstraint(conncopy.CreateCommand());
@@ -281,7 +284,7 @@ namespace SYNOLOR.views
                     Sql.deleteData(conncopy.CreateCommand(), StringUtils.tables[i], uuids);
                 }
                 // The connection must be closed before the file is copied or deleted, or Access
-                // may still hold a lock on it.
+                // may still hold a lock on it; on an exception the catch closes it.
                 conncopy.Close();
                 Microsoft.Win32.SaveFileDialog bcq = new Microsoft.Win32.SaveFileDialog();
                 bcq.Filter = "access文件(*.mdb)|*.mdb";
@@ -303,6 +306,10 @@ namespace SYNOLOR.views
             }
             catch (Exception)
             {
+                if (conncopy != null)
+                {
+                    conncopy.Close();
+                }
                 MsgUtils.showMyInfo("数据存盘失败", MsgUtils.ERROR);
             }
 

@@ -43,6 +43,7 @@ namespace SYNOLOR.views
             var e2 = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
             e2.RoutedEvent = UIElement.MouseWheelEvent;
             e2.Source = sender;
+            e.Handled = true;
             list.RaiseEvent(e2);
         }
         //获取数据库数据

@@ -496,8 +496,7 @@ namespace SYNOLOR.views
                         break;
                     }
                 }
-                // Incomplete rows in this list are reported under the label "主要经历", the same label
-                // used for the list above.
+                // Incomplete rows in this list are reported under the label "主要兼职".
                 dt = Sql.getCandidateJianzhiList(DBUTils.getCon().CreateCommand(), IDS[q]);
                 for (int cind = 0; cind < dt.Rows.Count; cind++)
                 {
@@ -510,7 +509,7 @@ namespace SYNOLOR.views
                         re.Append(name);
                         re.Append("  ");
                         re.Append("信息未填写完整  ");
-                        re.Append("主要经历");
+                        re.Append("主要兼职");
                         re.AppendLine();
                         break;
                     }

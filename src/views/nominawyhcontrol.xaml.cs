@@ -96,21 +96,29 @@ namespace SYNOLOR.views
                 {
                     // Committees removed from lxWyyLists have to be deleted from the database
                     // first. Every remaining id is passed to a delete-where-not-in call, and rows
-                    // without an id are still new. If the list has no ids at all the call is
-                    // skipped, so nothing is deleted in this branch.
+                    // without an id are still new. If the list has no ids at all, every saved
+                    // committee was removed, so the whole table is cleared.
                     List<string> ids =
                         lxWyyLists.FindAll(t => t.id != "" && t.id != null).Select(t => t.id).Distinct().ToList();
                     if (ids.Count != 0)
                     {
                         Sql.deleteLXWYHBYNOTIDS(DBUTils.getCon().CreateCommand(), ids);
                     }
+                    else
+                    {
+                        Sql.clearLXWYH(DBUTils.getCon().CreateCommand());
+                    }
                     // Members are kept or dropped by the committee UUID, not by the committee ID.
-                    // A committee inserted in this same pass has no uuid in the list yet, so its
-                    // members are untouched here.
+                    // A committee inserted in this same pass has no uuid in the list yet and no
+                    // members yet. With no uuid left, all members are cleared.
                     ids = lxWyyLists.FindAll(t => t.uuid != null && t.uuid != "").Select(t => "'" + t.uuid + "'").Distinct().ToList();
                     if (ids.Count != 0)
                     {
                         Sql.deleteLXWYHMemberByNOTUUIDS(DBUTils.getCon().CreateCommand(), ids);
+                    }
+                    else
+                    {
+                        Sql.clearLXWYHMember(DBUTils.getCon().CreateCommand());
                     }
                     // The position in the list becomes the stored order number: xh = i + 1.
                     // Deleting the second of three committees therefore renumbers the third to 2
@@ -293,11 +301,12 @@ namespace SYNOLOR.views
             }
             LxWyyList lx = list.SelectedItem as LxWyyList;
             // An unsaved committee has no id, so there are no members to load. lxId is blanked and
-            // the member grid is emptied instead. The form keeps its previous xuhao, so Save
-            // afterwards still targets the previously loaded committee.
+            // the member list and grid are emptied instead. The form keeps its previous xuhao, so
+            // Save afterwards still targets the previously loaded committee.
             if (lx.id == "" || lx.id == null)
             {
                 lxId = "";
+                lxWyyMemberLists = new List<LxWyyMemberList>();
                 members.ItemsSource = null;
                 return;
             }
@@ -340,9 +349,8 @@ namespace SYNOLOR.views
         }
 
         /// <summary>
-        /// A non-integer count is reset to "0" as soon as it is typed or focus leaves. Only
-        /// FormatException is caught, so an integer too large for Int32 throws OverflowException
-        /// out of the handler.
+        /// A non-integer count, or one too large for Int32, is reset to "0" as soon as it is typed
+        /// or focus leaves.
         /// </summary>
         private void Count_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -350,7 +358,7 @@ namespace SYNOLOR.views
             {
                 Convert.ToInt32(count.Text);
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 count.Text = "0";
             }
@@ -362,7 +370,7 @@ namespace SYNOLOR.views
             {
                 Convert.ToInt32(count.Text);
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 count.Text = "0";
             }
@@ -413,7 +421,7 @@ namespace SYNOLOR.views
 
         private void Savem_Click(object sender, RoutedEventArgs e)
         {
-            if (list.SelectedItem == null)
+            if (list.SelectedItem == null || string.IsNullOrEmpty((list.SelectedItem as LxWyyList).id))
             {
                 MsgUtils.showMyInfo("请先选择有效的委员会", MsgUtils.INFO);
                 return;
