@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -387,14 +388,17 @@ namespace SYNOLOR.views
             // false.
             string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
             //先删除，后添加
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
             try
             {
                 LxWyyList lx = list.SelectedItem as LxWyyList;
 
                 // The members of the selected committee are replaced wholesale: all are deleted,
-                // then re-inserted in list order with order number i + 1. A failure partway
-                // through leaves only the rows already inserted, which getMembers then shows.
-                Sql.deleteLXWYHMember(DBUTils.getCon().CreateCommand(), lx.id);
+                // then re-inserted in list order with order number i + 1, in one transaction, so
+                // a failure partway through leaves the stored members as they were.
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand();
+                cmd.Transaction = tran;
+                Sql.deleteLXWYHMember(cmd, lx.id);
                 //添加
                 for (int i = 0; i < lxWyyMemberLists.Count; i++)
                 {
@@ -409,12 +413,16 @@ namespace SYNOLOR.views
                     dicS.Add("h", lxWyyMemberLists[i].zcId);
                     dicS.Add("i", lxWyyMemberLists[i].zc);
                     dicS.Add("j", lxWyyMemberLists[i].zw);
-                    Sql.insertLXWYHMember(DBUTils.getCon().CreateCommand(), dicS);
+                    cmd = DBUTils.getCon().CreateCommand();
+                    cmd.Transaction = tran;
+                    Sql.insertLXWYHMember(cmd, dicS);
                 }
+                tran.Commit();
                 return true;
             }
             catch (Exception)
             {
+                tran.Rollback();
                 return false;
             }
         }
