@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -96,21 +97,29 @@ namespace SYNOLOR.views
                 {
                     // Committees removed from lxWyyLists have to be deleted from the database
                     // first. Every remaining id is passed to a delete-where-not-in call, and rows
-                    // without an id are still new. If the list has no ids at all the call is
-                    // skipped, so nothing is deleted in this branch.
+                    // without an id are still new. If the list has no ids at all, every saved
+                    // committee was removed, so the whole table is cleared.
                     List<string> ids =
                         lxWyyLists.FindAll(t => t.id != "" && t.id != null).Select(t => t.id).Distinct().ToList();
                     if (ids.Count != 0)
                     {
                         Sql.deleteLXWYHBYNOTIDS(DBUTils.getCon().CreateCommand(), ids);
                     }
+                    else
+                    {
+                        Sql.clearLXWYH(DBUTils.getCon().CreateCommand());
+                    }
                     // Members are kept or dropped by the committee UUID, not by the committee ID.
-                    // A committee inserted in this same pass has no uuid in the list yet, so its
-                    // members are untouched here.
+                    // A committee inserted in this same pass has no uuid in the list yet and no
+                    // members yet. With no uuid left, all members are cleared.
                     ids = lxWyyLists.FindAll(t => t.uuid != null && t.uuid != "").Select(t => "'" + t.uuid + "'").Distinct().ToList();
                     if (ids.Count != 0)
                     {
                         Sql.deleteLXWYHMemberByNOTUUIDS(DBUTils.getCon().CreateCommand(), ids);
+                    }
+                    else
+                    {
+                        Sql.clearLXWYHMember(DBUTils.getCon().CreateCommand());
                     }
                     // The position in the list becomes the stored order number: xh = i + 1.
                     // Deleting the second of three committees therefore renumbers the third to 2
@@ -293,11 +302,12 @@ namespace SYNOLOR.views
             }
             LxWyyList lx = list.SelectedItem as LxWyyList;
             // An unsaved committee has no id, so there are no members to load. lxId is blanked and
-            // the member grid is emptied instead. The form keeps its previous xuhao, so Save
-            // afterwards still targets the previously loaded committee.
+            // the member list and grid are emptied instead. The form keeps its previous xuhao, so
+            // Save afterwards still targets the previously loaded committee.
             if (lx.id == "" || lx.id == null)
             {
                 lxId = "";
+                lxWyyMemberLists = new List<LxWyyMemberList>();
                 members.ItemsSource = null;
                 return;
             }
@@ -340,9 +350,8 @@ namespace SYNOLOR.views
         }
 
         /// <summary>
-        /// A non-integer count is reset to "0" as soon as it is typed or focus leaves. Only
-        /// FormatException is caught, so an integer too large for Int32 throws OverflowException
-        /// out of the handler.
+        /// A non-integer count, or one too large for Int32, is reset to "0" as soon as it is typed
+        /// or focus leaves.
         /// </summary>
         private void Count_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -350,7 +359,7 @@ namespace SYNOLOR.views
             {
                 Convert.ToInt32(count.Text);
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 count.Text = "0";
             }
@@ -362,7 +371,7 @@ namespace SYNOLOR.views
             {
                 Convert.ToInt32(count.Text);
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 count.Text = "0";
             }
@@ -379,14 +388,17 @@ namespace SYNOLOR.views
             // false.
             string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
             //先删除，后添加
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
             try
             {
                 LxWyyList lx = list.SelectedItem as LxWyyList;
 
                 // The members of the selected committee are replaced wholesale: all are deleted,
-                // then re-inserted in list order with order number i + 1. A failure partway
-                // through leaves only the rows already inserted, which getMembers then shows.
-                Sql.deleteLXWYHMember(DBUTils.getCon().CreateCommand(), lx.id);
+                // then re-inserted in list order with order number i + 1, in one transaction, so
+                // a failure partway through leaves the stored members as they were.
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand();
+                cmd.Transaction = tran;
+                Sql.deleteLXWYHMember(cmd, lx.id);
                 //添加
                 for (int i = 0; i < lxWyyMemberLists.Count; i++)
                 {
@@ -401,19 +413,23 @@ namespace SYNOLOR.views
                     dicS.Add("h", lxWyyMemberLists[i].zcId);
                     dicS.Add("i", lxWyyMemberLists[i].zc);
                     dicS.Add("j", lxWyyMemberLists[i].zw);
-                    Sql.insertLXWYHMember(DBUTils.getCon().CreateCommand(), dicS);
+                    cmd = DBUTils.getCon().CreateCommand();
+                    cmd.Transaction = tran;
+                    Sql.insertLXWYHMember(cmd, dicS);
                 }
+                tran.Commit();
                 return true;
             }
             catch (Exception)
             {
+                tran.Rollback();
                 return false;
             }
         }
 
         private void Savem_Click(object sender, RoutedEventArgs e)
         {
-            if (list.SelectedItem == null)
+            if (list.SelectedItem == null || string.IsNullOrEmpty((list.SelectedItem as LxWyyList).id))
             {
                 MsgUtils.showMyInfo("请先选择有效的委员会", MsgUtils.INFO);
                 return;
