@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -196,6 +197,8 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = awardLists;
             clear();
+            // Nothing was stored here, so flag9 stays shown after clear() hides it.
+            candidateListControl.flag9.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -334,16 +337,29 @@ namespace SYNOLOR.views.candidate
 
         /// <summary>
         /// Replaces all of the candidate's stored awards. They are deleted first, then re-inserted
-        /// in list order with position i+1. If an insert fails, it returns false and the rows
-        /// already inserted stay.
+        /// in list order with position i+1, all in one transaction. If any step fails, it is
+        /// rolled back, the stored awards stay as they were and false is returned.
         /// </summary>
         private bool saveData()
         {
             // The disable is undone by enableTrue in saveFinal, which runs after either outcome.
             util.MsgUtils.enableFalse();
-            Sql.deleteCandidateAward(DBUTils.getCon().CreateCommand(), this.id);
+            OleDbTransaction tran = null;
+            object year;
+            try
+            {
+                tran = DBUTils.getCon().BeginTransaction();
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateAward(cmd, this.id);
 
-            object year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0];
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                year = Sql.getYear(cmd).Rows[0][0];
+            }
+            catch (Exception)
+            {
+                tran?.Rollback();
+                return false;
+            }
 
             for (int i = 0; i < awardLists.Count; i++) {
                 Dictionary<String, String> awardInsert = new Dictionary<string, string>();
@@ -363,13 +379,16 @@ namespace SYNOLOR.views.candidate
                 awardInsert.Add("m", awardLists[i].other);
                 try
                 {
-                    Sql.insertCandidateAward(DBUTils.getCon().CreateCommand(), awardInsert);
+                    OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateAward(cmd, awardInsert);
                 }
                 catch (Exception e)
                 {
+                    tran.Rollback();
                     return false;
                 }
             }
+            tran.Commit();
             return true;
         }
 
@@ -385,6 +404,8 @@ namespace SYNOLOR.views.candidate
                 util.MsgUtils.showMyInfo("操作成功", util.MsgUtils.SUCCESS);
             }
             else {
+                // Nothing was stored, so the list still differs from the database.
+                candidateListControl.flag9.Visibility = Visibility.Visible;
                 util.MsgUtils.showMyInfo("操作失败", util.MsgUtils.ERROR);
             }
             util.MsgUtils.enableTrue();
@@ -456,8 +477,9 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            saveFinal();
+            // The form is cleared first, so flag9 is left as saveFinal sets it.
             clear();
+            saveFinal();
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -151,6 +152,12 @@ namespace SYNOLOR.views.candidate
         /// <param name="e"></param>
         private void Temp_Click(Object sender, RoutedEventArgs e)
         {
+            // Year and title are required, as in Save_Click.
+            if (this.years.Text == "" || this.name.Text == "")
+            {
+                util.MsgUtils.showMyInfo("请将必填项填写完整", util.MsgUtils.INFO);
+                return;
+            }
             // Rankings over ten characters are rejected. Save_Click enforces the same limit.
             if (this.paiming.Text.Length > 10)
             {
@@ -202,8 +209,9 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = essayLists;
             // This handler only changes the in-memory list and never calls saveFinal, so nothing
-            // is written to the database here.
+            // is written to the database here and the marker stays shown after clear() hides it.
             clear();
+            this.control.flag11.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -373,11 +381,26 @@ namespace SYNOLOR.views.candidate
         {
             //禁用确认提示框
             util.MsgUtils.enableFalse();
-            //根据候选人ID先删除该候选人的论文专著信息
-            Sql.deleteCandidateEssay(DBUTils.getCon().CreateCommand(), this.id);
-            // The value returned by Sql.getYear is stored on every row as key "a", separately from
-            // each entry's own year.
-            String year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
+            // The delete and the inserts run in one transaction, so a failure leaves the stored
+            // rows as they were.
+            OleDbTransaction tran = null;
+            String year;
+            try
+            {
+                tran = DBUTils.getCon().BeginTransaction();
+                //根据候选人ID先删除该候选人的论文专著信息
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateEssay(cmd, this.id);
+                // The value returned by Sql.getYear is stored on every row as key "a", separately
+                // from each entry's own year.
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                year = Sql.getYear(cmd).Rows[0][0].ToString();
+            }
+            catch (Exception)
+            {
+                tran?.Rollback();
+                return false;
+            }
             for (int i = 0; i < this.essayLists.Count; i++)
             {
                 Dictionary<string, string> map = new Dictionary<string, string>();
@@ -398,15 +421,17 @@ namespace SYNOLOR.views.candidate
                 map.Add("m", this.essayLists[i].gongxian);
                 try
                 {
-                    Sql.insertCandidateEssay(DBUTils.getCon().CreateCommand(), map);
+                    OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateEssay(cmd, map);
                 }
                 catch (Exception ex)
                 {
-                    // The existing rows were already deleted above, so a failure part-way leaves
-                    // only the rows inserted before it. Nothing is rolled back here.
+                    // Rolling back restores the rows deleted above and drops those inserted so far.
+                    tran.Rollback();
                     return false;
                 }
             }
+            tran.Commit();
             return true;
         }
 
@@ -426,6 +451,8 @@ namespace SYNOLOR.views.candidate
             }
             else
             {
+                // Nothing was stored, so the list still differs from the database.
+                this.control.flag11.Visibility = Visibility.Visible;
                 util.MsgUtils.showMyInfo("操作失败", util.MsgUtils.ERROR);
             }
             //开启确认框弹窗
@@ -488,10 +515,10 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            // Saves the whole list. clear() runs afterwards, so it updates the input-enable state
-            // using the count reloaded from the database.
-            saveFinal();
+            // The form is cleared first, so flag11 is left as saveFinal sets it. After a
+            // successful save the reload sets the input-enable state from the stored count.
             clear();
+            saveFinal();
         }
 
         /// <summary>

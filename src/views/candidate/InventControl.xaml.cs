@@ -3,6 +3,7 @@ using SYNOLOR.util;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -187,6 +188,8 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = inventLists;
             this.clear();
+            // Nothing was stored here, so the marker stays shown after clear() hides it.
+            candidateListControl.flag10.Visibility = Visibility.Visible;
         }
 
         /*清空录入信息*/
@@ -318,16 +321,30 @@ namespace SYNOLOR.views.candidate
 
         /// <summary>
         /// The candidate's rows are replaced, not updated. All existing rows are deleted, then the
-        /// list is inserted in its current order with positions i+1. If an insert fails, the rows
-        /// inserted before it stay and false is returned. The control disabled here is re-enabled
-        /// only by saveFinal, so call this through saveFinal.
+        /// list is inserted in its current order with positions i+1, in one transaction. If any
+        /// step fails, it is rolled back, the stored rows stay as they were and false is returned.
+        /// The control disabled here is re-enabled only by saveFinal, so call this through
+        /// saveFinal.
         /// </summary>
         private bool saveData()
         {
             MsgUtils.enableFalse();
-            Sql.deleteCandidateInvent(DBUTils.getCon().CreateCommand(), id);
-            // Every row is tagged with the same value, read from the first cell of getYear.
-            string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
+            OleDbTransaction tran = null;
+            string year;
+            try
+            {
+                tran = DBUTils.getCon().BeginTransaction();
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateInvent(cmd, id);
+                // Every row is tagged with the same value, read from the first cell of getYear.
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                year = Sql.getYear(cmd).Rows[0][0].ToString();
+            }
+            catch (Exception)
+            {
+                tran?.Rollback();
+                return false;
+            }
             for (int i = 0; i < inventLists.Count; i++)
             {
                 Dictionary<string, string> dic = new Dictionary<string, string>();
@@ -348,12 +365,15 @@ namespace SYNOLOR.views.candidate
                 dic.Add("m", inventLists[i].gongxian);
                 try
                 {
-                    Sql.insertCandidateInvent(DBUTils.getCon().CreateCommand(), dic);
+                    OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateInvent(cmd, dic);
                 }catch(Exception)
                 {
+                    tran.Rollback();
                     return false;
                 }
             }
+            tran.Commit();
             return true;
         }
 
@@ -369,6 +389,8 @@ namespace SYNOLOR.views.candidate
             }
             else
             {
+                // Nothing was stored, so the list still differs from the database.
+                candidateListControl.flag10.Visibility = Visibility.Visible;
                 MsgUtils.showMyInfo("操作失败", MsgUtils.ERROR);
             }
             // This runs after both success and failure, pairing with enableFalse in saveData.
@@ -434,8 +456,9 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            saveFinal();
+            // The form is cleared first, so the marker is left as saveFinal sets it.
             this.clear();
+            saveFinal();
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)

@@ -11,6 +11,7 @@ using SYNOLOR.util;
 using SYNOLOR.entity;
 using System.Data.SqlClient;
 using System.Data;
+using System.Data.OleDb;
 
 namespace SYNOLOR.views.candidate
 {
@@ -104,6 +105,8 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = jianzhiLists;
             clear();
+            // Nothing was stored here, so flag6 stays shown after clear() hides it.
+            candidateListControl.flag6.Visibility = System.Windows.Visibility.Visible;
         }
 
         private void clear()
@@ -234,11 +237,24 @@ namespace SYNOLOR.views.candidate
             // through saveFinal.
             MsgUtils.enableFalse();
             // The whole list is replaced: all stored rows are deleted, then the entries are
-            // re-inserted in list order. The stored position is i + 1, so it follows the current
-            // order rather than each entry's xuhao.
-            Sql.deleteCandidateJianzhi(DBUTils.getCon().CreateCommand(), id);
-            //获取年
-            String year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
+            // re-inserted in list order, in one transaction. The stored position is i + 1, so it
+            // follows the current order rather than each entry's xuhao.
+            OleDbTransaction tran = null;
+            String year;
+            try
+            {
+                tran = DBUTils.getCon().BeginTransaction();
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateJianzhi(cmd, id);
+                //获取年
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                year = Sql.getYear(cmd).Rows[0][0].ToString();
+            }
+            catch (Exception)
+            {
+                tran?.Rollback();
+                return false;
+            }
             for (int i = 0; i < jianzhiLists.Count; i++)
             {
                 Dictionary<string, string> dic = new Dictionary<string, string>();
@@ -252,14 +268,18 @@ namespace SYNOLOR.views.candidate
                 dic.Add("h", jianzhiLists[i].zw);
                 try
                 {
-                    Sql.insertCandidateJianzhi(DBUTils.getCon().CreateCommand(), dic);
+                    OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateJianzhi(cmd, dic);
                 }
                 catch (Exception)
                 {
-                    // Stops at the first failed insert, so later entries are not inserted.
+                    // Stops at the first failed insert and rolls back, so the stored rows stay as
+                    // they were.
+                    tran.Rollback();
                     return false;
                 }
             }
+            tran.Commit();
             return true;
         }
 
@@ -275,6 +295,8 @@ namespace SYNOLOR.views.candidate
             }
             else
             {
+                // Nothing was stored, so the list still differs from the database.
+                candidateListControl.flag6.Visibility = System.Windows.Visibility.Visible;
                 MsgUtils.showMyInfo("操作失败", MsgUtils.ERROR);
             }
             MsgUtils.enableTrue();
@@ -336,9 +358,10 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            saveFinal();
-            // Runs whether or not the save succeeded, so the form is emptied in both cases.
+            // Runs before the save, so the form is emptied in both cases and flag6 is left as
+            // saveFinal sets it.
             clear();
+            saveFinal();
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SYNOLOR.util;
 using System.Data;
+using System.Data.OleDb;
 
 namespace SYNOLOR.views.candidate
 {
@@ -115,21 +116,30 @@ namespace SYNOLOR.views.candidate
             dic.Add("i", f9);
             dic.Add("j", f10);
             dic.Add("k", f11);
-            // The year comes from the database, not the local clock.
-            dic.Add("l", Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString());
             dic.Add("m", id);
             dic.Add("n", uuid);
 
+            OleDbTransaction tran = null;
             try
             {
+                // The year comes from the database, not the local clock. A failed lookup ends in
+                // the failure message, which re-enables input.
+                dic.Add("l", Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString());
                 // The save replaces rather than updates. It removes the row loaded at startup and
-                // any remaining rows for this candidate, then inserts one fresh row.
+                // any remaining rows for this candidate, then inserts one fresh row, all in one
+                // transaction, so a failed insert leaves the stored row as it was.
+                tran = DBUTils.getCon().BeginTransaction();
+                OleDbCommand cmd;
                 if (lxID != "")
                 {
-                    Sql.deleteCandidateLXFS(DBUTils.getCon().CreateCommand(), lxID);
+                    cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.deleteCandidateLXFS(cmd, lxID);
                 }
-                Sql.deleteCandidateLXFSByUser(DBUTils.getCon().CreateCommand(), id);
-                Sql.insertCandidateLXFS(DBUTils.getCon().CreateCommand(), dic);
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateLXFSByUser(cmd, id);
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.insertCandidateLXFS(cmd, dic);
+                tran.Commit();
                 // flag1 is cleared only on success, so after a failed save the unsaved marker
                 // stays visible.
                 candidateListControl.flag1.Visibility = Visibility.Hidden;
@@ -137,6 +147,7 @@ namespace SYNOLOR.views.candidate
             }
             catch(Exception)
             {
+                tran?.Rollback();
                 MsgUtils.showMyInfo("联系方式保存失败", MsgUtils.ERROR);
             }
             MsgUtils.enableTrue();
