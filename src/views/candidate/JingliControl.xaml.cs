@@ -3,6 +3,7 @@ using SYNOLOR.util;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -196,7 +197,7 @@ namespace SYNOLOR.views.candidate
             jingliList.xuhao = jingliLists.Count + 1;
             jingliList.start = this.start.Text;
             jingliList.end = this.end.Text;
-            jingliList.country = this.country.SelectedValue.ToString();
+            jingliList.country = this.country.SelectedValue == null ? "" : this.country.SelectedValue.ToString();
             jingliList.dw = this.dw.Text;
             jingliList.kygz = this.kygz.Text;
             jingliList.xzzw = this.xzzw.Text;
@@ -244,6 +245,7 @@ namespace SYNOLOR.views.candidate
 
         private void clear()
         {
+            Visibility flag = this.candidateListControl.flag5.Visibility;
             this.jszc.SelectedIndex = -1;
             this.jszc.Text = "";
             this.country.SelectedIndex = -1;
@@ -257,7 +259,9 @@ namespace SYNOLOR.views.candidate
             this.kygz.Text = "";
             // Back to add mode, so the next save appends instead of replacing.
             xuhao = -1;
-            this.candidateListControl.flag5.Visibility = Visibility.Hidden;
+            // Emptying the fields above shows flag5; it is put back as it was, so clearing the
+            // form alone neither shows nor hides it.
+            this.candidateListControl.flag5.Visibility = flag;
             if (jingliLists.Count >= 10)
             {
                 input.IsEnabled = false;
@@ -297,40 +301,46 @@ namespace SYNOLOR.views.candidate
 
         /// <summary>
         /// Replaces every stored entry of this candidate: deletes them all, then inserts the list
-        /// in order. Row position d is i+1, not the entry's xuhao. Must be called through
+        /// in order, in one transaction that is rolled back if any step fails, so the stored
+        /// entries stay. Row position d is i+1, not the entry's xuhao. Must be called through
         /// saveFinal, which calls MsgUtils.enableTrue after MsgUtils.enableFalse here.
         /// </summary>
         private bool saveData()
         {
             MsgUtils.enableFalse();
-            Sql.deleteCandidateJingli(DBUTils.getCon().CreateCommand(), id);
-            string YEAR = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
-
-            for (int i = 0; i < jingliLists.Count; i++)
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
+            try
             {
-                Dictionary<string, string> d = new Dictionary<string, string>();
-                d.Add("a", YEAR);
-                d.Add("b", id);
-                d.Add("c", uuid);
-                d.Add("d", (i + 1) + "");
-                d.Add("e", jingliLists[i].start);
-                d.Add("f", jingliLists[i].end);
-                d.Add("g", jingliLists[i].country);
-                d.Add("h", jingliLists[i].dw);
-                d.Add("i", jingliLists[i].xzzw);
-                d.Add("j", jingliLists[i].jszw);
-                d.Add("k", jingliLists[i].jszcId);
-                d.Add("l", jingliLists[i].jszcMc);
-                d.Add("m", jingliLists[i].kygz);
-                try
-                {
-                    Sql.insertCandidateJingli(DBUTils.getCon().CreateCommand(), d);
-                }
-                catch (Exception)
-                {
-                    return false;
-                }
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateJingli(cmd, id);
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                string YEAR = Sql.getYear(cmd).Rows[0][0].ToString();
 
+                for (int i = 0; i < jingliLists.Count; i++)
+                {
+                    Dictionary<string, string> d = new Dictionary<string, string>();
+                    d.Add("a", YEAR);
+                    d.Add("b", id);
+                    d.Add("c", uuid);
+                    d.Add("d", (i + 1) + "");
+                    d.Add("e", jingliLists[i].start);
+                    d.Add("f", jingliLists[i].end);
+                    d.Add("g", jingliLists[i].country);
+                    d.Add("h", jingliLists[i].dw);
+                    d.Add("i", jingliLists[i].xzzw);
+                    d.Add("j", jingliLists[i].jszw);
+                    d.Add("k", jingliLists[i].jszcId);
+                    d.Add("l", jingliLists[i].jszcMc);
+                    d.Add("m", jingliLists[i].kygz);
+                    cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateJingli(cmd, d);
+                }
+                tran.Commit();
+            }
+            catch (Exception)
+            {
+                tran.Rollback();
+                return false;
             }
 
             return true;
@@ -387,13 +397,13 @@ namespace SYNOLOR.views.candidate
                 MsgUtils.showMyInfo("请选择要下移的项", MsgUtils.INFO);
                 return;
             }
-            this.candidateListControl.flag5.Visibility = Visibility.Visible;
             JingliList jingliList = (JingliList)this.list.SelectedItem;
             if (jingliList.xuhao == jingliLists.Count)
             {
                 MsgUtils.showMyInfo("该项为最后一项，不能下移", MsgUtils.INFO);
                 return;
             }
+            this.candidateListControl.flag5.Visibility = Visibility.Visible;
             clear();
             // Swaps with the next entry. Example: a selected entry with xuhao 2 at index 1 moves
             // to index 2 and gets 3; the entry that was at index 2 gets 2.
@@ -509,7 +519,8 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            // Saves before clear(), because clear() hides flag5 and resets xuhao.
+            // Saves before clear(), so clear() sees the reloaded list. saveFinal hides flag5 only
+            // when the save succeeds, and clear() keeps it as it is.
             this.saveFinal();
             this.clear();
         }
@@ -517,6 +528,7 @@ namespace SYNOLOR.views.candidate
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
             clear();
+            this.candidateListControl.flag5.Visibility = Visibility.Hidden;
         }
 
         private void SelectedDateChanged(object sender, SelectionChangedEventArgs e)

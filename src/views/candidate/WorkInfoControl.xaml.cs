@@ -3,6 +3,7 @@ using SYNOLOR.util;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -369,6 +370,8 @@ namespace SYNOLOR.views.candidate
             this.ssbm.ItemsSource = this.list;
             this.ssbm.SelectedValuePath = "ID";
             this.ssbm.DisplayMemberPath = "名称";
+            // Removed first so that the handler stays subscribed once, however often this runs.
+            this.ssbm.SelectionChanged -= Ssbm_SelectionChanged;
             this.ssbm.SelectionChanged += Ssbm_SelectionChanged;
         }
 
@@ -494,8 +497,6 @@ namespace SYNOLOR.views.candidate
             // success path and the failure path.
             MsgUtils.enableFalse();
             Dictionary<String, Object> keyValuePairs = new Dictionary<String, Object>();
-            // Key "a" is the first cell returned by Sql.getYear, read fresh on every save.
-            keyValuePairs.Add("a", Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString());
             keyValuePairs.Add("b", this.id);
             keyValuePairs.Add("c", this.uuid);
             keyValuePairs.Add("d", this.qc.Text);
@@ -524,19 +525,27 @@ namespace SYNOLOR.views.candidate
             keyValuePairs.Add("t", this.qylb.Text);
             keyValuePairs.Add("u", this.yy.Text);
             keyValuePairs.Add("v", this.zggb.Text);
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
             try
             {
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                // Key "a" is the first cell returned by Sql.getYear, read fresh on every save.
+                keyValuePairs.Add("a", Sql.getYear(cmd).Rows[0][0].ToString());
                 // The existing record for this id is deleted before the insert, so each candidate
-                // keeps at most one work row. Any exception in either call shows the failure
-                // message.
-                Sql.deleteCandidateWorkByUser(DBUTils.getCon().CreateCommand(), this.id);
-                Sql.insertCandidateWork(DBUTils.getCon().CreateCommand(), keyValuePairs);
+                // keeps at most one work row. Both run in one transaction; any exception in the
+                // three calls rolls it back, keeping the stored row, and shows the failure message.
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateWorkByUser(cmd, this.id);
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.insertCandidateWork(cmd, keyValuePairs);
+                tran.Commit();
                 // The save succeeded, so the changed-marker is hidden.
                 this.candidateListControl.flag2.Visibility = System.Windows.Visibility.Hidden;
                 MsgUtils.showMyInfo("工作信息保存成功", MsgUtils.SUCCESS);
             }
             catch (Exception)
             {
+                tran.Rollback();
                 MsgUtils.showMyInfo("工作信息保存失败", MsgUtils.ERROR);
             }
             MsgUtils.enableTrue();

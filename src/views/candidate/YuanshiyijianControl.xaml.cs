@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -147,8 +148,8 @@ namespace SYNOLOR.views.candidate
                 MsgUtils.showMyInfo("带*的项为必填项", MsgUtils.INFO);
                 return;
             }
-            // Unlike Save_Click, this limit also applies when an existing entry is being edited.
-            if (this.yuanshiyijianLists.Count >= 6)
+            // As in Save_Click, this limit applies only when a new entry is added.
+            if (this.xuhao == -1 && this.yuanshiyijianLists.Count >= 6)
             {
                 MsgUtils.showMyInfo("院士最多只能选择6位", MsgUtils.INFO);
                 return;
@@ -185,6 +186,8 @@ namespace SYNOLOR.views.candidate
             this.list.ItemsSource = this.yuanshiyijianLists;
 
             this.clear();
+            // The staged entry is not stored yet, so flag15 is shown again after clear() hid it.
+            this.candidateListControl.flag15.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -326,32 +329,39 @@ namespace SYNOLOR.views.candidate
         private bool saveData()
         {
             MsgUtils.enableFalse();
-            // Every row for the candidate is deleted and the whole list is written again. An empty
-            // list therefore leaves no rows.
-            Sql.deleteYuanshiyijian(DBUTils.getCon().CreateCommand(), this.id);
-
-            string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
-            for (int i = 0; i < this.yuanshiyijianLists.Count; i++)
+            // Every row for the candidate is deleted and the whole list is written again, in one
+            // transaction that is rolled back if any step fails. An empty list therefore leaves no
+            // rows.
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
+            try
             {
-                Dictionary<string, string> dic = new Dictionary<string, string>();
-                dic.Add("a", year);
-                dic.Add("b", this.id);
-                dic.Add("c", this.uuid);
-                // The stored order comes from the loop index, so it follows list order even if an
-                // xuhao value differs.
-                dic.Add("d", (i + 1).ToString());
-                dic.Add("e", this.yuanshiyijianLists[i].yuanshiId);
-                dic.Add("f", this.yuanshiyijianLists[i].xuebuId);
-                dic.Add("g", this.yuanshiyijianLists[i].yijian);
-                dic.Add("h", this.yuanshiyijianLists[i].name);
-                try
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteYuanshiyijian(cmd, this.id);
+
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                string year = Sql.getYear(cmd).Rows[0][0].ToString();
+                for (int i = 0; i < this.yuanshiyijianLists.Count; i++)
                 {
-                    Sql.insertYuanshiyijian(DBUTils.getCon().CreateCommand(), dic);
+                    Dictionary<string, string> dic = new Dictionary<string, string>();
+                    dic.Add("a", year);
+                    dic.Add("b", this.id);
+                    dic.Add("c", this.uuid);
+                    // The stored order comes from the loop index, so it follows list order even if
+                    // an xuhao value differs.
+                    dic.Add("d", (i + 1).ToString());
+                    dic.Add("e", this.yuanshiyijianLists[i].yuanshiId);
+                    dic.Add("f", this.yuanshiyijianLists[i].xuebuId);
+                    dic.Add("g", this.yuanshiyijianLists[i].yijian);
+                    dic.Add("h", this.yuanshiyijianLists[i].name);
+                    cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertYuanshiyijian(cmd, dic);
                 }
-                catch (Exception)
-                {
-                    return false;
-                }
+                tran.Commit();
+            }
+            catch (Exception)
+            {
+                tran.Rollback();
+                return false;
             }
             return true;
         }

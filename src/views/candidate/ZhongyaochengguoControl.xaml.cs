@@ -3,6 +3,7 @@ using SYNOLOR.util;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -111,13 +112,15 @@ namespace SYNOLOR.views.candidate
         }
         private void clear()
         {
+            Visibility flag = control.flag12.Visibility;
             chengguo.Text = "";
             gongxian.Text = "";
             xuhao = -1;
             name.Text = "";
             // The flag12 indicator on the parent list control is shown on any unsaved change and
-            // hidden after a clear or a successful save.
-            control.flag12.Visibility = System.Windows.Visibility.Collapsed;
+            // hidden after a reset or a successful save. Emptying the boxes above shows it, so it
+            // is put back as it was: clearing the form alone neither shows nor hides it.
+            control.flag12.Visibility = flag;
             if (chengguoLists.Count >= 5)
             {
                 input.IsEnabled = false;
@@ -225,33 +228,38 @@ namespace SYNOLOR.views.candidate
         private bool saveData()
         {
             MsgUtils.enableFalse();
-            // Save deletes every stored row for this candidate and re-inserts the whole list; if
-            // an insert throws, the rows inserted before it stay and the rest are lost until the
-            // next save.
-            Sql.deleteCandidateZhongyaochengguo(DBUTils.getCon().CreateCommand(), id);
-            // Every inserted row carries the first value returned by Sql.getYear; an empty result
-            // throws here.
-            string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
-            for (int i = 0; i < chengguoLists.Count; i++)
+            // Save deletes every stored row for this candidate and re-inserts the whole list in
+            // one transaction; if any step throws, it is rolled back and the stored rows stay.
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
+            try
             {
-                Dictionary<string, string> dt = new Dictionary<string, string>();
-                dt.Add("a", year);
-                dt.Add("b", id);
-                dt.Add("c", uuid);
-                // The stored order number is the list index plus one, not the item's xuhao, so the
-                // database order always follows list order.
-                dt.Add("d", "" + (i + 1));
-                dt.Add("e", chengguoLists[i].chengguo);
-                dt.Add("f", chengguoLists[i].gongxian);
-                dt.Add("g", chengguoLists[i].name);
-                try
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateZhongyaochengguo(cmd, id);
+                // Every inserted row carries the first value returned by Sql.getYear; an empty
+                // result throws here.
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                string year = Sql.getYear(cmd).Rows[0][0].ToString();
+                for (int i = 0; i < chengguoLists.Count; i++)
                 {
-                    Sql.insertCandidateZhongyaochengguo(DBUTils.getCon().CreateCommand(), dt);
+                    Dictionary<string, string> dt = new Dictionary<string, string>();
+                    dt.Add("a", year);
+                    dt.Add("b", id);
+                    dt.Add("c", uuid);
+                    // The stored order number is the list index plus one, not the item's xuhao, so
+                    // the database order always follows list order.
+                    dt.Add("d", "" + (i + 1));
+                    dt.Add("e", chengguoLists[i].chengguo);
+                    dt.Add("f", chengguoLists[i].gongxian);
+                    dt.Add("g", chengguoLists[i].name);
+                    cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateZhongyaochengguo(cmd, dt);
                 }
-                catch (Exception)
-                {
-                    return false;
-                }
+                tran.Commit();
+            }
+            catch (Exception)
+            {
+                tran.Rollback();
+                return false;
             }
             return true;
         }
@@ -329,6 +337,7 @@ namespace SYNOLOR.views.candidate
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
             clear();
+            control.flag12.Visibility = System.Windows.Visibility.Collapsed;
         }
 
         private void Name_TextChanged(object sender, TextChangedEventArgs e)
