@@ -146,7 +146,7 @@ namespace SYNOLOR.views
                 {
                     return;
                 }
-                if (result.password != SYNOLOR.Properties.Resources.qudaoPassword)
+                if (StringUtils.sha256(result.password) != SYNOLOR.Properties.Resources.qudaoPassword)
                 {
                     MsgUtils.showMyInfo("密码错误，保存失败", MsgUtils.ERROR);
                     return;
@@ -174,13 +174,15 @@ namespace SYNOLOR.views
             MsgUtils.enableFalse();
             try
             {
-                // These five updates are separate commands with no transaction. If one fails, the
+                // These seven updates are separate commands with no transaction. If one fails, the
                 // earlier ones stay written.
                 Sql.updateLXBMLBID(DBUTils.getCon().CreateCommand(), vQUDAO);
                 Sql.updateLXBMID(DBUTils.getCon().CreateCommand(), vBUWEI);
                 Sql.updateISTMDW(DBUTils.getCon().CreateCommand(), vISTMDW);
                 Sql.updateTJDWMC(DBUTils.getCon().CreateCommand(), vTUANTIMC);
                 Sql.updateTJDWFZR(DBUTils.getCon().CreateCommand(), vTUANTIFZR);
+                Sql.updateLXDWDept(DBUTils.getCon().CreateCommand(), vBUWEI);
+                Sql.updateLXWYHDept(DBUTils.getCon().CreateCommand(), vBUWEI);
                 MsgUtils.enableTrue();
             }
             catch (Exception ex)
@@ -189,10 +191,6 @@ namespace SYNOLOR.views
                 MsgUtils.enableTrue();
                 return;
             }
-            // Runs only after the settings above were saved, and outside the try, so an error here
-            // is not caught by this method.
-            Sql.updateLXDWDept(DBUTils.getCon().CreateCommand(), vBUWEI);
-            Sql.updateLXWYHDept(DBUTils.getCon().CreateCommand(), vBUWEI);
             if (MsgUtils.showMyConfirm("将信息同步到所有候选人") == MsgUtils.OK)
             {
                 MsgUtils.enableFalse();

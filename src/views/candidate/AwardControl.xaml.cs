@@ -197,15 +197,14 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = awardLists;
             clear();
-            // Nothing was stored here, so flag9 stays shown after clear() hides it.
-            candidateListControl.flag9.Visibility = Visibility.Visible;
         }
 
         /// <summary>
-        /// Resets the form to add mode with level "一等奖", hides flag9, and reapplies the five-award
-        /// limit.
+        /// Resets the form to add mode with level "一等奖", leaves flag9 as it was, and reapplies the
+        /// five-award limit.
         /// </summary>
         private void clear() {
+            Visibility flag = candidateListControl.flag9.Visibility;
             years.Text = "";
             name.Text = "";
             types.Text = "";
@@ -218,7 +217,9 @@ namespace SYNOLOR.views.candidate
 
             xuhao = -1;
 
-            candidateListControl.flag9.Visibility = Visibility.Hidden;
+            // Emptying the fields above shows flag9; it is put back as it was, so clearing the
+            // form alone neither shows nor hides it.
+            candidateListControl.flag9.Visibility = flag;
 
             if (awardLists.Count >= 5)
             {
@@ -477,14 +478,14 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            // The form is cleared first, so flag9 is left as saveFinal sets it.
-            clear();
             saveFinal();
+            clear();
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
             clear();
+            candidateListControl.flag9.Visibility = Visibility.Hidden;
         }
 
         private void TextChanged(object sender, TextChangedEventArgs e)

@@ -209,9 +209,8 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = essayLists;
             // This handler only changes the in-memory list and never calls saveFinal, so nothing
-            // is written to the database here and the marker stays shown after clear() hides it.
+            // is written to the database here.
             clear();
-            this.control.flag11.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -219,6 +218,7 @@ namespace SYNOLOR.views.candidate
         /// </summary>
         private void clear()
         {
+            Visibility flag = this.control.flag11.Visibility;
             this.years.Text = "";
             this.name.Text = "";
             this.kanwu.Text = "";
@@ -230,9 +230,10 @@ namespace SYNOLOR.views.candidate
             this.other.Text = "";
             this.first.Text = "";
             xuhao = -1;
-            // Hides the unsaved-changes marker. Setting the Text properties above has already
-            // raised the change handlers that show it.
-            this.control.flag11.Visibility = Visibility.Collapsed;
+            // Setting the Text properties above has raised the change handlers that show the
+            // unsaved-changes marker; it is put back as it was, so clearing the form alone neither
+            // shows nor hides it.
+            this.control.flag11.Visibility = flag;
             if (essayLists.Count >= 10)
             {
                 input.IsEnabled = false;
@@ -515,10 +516,10 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            // The form is cleared first, so flag11 is left as saveFinal sets it. After a
-            // successful save the reload sets the input-enable state from the stored count.
-            clear();
+            // Saves the whole list. clear() runs afterwards, so it updates the input-enable state
+            // using the count reloaded from the database.
             saveFinal();
+            clear();
         }
 
         /// <summary>
@@ -568,6 +569,7 @@ namespace SYNOLOR.views.candidate
         private void Reset_Click(Object sender, RoutedEventArgs e)
         {
             clear();
+            this.control.flag11.Visibility = Visibility.Collapsed;
         }
 
         /// <summary>

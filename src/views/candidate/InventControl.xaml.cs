@@ -188,13 +188,12 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = inventLists;
             this.clear();
-            // Nothing was stored here, so the marker stays shown after clear() hides it.
-            candidateListControl.flag10.Visibility = Visibility.Visible;
         }
 
         /*清空录入信息*/
         private void clear()
         {
+            Visibility flag = candidateListControl.flag10.Visibility;
             this.years.Text = "";
             this.name.Text = "";
             this.types.SelectedIndex = 0;
@@ -206,8 +205,9 @@ namespace SYNOLOR.views.candidate
             this.other.Text = "";
             // A xuhao of -1 puts the form back into add mode.
             xuhao = -1;
-            // Once the form is cleared it holds no unsaved edits, so the marker is hidden.
-            candidateListControl.flag10.Visibility = Visibility.Hidden;
+            // Emptying the fields above shows the marker; it is put back as it was, since the
+            // list may still hold unsaved entries.
+            candidateListControl.flag10.Visibility = flag;
             // This repeats the five-entry lock so the form follows the current count after an add
             // or delete.
             if (inventLists.Count >= 5)
@@ -456,14 +456,14 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            // The form is cleared first, so the marker is left as saveFinal sets it.
-            this.clear();
             saveFinal();
+            this.clear();
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
             this.clear();
+            candidateListControl.flag10.Visibility = Visibility.Hidden;
         }
 
         private void TextChanged(object sender, TextChangedEventArgs e)

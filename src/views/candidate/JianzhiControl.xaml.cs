@@ -105,20 +105,19 @@ namespace SYNOLOR.views.candidate
             list.ItemsSource = null;
             list.ItemsSource = jianzhiLists;
             clear();
-            // Nothing was stored here, so flag6 stays shown after clear() hides it.
-            candidateListControl.flag6.Visibility = System.Windows.Visibility.Visible;
         }
 
         private void clear()
         {
+            System.Windows.Visibility flag = candidateListControl.flag6.Visibility;
             start.Text = "";
             end.Text = "";
             zw.Text = "";
             dw.Text = "";
             xuhao = -1;
             // This comes after the text resets because setting Text fires TextChanged, which shows
-            // flag6 again.
-            candidateListControl.flag6.Visibility = System.Windows.Visibility.Hidden;
+            // flag6; it is put back as it was, so clearing the form alone neither shows nor hides it.
+            candidateListControl.flag6.Visibility = flag;
             if (jianzhiLists.Count >= 4)
             {
                 input.IsEnabled = false;
@@ -358,15 +357,15 @@ namespace SYNOLOR.views.candidate
                     }
                 }
             }
-            // Runs before the save, so the form is emptied in both cases and flag6 is left as
-            // saveFinal sets it.
-            clear();
             saveFinal();
+            // Runs whether or not the save succeeded, so the form is emptied in both cases.
+            clear();
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)
         {
             clear();
+            candidateListControl.flag6.Visibility = System.Windows.Visibility.Hidden;
         }
 
         private void SelectedDateChanged(object sender, SelectionChangedEventArgs e)
