@@ -4,6 +4,7 @@ using SYNOLOR.util;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -203,18 +204,31 @@ namespace SYNOLOR.views.candidate
 
         /// <summary>
         /// Replaces every stored row for id with the current list. It deletes first, then inserts
-        /// with positions 1..n taken from list order, not from each item's xuhao. An insert failure
-        /// returns false with the earlier rows already written. Only insert errors become false; an
-        /// exception from the delete or the year lookup propagates. Input is disabled here and
-        /// re-enabled in saveFinal, so this is called through saveFinal.
+        /// with positions 1..n taken from list order, not from each item's xuhao, in one
+        /// transaction. Any failure rolls it back, leaving the stored rows as they were, and
+        /// returns false. Input is disabled here and re-enabled in saveFinal, so this is called
+        /// through saveFinal.
         /// </summary>
         private bool saveData()
         {
             MsgUtils.enableFalse();
-            Sql.deleteCandidateShehuizhiwu(DBUTils.getCon().CreateCommand(), id);
-            // The year comes from the first cell of the lookup and is written to every row; an
-            // empty result throws.
-            string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
+            OleDbTransaction tran = null;
+            string year;
+            try
+            {
+                tran = DBUTils.getCon().BeginTransaction();
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateShehuizhiwu(cmd, id);
+                // The year comes from the first cell of the lookup and is written to every row; an
+                // empty result throws.
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                year = Sql.getYear(cmd).Rows[0][0].ToString();
+            }
+            catch (Exception)
+            {
+                tran?.Rollback();
+                return false;
+            }
             for (int i = 0; i < shehuizhiwuLists.Count; i++)
             {
                 Dictionary<string, string> param = new Dictionary<string, string>();
@@ -230,13 +244,16 @@ namespace SYNOLOR.views.candidate
                 param.Add("j", shehuizhiwuLists[i].zw);
                 try
                 {
-                    Sql.insertCandidateShehuizhiwu(DBUTils.getCon().CreateCommand(), param);
+                    OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateShehuizhiwu(cmd, param);
                 }
                 catch (Exception)
                 {
+                    tran.Rollback();
                     return false;
                 }
             }
+            tran.Commit();
             return true;
         }
 

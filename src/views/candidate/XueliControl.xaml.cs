@@ -3,6 +3,7 @@ using SYNOLOR.util;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -220,14 +221,18 @@ namespace SYNOLOR.views.candidate
 
         /// <summary>
         /// Replaces every stored entry of this candidate: deletes them all, then inserts the list
-        /// in order with 序号 = position + 1.
+        /// in order with 序号 = position + 1, in one transaction that is rolled back if any step
+        /// fails, so the stored entries stay.
         /// </summary>
         private bool saveData()
         {
+            OleDbTransaction tran = DBUTils.getCon().BeginTransaction();
             try
             {
-                Sql.deleteCandidateXueli(DBUTils.getCon().CreateCommand(), id);
-                string YEAR = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateXueli(cmd, id);
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                string YEAR = Sql.getYear(cmd).Rows[0][0].ToString();
                 for (int i = 0; i < xueliLists.Count; i++)
                 {
                     XueliList x = xueliLists[i];
@@ -247,11 +252,14 @@ namespace SYNOLOR.views.candidate
                     d.Add("k", (x.xueliId == "" || BoolUtils.xueliHandInput(x.xueliId)) ? x.xueli : "");
                     d.Add("l", x.xueweiId);
                     d.Add("m", (x.xueweiId == "" || BoolUtils.xueweiHandInput(x.xueweiId)) ? x.xuewei : "");
-                    Sql.insertCandidateXueli(DBUTils.getCon().CreateCommand(), d);
+                    cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateXueli(cmd, d);
                 }
+                tran.Commit();
             }
             catch (Exception)
             {
+                tran.Rollback();
                 return false;
             }
             return true;

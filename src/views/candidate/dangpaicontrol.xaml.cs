@@ -8,6 +8,7 @@ using System.Windows.Input;
 using SYNOLOR.entity;
 using SYNOLOR.util;
 using System.Data;
+using System.Data.OleDb;
 using Aspose.Words;
 
 namespace SYNOLOR.views.candidate
@@ -260,10 +261,25 @@ namespace SYNOLOR.views.candidate
         {
             MsgUtils.enableFalse();
             // All of the candidate's rows are deleted and the list is reinserted in order, so an
-            // empty list removes every membership. On the first failed insert the loop stops, the
-            // rows inserted before it stay, and flag3 stays visible.
-            Sql.deleteCandidateDangpai(DBUTils.getCon().CreateCommand(), id);
-            string year = Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString();
+            // empty list removes every membership. All of it runs in one transaction: on the first
+            // failure it is rolled back, the stored rows stay, and flag3 stays visible.
+            OleDbTransaction tran = null;
+            string year;
+            try
+            {
+                tran = DBUTils.getCon().BeginTransaction();
+                OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                Sql.deleteCandidateDangpai(cmd, id);
+                cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                year = Sql.getYear(cmd).Rows[0][0].ToString();
+            }
+            catch (Exception)
+            {
+                tran?.Rollback();
+                MsgUtils.showMyInfo("党派信息保存失败", MsgUtils.ERROR);
+                MsgUtils.enableTrue();
+                return;
+            }
             for (int i = 0; i < dangpaiLists.Count; i++)
             {
                 Dictionary<string, string> dic = new Dictionary<string, string>();
@@ -279,15 +295,18 @@ namespace SYNOLOR.views.candidate
 
                 try
                 {
-                    Sql.insertCandidateDangpai(DBUTils.getCon().CreateCommand(), dic);
+                    OleDbCommand cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
+                    Sql.insertCandidateDangpai(cmd, dic);
                 }
                 catch (Exception)
                 {
+                    tran.Rollback();
                     MsgUtils.showMyInfo("党派信息保存失败", MsgUtils.ERROR);
                     MsgUtils.enableTrue();
                     return;
                 }
             }
+            tran.Commit();
             MsgUtils.showMyInfo("党派信息保存成功", MsgUtils.SUCCESS);
             clear();
             candidateListControl.flag3.Visibility = Visibility.Hidden;
