@@ -108,9 +108,9 @@ namespace SYNOLOR
                 startupFile.Create().Close();
                 //关闭重启
                 System.Windows.Application.Current.Shutdown();
-                // Shutdown only takes effect once this constructor returns, so the old process
-                // ends at once after the Windows Forms restart starts a new copy, before the
-                // single-copy check in the new one can see it.
+                // Shutdown only takes effect after this constructor returns, which would leave this
+                // process running while the new copy starts; so it is ended right after the Windows
+                // Forms restart, before the single-copy check in the new copy can see it.
                 Thread.Sleep(2000);
                 System.Windows.Forms.Application.Restart();
                 System.Environment.Exit(0);
