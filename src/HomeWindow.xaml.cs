@@ -173,7 +173,7 @@ namespace SYNOLOR
             ListViewItem listViewItem = sender as ListViewItem;
             // The static CandidateListControl.flag equal to 1 marks the list view as in edit mode.
             // Only then does leaving it need a confirmation.
-            if (content.Content as UserControl is SYNOLOR.views.CandidateListControl && SYNOLOR.views.CandidateListControl.flag==1) {
+            if (content.Content is SYNOLOR.views.CandidateListControl && SYNOLOR.views.CandidateListControl.flag==1) {
                 // Clicking the candidate list item itself, or cancelling the prompt, keeps the
                 // user on the edit page. clearColor has already cleared every highlight, so lv1
                 // must be re-selected and re-coloured by hand.
