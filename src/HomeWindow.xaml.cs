@@ -327,8 +327,7 @@ namespace SYNOLOR
             // A fresh CandidateListControl is created, so nothing from the earlier list view is
             // carried over. The menu highlight and flag are left unchanged.
             toList.Visibility = Visibility.Hidden;
-            SYNOLOR.views.CandidateListControl candidateListControl =new SYNOLOR.views.CandidateListControl();
-            content.Content = candidateListControl;
+            content.Content = new SYNOLOR.views.CandidateListControl();
         }
         /// <summary>
         /// 最小化
