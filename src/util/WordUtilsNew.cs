@@ -420,7 +420,7 @@ namespace SYNOLOR.util
             //出生日期
             replace(doc, "birth", StringUtils.format2(StringUtils.parse(candidateTable.Rows[0]["出生日期"].ToString())));
             //民族
-            replace(doc, "national", (candidateTable.Rows[0]["民族ID"] == null || candidateTable.Rows[0]["民族ID"].ToString() == "") ? "" : Sql.getDicNational(DBUTils.getCon().CreateCommand(), candidateTable.Rows[0]["民族ID"].ToString().ToString()).Rows[0]["名称"].ToString());
+            replace(doc, "national", (candidateTable.Rows[0]["民族ID"] == null || candidateTable.Rows[0]["民族ID"].ToString() == "") ? "" : Sql.getDicNational(DBUTils.getCon().CreateCommand(), candidateTable.Rows[0]["民族ID"].ToString()).Rows[0]["名称"].ToString());
 
             //出生地
             if (!BoolUtils.isChina(candidateTable.Rows[0]["出生地国家ID"].ToString()))
