@@ -1394,7 +1394,7 @@ namespace SYNOLOR.util
             {
                 // 循环遍历每一个节 
                 int blockIdx = 0;
-                foreach (Node srcNode in (CompositeNode)srcSection.Body)
+                foreach (Node srcNode in srcSection.Body)
                 {
                     //判断是不是段落分节符 
                     if (srcNode.NodeType == NodeType.Paragraph)
