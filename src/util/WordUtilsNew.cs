@@ -1324,14 +1324,14 @@ namespace SYNOLOR.util
             FileInfo fileUtil = new FileInfo(StringUtils.tmpDic() + StringUtils.getUUID() + ".doc");
             // FileMode.CreateNew throws if the file already exists. The UUID in the name keeps
             // each call on a fresh path.
-            Stream steam = new FileStream(fileUtil.FullName, FileMode.CreateNew, FileAccess.ReadWrite);
+            Stream stream = new FileStream(fileUtil.FullName, FileMode.CreateNew, FileAccess.ReadWrite);
             // A null byte array, for example a missing template row, throws here before anything
             // is written.
-            steam.Write(bt, 0, bt.Length);
+            stream.Write(bt, 0, bt.Length);
             // The file is marked Hidden while the stream is still open. Aspose later opens it
             // again by its full path, so the attribute does not prevent reading.
             fileUtil.Attributes = FileAttributes.Hidden;
-            steam.Close();
+            stream.Close();
             return fileUtil;
         }
 
