@@ -429,10 +429,10 @@ namespace SYNOLOR.util
             }
             else if (candidateTable.Rows[0]["出生地省市ID"] != null && candidateTable.Rows[0]["出生地省市ID"].ToString() != "")
             {
-                String command = Sql.getProvinceByID(DBUTils.getCon().CreateCommand(), candidateTable.Rows[0]["出生地省市ID"].ToString()).Rows[0]["名称"].ToString();
+                String province = Sql.getProvinceByID(DBUTils.getCon().CreateCommand(), candidateTable.Rows[0]["出生地省市ID"].ToString()).Rows[0]["名称"].ToString();
                 String area = candidateTable.Rows[0]["出生地地区"] == null ? "" : candidateTable.Rows[0]["出生地地区"].ToString();
 
-                replace(doc, "birthPlace", command+area);
+                replace(doc, "birthPlace", province+area);
             }
             else
             {
@@ -475,9 +475,9 @@ namespace SYNOLOR.util
             }
             else if (candidateTable.Rows[0]["籍贯省市ID"] != null && candidateTable.Rows[0]["籍贯省市ID"].ToString() != "")
             {
-                var country = Sql.getProvinceByID(DBUTils.getCon().CreateCommand(), candidateTable.Rows[0]["籍贯省市ID"].ToString()).Rows[0]["名称"].ToString();
+                var province = Sql.getProvinceByID(DBUTils.getCon().CreateCommand(), candidateTable.Rows[0]["籍贯省市ID"].ToString()).Rows[0]["名称"].ToString();
                 var area = candidateTable.Rows[0]["籍贯地区"] == null ? "" : candidateTable.Rows[0]["籍贯地区"].ToString();
-                replace(doc, "hometown", country + area);
+                replace(doc, "hometown", province + area);
             }
             //证件类型
             replace(doc, "idType", candidateTable.Rows[0]["证件类型"].ToString());
