@@ -44,7 +44,7 @@ namespace SYNOLOR.util
             cs1.VerticalAlignment = VerticalAlignment.Center;
             IFont font1 = wb.CreateFont();
             font1.FontName = "宋体";
-            font1.FontHeight = (short)(9 * 20);
+            font1.FontHeight = 9 * 20;
             cs.SetFont(font1);
             cs.Alignment = HorizontalAlignment.Center;
             cs.VerticalAlignment = VerticalAlignment.Center;
