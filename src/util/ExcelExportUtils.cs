@@ -272,7 +272,7 @@ namespace SYNOLOR.util
         /// Builds one sheet per category for the given candidates. The cover sheet sets the serials
         /// and the candidate list that every other sheet uses.
         /// </summary>
-        public static void exportCandidateListNew(List<int> candiadteIds)
+        public static void exportCandidateListNew(List<int> candidateIds)
         {
             Dictionary<string, string> candidateIdMap = new Dictionary<string, string>();
             List<int> newIds = new List<int>();
@@ -437,7 +437,7 @@ namespace SYNOLOR.util
             ICell cellnew1 = null;
             DataTable dataTable1 = null;
             sheet1 = wb.GetSheet(sheetNames[0]);
-            dataTable1 = Sql.getKXExcelFM(DBUTils.getCon().CreateCommand(), candiadteIds);
+            dataTable1 = Sql.getKXExcelFM(DBUTils.getCon().CreateCommand(), candidateIds);
             // With no cover rows the method returns before any detail query or save dialog, so no
             // file is written.
             if (dataTable1.Rows.Count == 0)
@@ -501,7 +501,7 @@ namespace SYNOLOR.util
                 // sheet, so rows on different sheets can be matched. Dictionary.Add throws if the
                 // cover query returns the same ID twice.
                 candidateIdMap.Add(dataRow["ID"].ToString(), i + 1 < 10 ? "00" + (i + 1) : (i + 1 < 100 ? "0" + (i + 1) : (i + 1) + ""));
-                // Every later query takes newIds, not candiadteIds, so the detail sheets only ever
+                // Every later query takes newIds, not candidateIds, so the detail sheets only ever
                 // hold candidates that got a row on the cover sheet.
                 newIds.Add(Convert.ToInt32(dataRow["ID"].ToString()));
             }
