@@ -134,7 +134,7 @@ namespace SYNOLOR.util.message {
 			// A black brush at alpha 128 of 255, about half opacity, dims the main window behind
 			// the dialog.
 			Grid grid = new Grid();
-			grid.Background = new SolidColorBrush(Color.FromArgb((byte)128, (byte)0, (byte)0, (byte)0));
+			grid.Background = new SolidColorBrush(Color.FromArgb(128, 0, 0, 0));
 			UIElement content = window.Owner.Content as UIElement;
 			// The content must be detached from the window before it can be added to another
 			// panel, since an element can have only one logical parent.
