@@ -60,7 +60,7 @@ namespace SYNOLOR
             // The startup.txt marker in the program folder decides first run; while it is absent
             // the fonts are installed and the program restarts.
             string currentPath = AppDomain.CurrentDomain.BaseDirectory;
-            string tempPath = Environment.GetEnvironmentVariable("windir") + "/Fonts";
+            string fontsPath = Environment.GetEnvironmentVariable("windir") + "/Fonts";
             FileInfo startupFile = new FileInfo(currentPath + "startup.txt");
             if (!startupFile.Exists)
             {
@@ -69,7 +69,7 @@ namespace SYNOLOR
                 {
                     // Copy throws when the font already exists in the Fonts folder; the empty
                     // catch lets registration below still run.
-                    System.IO.File.Copy(currentPath + "assets/字体文件/Wingdings 2.TTF", tempPath + "/Wingdings 2.TTF");
+                    System.IO.File.Copy(currentPath + "assets/字体文件/Wingdings 2.TTF", fontsPath + "/Wingdings 2.TTF");
                 }
                 catch (Exception ex)
                 {
@@ -79,7 +79,7 @@ namespace SYNOLOR
                 {
                     // AddFontResource makes the font usable in this session, and the "fonts"
                     // profile entry keeps it registered after a reboot.
-                    AddFontResource(tempPath + "/Wingdings 2.TTF");
+                    AddFontResource(fontsPath + "/Wingdings 2.TTF");
                     WriteProfileString("fonts", Path.GetFileNameWithoutExtension(currentPath + "assets/字体文件/Wingdings 2.TTF") + "(TrueType)", Path.GetFileName(currentPath + "assets/字体文件/Wingdings 2.TTF"));
                 }
                 catch (Exception ex)
@@ -88,7 +88,7 @@ namespace SYNOLOR
                 }
                 try
                 {
-                    System.IO.File.Copy(currentPath + "assets/字体文件/msyh.ttf", tempPath + "/msyh.ttf");
+                    System.IO.File.Copy(currentPath + "assets/字体文件/msyh.ttf", fontsPath + "/msyh.ttf");
                 }
                 catch (Exception ex)
                 {
@@ -96,7 +96,7 @@ namespace SYNOLOR
                 }
                 try
                 {
-                    AddFontResource(tempPath + "/msyh.ttf");
+                    AddFontResource(fontsPath + "/msyh.ttf");
                     WriteProfileString("fonts", Path.GetFileNameWithoutExtension(currentPath + "assets/字体文件/msyh.ttf") + "(TrueType)", Path.GetFileName(currentPath + "assets/字体文件/msyh.ttf"));
                 }
                 catch (Exception ex)
