@@ -586,8 +586,8 @@ namespace SYNOLOR.util
                     var school = xueli.Rows[i]["学校"].ToString();
                     var major = xueli.Rows[i]["专业"].ToString();
                     // A missing or hand-input degree ID falls back to the free-text "学位其他" column.
-                    var xwTable = (xueli.Rows[i]["学位ID"] == null || xueli.Rows[i]["学位ID"].ToString() == "" || BoolUtils.xueweiHandInput(xueli.Rows[i]["学位ID"].ToString())) ? xueli.Rows[i]["学位其他"].ToString() : Sql.getDicXueweiById(DBUTils.getCon().CreateCommand(), xueli.Rows[i]["学位ID"].ToString()).Rows[0]["名称"].ToString();
-                    table.Rows.Add(time1 + "-" + time2, school, major, xwTable);
+                    var xuewei = (xueli.Rows[i]["学位ID"] == null || xueli.Rows[i]["学位ID"].ToString() == "" || BoolUtils.xueweiHandInput(xueli.Rows[i]["学位ID"].ToString())) ? xueli.Rows[i]["学位其他"].ToString() : Sql.getDicXueweiById(DBUTils.getCon().CreateCommand(), xueli.Rows[i]["学位ID"].ToString()).Rows[0]["名称"].ToString();
+                    table.Rows.Add(time1 + "-" + time2, school, major, xuewei);
                 }
 
             }
@@ -601,7 +601,7 @@ namespace SYNOLOR.util
         {
             DataTable table = new DataTable("Jingli");
 
-            DataTable xueli = Sql.getCandidateJingliList(DBUTils.getCon().CreateCommand(), userId);
+            DataTable jingli = Sql.getCandidateJingliList(DBUTils.getCon().CreateCommand(), userId);
             //命名列
             table.Columns.Add("time");
             table.Columns.Add("unit");
@@ -609,19 +609,19 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 0; i < 10; i++)
             {
-                if (xueli.Rows.Count <= i)
+                if (jingli.Rows.Count <= i)
                 {
                     table.Rows.Add("", "", "");
                 }
                 else
                 {
-                    var time1 = xueli.Rows[i]["开始年月"].ToString();
-                    var time2 = xueli.Rows[i]["结束年月"].ToString();
-                    var unit = xueli.Rows[i]["单位"].ToString();
-                    var xzzw = xueli.Rows[i]["行政职务"] == null ? "" : xueli.Rows[i]["行政职务"].ToString();
-                    var jszw = xueli.Rows[i]["技术职务"] == null ? "" : xueli.Rows[i]["技术职务"].ToString();
-                    var jszc = (xueli.Rows[i]["职称ID"] == null || xueli.Rows[i]["职称ID"].ToString() == "") ? "" : (BoolUtils.jingliJszcHandInput(xueli.Rows[i]["职称ID"].ToString()) ? (xueli.Rows[i]["职称其他"] == null ? "" : xueli.Rows[i]["职称其他"].ToString()) : Sql.getDicZhichengById(DBUTils.getCon().CreateCommand(), xueli.Rows[i]["职称ID"].ToString()).Rows[0]["名称"].ToString());
-                    var keyan = xueli.Rows[i]["主要科研工作"] == null ? "" : xueli.Rows[i]["主要科研工作"].ToString();
+                    var time1 = jingli.Rows[i]["开始年月"].ToString();
+                    var time2 = jingli.Rows[i]["结束年月"].ToString();
+                    var unit = jingli.Rows[i]["单位"].ToString();
+                    var xzzw = jingli.Rows[i]["行政职务"] == null ? "" : jingli.Rows[i]["行政职务"].ToString();
+                    var jszw = jingli.Rows[i]["技术职务"] == null ? "" : jingli.Rows[i]["技术职务"].ToString();
+                    var jszc = (jingli.Rows[i]["职称ID"] == null || jingli.Rows[i]["职称ID"].ToString() == "") ? "" : (BoolUtils.jingliJszcHandInput(jingli.Rows[i]["职称ID"].ToString()) ? (jingli.Rows[i]["职称其他"] == null ? "" : jingli.Rows[i]["职称其他"].ToString()) : Sql.getDicZhichengById(DBUTils.getCon().CreateCommand(), jingli.Rows[i]["职称ID"].ToString()).Rows[0]["名称"].ToString());
+                    var keyan = jingli.Rows[i]["主要科研工作"] == null ? "" : jingli.Rows[i]["主要科研工作"].ToString();
                     // The line break after the dash puts the end date on its own line in the
                     // narrow time column. The unit, posts and title are slash-joined even when
                     // they are empty, for example "单位///".
@@ -636,7 +636,7 @@ namespace SYNOLOR.util
         static void createWord44(string userId, Document doc)
         {
             DataTable table = new DataTable("Jianzhi");
-            DataTable xueli = Sql.getCandidateJianzhiList(DBUTils.getCon().CreateCommand(), userId);
+            DataTable jianzhi = Sql.getCandidateJianzhiList(DBUTils.getCon().CreateCommand(), userId);
             //命名列
             table.Columns.Add("time");
             table.Columns.Add("ttmc");
@@ -644,16 +644,16 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 0; i < 4; i++)
             {
-                if (xueli.Rows.Count <= i)
+                if (jianzhi.Rows.Count <= i)
                 {
                     table.Rows.Add("", "", "");
                 }
                 else
                 {
-                    var time1 = xueli.Rows[i]["开始年月"].ToString();
-                    var time2 = xueli.Rows[i]["结束年月"].ToString();
-                    var unit = xueli.Rows[i]["单位名称"].ToString();
-                    var zw = xueli.Rows[i]["职务"] == null ? "" : xueli.Rows[i]["职务"].ToString();
+                    var time1 = jianzhi.Rows[i]["开始年月"].ToString();
+                    var time2 = jianzhi.Rows[i]["结束年月"].ToString();
+                    var unit = jianzhi.Rows[i]["单位名称"].ToString();
+                    var zw = jianzhi.Rows[i]["职务"] == null ? "" : jianzhi.Rows[i]["职务"].ToString();
                     table.Rows.Add(time1 + "-" + time2, unit, zw);
                 }
 
@@ -698,7 +698,7 @@ namespace SYNOLOR.util
         {
             DataTable table = new DataTable("Award");
 
-            DataTable xueli = Sql.getCandidateAwardList(DBUTils.getCon().CreateCommand(), userId);
+            DataTable award = Sql.getCandidateAwardList(DBUTils.getCon().CreateCommand(), userId);
             //命名列
             table.Columns.Add("index");
             table.Columns.Add("info");
@@ -706,21 +706,21 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 0, j = 1; i < 5; i++, j++)
             {
-                if (xueli.Rows.Count <= i)
+                if (award.Rows.Count <= i)
                 {
                     table.Rows.Add(j + "", "", "");
                 }
                 else
                 {
-                    var youguan = xueli.Rows[i]["有关情况"] == null ? "" : xueli.Rows[i]["有关情况"].ToString();
-                    var mingcheng = xueli.Rows[i]["奖项名称"] == null ? "" : xueli.Rows[i]["奖项名称"].ToString();
-                    var leibie = xueli.Rows[i]["获奖类别"] == null ? "" : xueli.Rows[i]["获奖类别"].ToString();
-                    var dengji = xueli.Rows[i]["获奖等级"] == null ? "" : xueli.Rows[i]["获奖等级"].ToString();
-                    var paiming = xueli.Rows[i]["排名"] == null ? "" : xueli.Rows[i]["排名"].ToString();
-                    var nianfen = xueli.Rows[i]["获奖年份"] == null ? "" : xueli.Rows[i]["获奖年份"].ToString();
-                    var hao = xueli.Rows[i]["证书号码"] == null ? "" : xueli.Rows[i]["证书号码"].ToString();
-                    var zuozhe = xueli.Rows[i]["主要合作者"] == null ? "" : xueli.Rows[i]["主要合作者"].ToString();
-                    var gongxian = xueli.Rows[i]["主要贡献"] == null ? "" : xueli.Rows[i]["主要贡献"].ToString();
+                    var youguan = award.Rows[i]["有关情况"] == null ? "" : award.Rows[i]["有关情况"].ToString();
+                    var mingcheng = award.Rows[i]["奖项名称"] == null ? "" : award.Rows[i]["奖项名称"].ToString();
+                    var leibie = award.Rows[i]["获奖类别"] == null ? "" : award.Rows[i]["获奖类别"].ToString();
+                    var dengji = award.Rows[i]["获奖等级"] == null ? "" : award.Rows[i]["获奖等级"].ToString();
+                    var paiming = award.Rows[i]["排名"] == null ? "" : award.Rows[i]["排名"].ToString();
+                    var nianfen = award.Rows[i]["获奖年份"] == null ? "" : award.Rows[i]["获奖年份"].ToString();
+                    var hao = award.Rows[i]["证书号码"] == null ? "" : award.Rows[i]["证书号码"].ToString();
+                    var zuozhe = award.Rows[i]["主要合作者"] == null ? "" : award.Rows[i]["主要合作者"].ToString();
+                    var gongxian = award.Rows[i]["主要贡献"] == null ? "" : award.Rows[i]["主要贡献"].ToString();
                     // The leading "情况,名称" and the year are always present, even when empty, while
                     // the other parts are added only when they are non-empty. A full Chinese stop
                     // is appended if it is missing, and the contribution text gets the same.
@@ -766,7 +766,7 @@ namespace SYNOLOR.util
         {
             DataTable table = new DataTable("Invent");
 
-            DataTable xueli = Sql.getCandidateInventList(DBUTils.getCon().CreateCommand(), userId);
+            DataTable invent = Sql.getCandidateInventList(DBUTils.getCon().CreateCommand(), userId);
             //命名列
             table.Columns.Add("index");
             table.Columns.Add("info");
@@ -774,20 +774,20 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 0, j = 1; i < 5; i++, j++)
             {
-                if (xueli.Rows.Count <= i)
+                if (invent.Rows.Count <= i)
                 {
                     table.Rows.Add(j + "", "", "");
                 }
                 else
                 {
-                    var mingcheng = xueli.Rows[i]["名称"] == null ? "" : xueli.Rows[i]["名称"].ToString();
-                    var leixing = xueli.Rows[i]["专利类型"] == null ? "" : xueli.Rows[i]["专利类型"].ToString();
-                    var paiming = xueli.Rows[i]["排名"] == null ? "" : xueli.Rows[i]["排名"].ToString();
-                    var nianfen = xueli.Rows[i]["年份"] == null ? "" : xueli.Rows[i]["年份"].ToString();
-                    var hao = xueli.Rows[i]["专利号"] == null ? "" : xueli.Rows[i]["专利号"].ToString();
-                    var inventor = xueli.Rows[i]["发明人"] == null ? "" : xueli.Rows[i]["发明人"].ToString();
-                    var zuozhe = xueli.Rows[i]["主要合作者"] == null ? "" : xueli.Rows[i]["主要合作者"].ToString();
-                    var gongxian = xueli.Rows[i]["主要贡献"] == null ? "" : xueli.Rows[i]["主要贡献"].ToString();
+                    var mingcheng = invent.Rows[i]["名称"] == null ? "" : invent.Rows[i]["名称"].ToString();
+                    var leixing = invent.Rows[i]["专利类型"] == null ? "" : invent.Rows[i]["专利类型"].ToString();
+                    var paiming = invent.Rows[i]["排名"] == null ? "" : invent.Rows[i]["排名"].ToString();
+                    var nianfen = invent.Rows[i]["年份"] == null ? "" : invent.Rows[i]["年份"].ToString();
+                    var hao = invent.Rows[i]["专利号"] == null ? "" : invent.Rows[i]["专利号"].ToString();
+                    var inventor = invent.Rows[i]["发明人"] == null ? "" : invent.Rows[i]["发明人"].ToString();
+                    var zuozhe = invent.Rows[i]["主要合作者"] == null ? "" : invent.Rows[i]["主要合作者"].ToString();
+                    var gongxian = invent.Rows[i]["主要贡献"] == null ? "" : invent.Rows[i]["主要贡献"].ToString();
                     // The patent line always contains the name, the year and the patent number
                     // label. The inventor, rank and collaborators are optional additions.
                     var content = mingcheng + "," + nianfen + "年" + ",专利号：" + hao;
@@ -824,7 +824,7 @@ namespace SYNOLOR.util
         {
             DataTable table = new DataTable("Essay");
 
-            DataTable xueli = Sql.getCandidateEssayList(DBUTils.getCon().CreateCommand(), userId);
+            DataTable essay = Sql.getCandidateEssayList(DBUTils.getCon().CreateCommand(), userId);
             //命名列
             table.Columns.Add("index");
             table.Columns.Add("info");
@@ -832,19 +832,19 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 0, j = 1; i < 5; i++, j++)
             {
-                if (xueli.Rows.Count <= i)
+                if (essay.Rows.Count <= i)
                 {
                     table.Rows.Add(j + "", "", "");
                 }
                 else
                 {
-                    var mingcheng = xueli.Rows[i]["著作名称"] == null ? "" : xueli.Rows[i]["著作名称"].ToString();
-                    var kanwu = xueli.Rows[i]["发表刊物"] == null ? "" : xueli.Rows[i]["发表刊物"].ToString();
-                    var paiming = xueli.Rows[i]["排名"] == null ? "" : xueli.Rows[i]["排名"].ToString();
-                    var nianfen = xueli.Rows[i]["发表年份"] == null ? "" : xueli.Rows[i]["发表年份"].ToString();
-                    var zuozhe = xueli.Rows[i]["主要合作者"] == null ? "" : xueli.Rows[i]["主要合作者"].ToString();
-                    var gongxian = xueli.Rows[i]["主要贡献"] == null ? "" : xueli.Rows[i]["主要贡献"].ToString();
-                    var tongxunzuozhe = xueli.Rows[i]["通讯作者"] == null ? "" : xueli.Rows[i]["通讯作者"].ToString();
+                    var mingcheng = essay.Rows[i]["著作名称"] == null ? "" : essay.Rows[i]["著作名称"].ToString();
+                    var kanwu = essay.Rows[i]["发表刊物"] == null ? "" : essay.Rows[i]["发表刊物"].ToString();
+                    var paiming = essay.Rows[i]["排名"] == null ? "" : essay.Rows[i]["排名"].ToString();
+                    var nianfen = essay.Rows[i]["发表年份"] == null ? "" : essay.Rows[i]["发表年份"].ToString();
+                    var zuozhe = essay.Rows[i]["主要合作者"] == null ? "" : essay.Rows[i]["主要合作者"].ToString();
+                    var gongxian = essay.Rows[i]["主要贡献"] == null ? "" : essay.Rows[i]["主要贡献"].ToString();
+                    var tongxunzuozhe = essay.Rows[i]["通讯作者"] == null ? "" : essay.Rows[i]["通讯作者"].ToString();
                     var content = mingcheng + "," + nianfen + "年";
                     if (paiming != "")
                     {
@@ -888,19 +888,19 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 5, j = 6; i < 10; i++, j++)
             {
-                if (xueli.Rows.Count <= i)
+                if (essay.Rows.Count <= i)
                 {
                     table.Rows.Add(j + "", "", "");
                 }
                 else
                 {
-                    var mingcheng = xueli.Rows[i]["著作名称"] == null ? "" : xueli.Rows[i]["著作名称"].ToString();
-                    var kanwu = xueli.Rows[i]["发表刊物"] == null ? "" : xueli.Rows[i]["发表刊物"].ToString();
-                    var paiming = xueli.Rows[i]["排名"] == null ? "" : xueli.Rows[i]["排名"].ToString();
-                    var nianfen = xueli.Rows[i]["发表年份"] == null ? "" : xueli.Rows[i]["发表年份"].ToString();
-                    var zuozhe = xueli.Rows[i]["主要合作者"] == null ? "" : xueli.Rows[i]["主要合作者"].ToString();
-                    var gongxian = xueli.Rows[i]["主要贡献"] == null ? "" : xueli.Rows[i]["主要贡献"].ToString();
-                    var tongxunzuozhe = xueli.Rows[i]["通讯作者"] == null ? "" : xueli.Rows[i]["通讯作者"].ToString();
+                    var mingcheng = essay.Rows[i]["著作名称"] == null ? "" : essay.Rows[i]["著作名称"].ToString();
+                    var kanwu = essay.Rows[i]["发表刊物"] == null ? "" : essay.Rows[i]["发表刊物"].ToString();
+                    var paiming = essay.Rows[i]["排名"] == null ? "" : essay.Rows[i]["排名"].ToString();
+                    var nianfen = essay.Rows[i]["发表年份"] == null ? "" : essay.Rows[i]["发表年份"].ToString();
+                    var zuozhe = essay.Rows[i]["主要合作者"] == null ? "" : essay.Rows[i]["主要合作者"].ToString();
+                    var gongxian = essay.Rows[i]["主要贡献"] == null ? "" : essay.Rows[i]["主要贡献"].ToString();
+                    var tongxunzuozhe = essay.Rows[i]["通讯作者"] == null ? "" : essay.Rows[i]["通讯作者"].ToString();
                     var content = mingcheng + "," + nianfen + "年";
                     if (paiming != "")
                     {
@@ -940,7 +940,7 @@ namespace SYNOLOR.util
         {
             DataTable table = new DataTable("Chengguo");
 
-            DataTable xueli = Sql.getCandidateZhongyaochengguo(DBUTils.getCon().CreateCommand(), userId);
+            DataTable chengguo = Sql.getCandidateZhongyaochengguo(DBUTils.getCon().CreateCommand(), userId);
             //命名列
             table.Columns.Add("index");
             table.Columns.Add("jianjie");
@@ -948,15 +948,15 @@ namespace SYNOLOR.util
             //返回table
             for (int i = 0, j = 1; i < 5; i++, j++)
             {
-                if (xueli.Rows.Count <= i)
+                if (chengguo.Rows.Count <= i)
                 {
                     table.Rows.Add(j + "", "", "");
                 }
                 else
                 {
-                    var mingcheng = xueli.Rows[i]["成果名称"] == null ? "" : xueli.Rows[i]["成果名称"].ToString();
-                    var jianjie = xueli.Rows[i]["成果简介"] == null ? "" : xueli.Rows[i]["成果简介"].ToString();
-                    var gongxian = xueli.Rows[i]["个人主要贡献"] == null ? "" : xueli.Rows[i]["个人主要贡献"].ToString();
+                    var mingcheng = chengguo.Rows[i]["成果名称"] == null ? "" : chengguo.Rows[i]["成果名称"].ToString();
+                    var jianjie = chengguo.Rows[i]["成果简介"] == null ? "" : chengguo.Rows[i]["成果简介"].ToString();
+                    var gongxian = chengguo.Rows[i]["个人主要贡献"] == null ? "" : chengguo.Rows[i]["个人主要贡献"].ToString();
                     if (!jianjie.EndsWith("。"))
                     {
                         jianjie += "。";
@@ -1221,9 +1221,9 @@ namespace SYNOLOR.util
         //被提名人姓名
         static void createWord4TMOpinion(string userId, Document doc)
         {
-            DataTable tableName = Sql.getCandidateByID(DBUTils.getCon().CreateCommand(), userId);
+            DataTable candidate = Sql.getCandidateByID(DBUTils.getCon().CreateCommand(), userId);
 
-            var memberName = tableName.Rows[0]["姓名"].ToString();
+            var memberName = candidate.Rows[0]["姓名"].ToString();
             //替换
             replace(doc, "result", memberName);
         }
