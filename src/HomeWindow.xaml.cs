@@ -36,8 +36,8 @@ namespace SYNOLOR
                 }
             }
             // The array order is the index contract: position N must be the menu item whose
-            // go2View case sets flag = N. clearColor walks exactly 13 entries, so adding a menu
-            // item means extending this array, the loop bound and the switch together.
+            // go2View case sets flag = N. clearColor walks the whole array, so adding a menu
+            // item means extending this array and the switch together.
             listViewItems = new ListViewItem[] {lv0,lv1,lv2,lv3,lv4,lv5,lv6,lv7,lv8,lv9,lv10,lv11,lv12 };
             time.Text = getCurrTimeStr();
             setSize();
@@ -156,7 +156,7 @@ namespace SYNOLOR
         /// </summary>
         public void clearColor()
         {
-            for (int i = 0; i < 13; i++)
+            for (int i = 0; i < listViewItems.Length; i++)
             {
                 listViewItems[i].IsSelected = false;
                 (listViewItems[i].Content as TextBlock).Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("transparent"));
