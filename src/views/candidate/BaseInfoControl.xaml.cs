@@ -532,7 +532,7 @@ namespace SYNOLOR.views.candidate
             bool jgChina = BoolUtils.isChina(value(jgCountry));
             bool csChina = BoolUtils.isChina(value(csCountry));
 
-            // The fields views/datacheckcontrol requires: saving without them is allowed after a
+            // The fields views/DataCheckControl requires: saving without them is allowed after a
             // confirmation, but 数据存盘 refuses the candidate until they are filled.
             if (value(national) == "" || (jgChina && (value(jgProvince) == "" || jgCounty.Text == "")) || (csChina && (value(csProvince) == "" || csCounty.Text == "")) || dangpai.SelectedItems.Count == 0 || zcId == "" || (BoolUtils.jingliJszcHandInput(zcId) && zcMc == "") || xk == "" || !hasPhoto)
             {
