@@ -12,7 +12,7 @@ using SYNOLOR.util;
 namespace SYNOLOR.views
 {
     ///<summary>
-    ///nominawyhControl.xaml 的交互逻辑
+    ///NominaWYHControl.xaml 的交互逻辑
     ///</summary>
     public partial class NominaWYHControl : UserControl
     {
