@@ -128,7 +128,7 @@ namespace SYNOLOR.views
         /// Prints the book for the highlighted row only, not for the checked candidates, using its
         /// ID and nomination channel.
         /// </summary>
-        private void Bianji_Click(object sender, RoutedEventArgs e)
+        private void Print_Click(object sender, RoutedEventArgs e)
         {
             if (this.list.SelectedItem == null)
             {
