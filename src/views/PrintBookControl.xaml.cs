@@ -268,10 +268,10 @@ namespace SYNOLOR.views
                 conncopy = DBUTils.customCon(myFile.FullName);
                 // Constraints are dropped first so the table drops and row deletions that follow
                 // are not blocked by relationships.
-                var star = Sql.getConstraint(conncopy.CreateCommand());
-                for (int i = 0; i < star.Rows.Count; i++)
+                var constraints = Sql.getConstraint(conncopy.CreateCommand());
+                for (int i = 0; i < constraints.Rows.Count; i++)
                 {
-                    Sql.deleteConstraint(conncopy.CreateCommand(), star.Rows[i][4].ToString(), star.Rows[i][7].ToString());
+                    Sql.deleteConstraint(conncopy.CreateCommand(), constraints.Rows[i][4].ToString(), constraints.Rows[i][7].ToString());
                 }
                 for (int i = 0; i < StringUtils.needDropTables.Length; i++)
                 {
@@ -286,19 +286,19 @@ namespace SYNOLOR.views
                 // The connection must be closed before the file is copied or deleted, or Access
                 // may still hold a lock on it; on an exception the catch closes it.
                 conncopy.Close();
-                Microsoft.Win32.SaveFileDialog bcq = new Microsoft.Win32.SaveFileDialog();
-                bcq.Filter = "access文件(*.mdb)|*.mdb";
+                Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+                sfd.Filter = "access文件(*.mdb)|*.mdb";
                 // A default file name is offered only when exactly one candidate is saved, built
                 // as channel-department-name.
                 if(ids.Count == 1)
                 {
-                    bcq.FileName = selected[0].qudaoName + "-" + selected[0].xuebu + "-" + selected[0].name;
+                    sfd.FileName = selected[0].qudaoName + "-" + selected[0].xuebu + "-" + selected[0].name;
                 }
-                bcq.Title = "数据导出";
-                if (bcq.ShowDialog() == true)
+                sfd.Title = "数据导出";
+                if (sfd.ShowDialog() == true)
                 {
-                    myFile.CopyTo(bcq.FileName, true);
-                    MsgUtils.showMyInfo("数据存盘成功(" + bcq.FileName + ")", MsgUtils.SUCCESS);
+                    myFile.CopyTo(sfd.FileName, true);
+                    MsgUtils.showMyInfo("数据存盘成功(" + sfd.FileName + ")", MsgUtils.SUCCESS);
                 }
                 // The temporary copy is deleted whether the dialog was confirmed or cancelled. It
                 // is not deleted when an exception is thrown.
