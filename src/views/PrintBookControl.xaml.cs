@@ -246,8 +246,7 @@ namespace SYNOLOR.views
             // created.
             var ids = selected.Select(t => { return t.ID.ToString(); }).Distinct().ToList();
             //生成存盘文件前先校验
-            int cnt1 = Convert.ToInt32(DataCheckControl.check(ids)["count"]);
-            if (cnt1 != 0)
+            if (Convert.ToInt32(DataCheckControl.check(ids)["count"]) != 0)
             {
                 MsgUtils.showMyInfo("存盘失败！（信息校验未通过，可在“数据交互=》数据校验”进行信息校验）", MsgUtils.INFO);
                 return;
