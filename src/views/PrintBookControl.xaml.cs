@@ -43,7 +43,7 @@ namespace SYNOLOR.views
         System.Windows.Threading.DispatcherTimer timer1 = new System.Windows.Threading.DispatcherTimer();
         System.Windows.Threading.DispatcherTimer timer2 = new System.Windows.Threading.DispatcherTimer();
         /// <summary>
-        /// Export format read by B_DoWork; set from the clicked button's Tag before the worker
+        /// Export format read by Worker_DoWork; set from the clicked button's Tag before the worker
         /// starts, so only "doc" and "pdf" produce output and any other tag does nothing.
         /// </summary>
         private string flag = "";
@@ -170,18 +170,18 @@ namespace SYNOLOR.views
                 ids.Add(arg);
             }
             this.loading.Visibility = Visibility.Visible;
-            System.ComponentModel.BackgroundWorker B = new System.ComponentModel.BackgroundWorker();
-            B.WorkerReportsProgress = true;
-            B.DoWork += new System.ComponentModel.DoWorkEventHandler(B_DoWork);
-            // flag must be set before RunWorkerAsync, because B_DoWork reads it on the worker
+            System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
+            worker.WorkerReportsProgress = true;
+            worker.DoWork += new System.ComponentModel.DoWorkEventHandler(Worker_DoWork);
+            // flag must be set before RunWorkerAsync, because Worker_DoWork reads it on the worker
             // thread.
             flag = btn.Tag.ToString();
-            B.RunWorkerAsync(ids);
+            worker.RunWorkerAsync(ids);
             // The completed handler is attached after the worker has started; it is still expected
             // to fire because RunWorkerCompleted is raised through the UI thread's context.
-            B.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(B_RunWorkerCompleted);
+            worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
         }
-        private void B_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        private void Worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             this.loading.Visibility = Visibility.Hidden;
         }
@@ -189,7 +189,7 @@ namespace SYNOLOR.views
         /// Runs off the UI thread. Any exception is caught here, so RunWorkerCompleted still hides
         /// the overlay.
         /// </summary>
-        private void B_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void Worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             try
             {
