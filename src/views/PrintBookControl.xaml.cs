@@ -46,7 +46,7 @@ namespace SYNOLOR.views
         /// Export format read by Worker_DoWork; set from the clicked button's Tag before the worker
         /// starts, so only "doc" and "pdf" produce output and any other tag does nothing.
         /// </summary>
-        private string flag = "";
+        private string exportFormat = "";
         private void Timer2_Tick(object sender, EventArgs e)
         {
             timer2.Stop();
@@ -173,9 +173,9 @@ namespace SYNOLOR.views
             System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.DoWork += new System.ComponentModel.DoWorkEventHandler(Worker_DoWork);
-            // flag must be set before RunWorkerAsync, because Worker_DoWork reads it on the worker
+            // exportFormat must be set before RunWorkerAsync, because Worker_DoWork reads it on the worker
             // thread.
-            flag = btn.Tag.ToString();
+            exportFormat = btn.Tag.ToString();
             worker.RunWorkerAsync(ids);
             // The completed handler is attached after the worker has started; it is still expected
             // to fire because RunWorkerCompleted is raised through the UI thread's context.
@@ -194,11 +194,11 @@ namespace SYNOLOR.views
             try
             {
                 List<Dictionary<string, string>> ids = e.Argument as List<Dictionary<string, string>>;
-                if (flag == "doc")
+                if (exportFormat == "doc")
                 {
                     WordUtilsNew.exportMultiCandidateBook(ids, true, false);
                 }
-                else if (flag == "pdf")
+                else if (exportFormat == "pdf")
                 {
                     WordUtilsNew.exportMultiCandidateBook(ids, false, true);
                 }
