@@ -57,39 +57,39 @@ namespace SYNOLOR.views
         /// <param name="e"></param>
         private void Save_Click(object sender, RoutedEventArgs e)
         {
-            string str1 = name.Text;
-            string str2 = gender.Text;
-            string str3 = birth.Text;
-            string str4 = type.Text;
-            string str8 = number.Text;
-            string str11 = xuebu.Text;
+            string nameText = name.Text;
+            string genderText = gender.Text;
+            string birthText = birth.Text;
+            string typeText = type.Text;
+            string numberText = number.Text;
+            string xuebuText = xuebu.Text;
 
             // Every starred field must be non-empty; the department check also makes SelectedValue
             // below non-null.
-            if (str1.Length == 0 || str2.Length == 0 || str3.Length == 0 || str4.Length == 0 || str8.Length == 0 || str11.Length == 0)
+            if (nameText.Length == 0 || genderText.Length == 0 || birthText.Length == 0 || typeText.Length == 0 || numberText.Length == 0 || xuebuText.Length == 0)
             {
                 MsgUtils.showMyInfo("请将信息填写完整(带*号的项都为必填项)", MsgUtils.INFO);
                 return;
             }
-            string str13 = xuebu.SelectedValue.ToString();
-            if (str4.Length > 10)
+            string xuebuId = xuebu.SelectedValue.ToString();
+            if (typeText.Length > 10)
             {
                 MsgUtils.showMyInfo("证件类型名称过长", MsgUtils.INFO);
                 return;
             }
             // Duplicates are checked on the pair of ID type and number, so the same number under
             // another type is accepted.
-            System.Data.DataTable dataReader = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), str4, str8);
+            System.Data.DataTable dataReader = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), typeText, numberText);
             if (Convert.ToInt32(dataReader.Rows[0][0].ToString()) > 0)
             {
-                MsgUtils.showMyInfo("证件号为:" + str8 + "的信息已存在，请勿重复添加", MsgUtils.ERROR);
+                MsgUtils.showMyInfo("证件号为:" + numberText + "的信息已存在，请勿重复添加", MsgUtils.ERROR);
                 return;
             }
-            if (str4 == "身份证")
+            if (typeText == "身份证")
             {
                 // The length check lets 15 or 18 characters through; CheckUtils.checkIdCard then
                 // checks the format.
-                if (str8.Length != 18 && str8.Length != 15)
+                if (numberText.Length != 18 && numberText.Length != 15)
                 {
                     MsgUtils.showMyInfo("请填写18位身份证号码", MsgUtils.INFO);
                     return;
@@ -108,12 +108,12 @@ namespace SYNOLOR.views
             string uuid = StringUtils.getUUID();
             Dictionary<string, Object> data = new Dictionary<string, Object>();
             data.Add("uuid", uuid);
-            data.Add("name", str1);
-            data.Add("gender", str2);
-            data.Add("birth", StringUtils.parse(str3));
-            data.Add("type", str4);
-            data.Add("number", str8);
-            data.Add("xuebu", str13);
+            data.Add("name", nameText);
+            data.Add("gender", genderText);
+            data.Add("birth", StringUtils.parse(birthText));
+            data.Add("type", typeText);
+            data.Add("number", numberText);
+            data.Add("xuebu", xuebuId);
             string id = "";
             try
             {
