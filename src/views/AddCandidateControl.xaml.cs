@@ -79,8 +79,8 @@ namespace SYNOLOR.views
             }
             // Duplicates are checked on the pair of ID type and number, so the same number under
             // another type is accepted.
-            System.Data.DataTable dataReader = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), typeText, numberText);
-            if (Convert.ToInt32(dataReader.Rows[0][0].ToString()) > 0)
+            System.Data.DataTable dt = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), typeText, numberText);
+            if (Convert.ToInt32(dt.Rows[0][0].ToString()) > 0)
             {
                 MsgUtils.showMyInfo("证件号为:" + numberText + "的信息已存在，请勿重复添加", MsgUtils.ERROR);
                 return;
@@ -117,24 +117,24 @@ namespace SYNOLOR.views
             string id = "";
             try
             {
-                dataReader = Sql.getYear(DBUTils.getCon().CreateCommand());
-                data.Add("year", dataReader.Rows[0][0]);
-                dataReader = Sql.getLXBMID(DBUTils.getCon().CreateCommand());
+                dt = Sql.getYear(DBUTils.getCon().CreateCommand());
+                data.Add("year", dt.Rows[0][0]);
+                dt = Sql.getLXBMID(DBUTils.getCon().CreateCommand());
                 // Missing settings rows are stored as empty strings; a year query without a row
                 // fails the add.
-                data.Add("bmid", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-                dataReader = Sql.getTJDWMC(DBUTils.getCon().CreateCommand());
-                data.Add("dwmc", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-                dataReader = Sql.getTJDWFZR(DBUTils.getCon().CreateCommand());
-                data.Add("dmfzr", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
-                dataReader = Sql.getLXBMLBID(DBUTils.getCon().CreateCommand());
-                data.Add("lxbulb", dataReader.Rows.Count > 0 ? dataReader.Rows[0][0] : "");
+                data.Add("bmid", dt.Rows.Count > 0 ? dt.Rows[0][0] : "");
+                dt = Sql.getTJDWMC(DBUTils.getCon().CreateCommand());
+                data.Add("dwmc", dt.Rows.Count > 0 ? dt.Rows[0][0] : "");
+                dt = Sql.getTJDWFZR(DBUTils.getCon().CreateCommand());
+                data.Add("dmfzr", dt.Rows.Count > 0 ? dt.Rows[0][0] : "");
+                dt = Sql.getLXBMLBID(DBUTils.getCon().CreateCommand());
+                data.Add("lxbulb", dt.Rows.Count > 0 ? dt.Rows[0][0] : "");
 
                 Sql.insertCandidate(DBUTils.getCon().CreateCommand(), data);
-                dataReader = Sql.getCandidateByUUID(DBUTils.getCon().CreateCommand(), uuid);
+                dt = Sql.getCandidateByUUID(DBUTils.getCon().CreateCommand(), uuid);
 
                 Dictionary<string, string> bdata = new Dictionary<string, string>();
-                id = dataReader.Rows[0][0].ToString();
+                id = dt.Rows[0][0].ToString();
                 bdata.Add("a", id);
                 bdata.Add("b", uuid);
                 bdata.Add("c", Sql.getYear(DBUTils.getCon().CreateCommand()).Rows[0][0].ToString());
