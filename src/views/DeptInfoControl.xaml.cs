@@ -56,7 +56,6 @@ namespace SYNOLOR.views
             string emailTmp = email.Text.Trim();
             string dzTmp = dz.Text.Trim();
             string ybTmp = yb.Text.Trim();
-            string idTmp = id;
 
             //非空检查
             if (lxrTmp == "" || dwTmp == "" || telTmp == "" || mobileTmp == "" || czTmp == "" || emailTmp == "" || dzTmp == "" || ybTmp == "")
@@ -132,7 +131,7 @@ namespace SYNOLOR.views
                 par.Add("f", emailTmp);
                 par.Add("g", dzTmp);
                 par.Add("h", ybTmp);
-                par.Add("i", idTmp);
+                par.Add("i", id);
                 try
                 {
                     Sql.updateLXDW(DBUTils.getCon().CreateCommand(), par);
