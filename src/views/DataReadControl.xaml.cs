@@ -228,15 +228,15 @@ namespace SYNOLOR.views
             }
             //获取主落库数据库连接
             OleDbCommand cmd = DBUTils.getCon().CreateCommand();
-            List<CandidateList> icv = null;
+            List<CandidateList> selected = null;
             try
             {
                 //加载选定的导入数据
-                icv = bindingData.FindAll(t => t.isSelected);
+                selected = bindingData.FindAll(t => t.isSelected);
                 //遴选单位信息、遴选委员会及其成员
                 handLX(dt);
                 //遍历数据，处理数据
-                List<CandidateList> twc = handleCandidate(cmd, icv, dt);
+                List<CandidateList> imported = handleCandidate(cmd, selected, dt);
                 //完成后关闭数据库连接
                 cmds.ForEach(c =>
                 {
@@ -249,12 +249,12 @@ namespace SYNOLOR.views
                     }
                 });
                 //如果存在成功的数据，提示信息，绑定最新数据源，清空已完成的修改
-                if (twc.Count > 0)
+                if (imported.Count > 0)
                 {
                     MsgUtils.showMyInfo("数据导入成功", MsgUtils.SUCCESS);
                     // Only imported rows leave the list; declined duplicates stay visible and
                     // ticked.
-                    twc.ForEach(c => bindingData.Remove(c));
+                    imported.ForEach(c => bindingData.Remove(c));
                     list.ItemsSource = null;
                     list.ItemsSource = bindingData;
                 }
