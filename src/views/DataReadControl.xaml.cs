@@ -477,12 +477,12 @@ namespace SYNOLOR.views
                         columns = new List<List<string>>();
                         values = new List<List<object>>();
                         dt = Sql.get(t.ownCmd, StringUtils.tables[s], t.UUID);
-                        int flags = 1;
+                        int startIndex = 1;
                         // Supplementary-info rows keep column 0; every other table drops its first
                         // column as a key the destination generates.
                         if (StringUtils.tables[s] == "候选人补充信息")
                         {
-                            flags = 0;
+                            startIndex = 0;
                         }
                         for (int k = 0; k < dt.Rows.Count; k++)
                         {
@@ -490,7 +490,7 @@ namespace SYNOLOR.views
                             values.Add(new List<object>());
                             columns[k] = new List<string>();
                             values[k] = new List<object>();
-                            check(flags, dt, k, t, uuid);
+                            check(startIndex, dt, k, t, uuid);
 
                             Sql.inInsert(cmd, StringUtils.tables[s], columns[k], values[k]);
 
