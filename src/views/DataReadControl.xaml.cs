@@ -390,7 +390,7 @@ namespace SYNOLOR.views
         /**
          * 生成sql
          * */
-        private void check(int startIndex, DataTable dt, int m, CandidateList t, string uuid)
+        private void fillRow(int startIndex, DataTable dt, int m, CandidateList t, string uuid)
         {
             for (int j = startIndex; j < dt.Columns.Count; j++)
             {
@@ -471,7 +471,7 @@ namespace SYNOLOR.views
                 if (flag == 1)
                 {
                     // Walks backwards from index Length-4, the candidate table, so its row is
-                    // inserted first; check depends on that row to resolve 候选人ID.
+                    // inserted first; fillRow depends on that row to resolve 候选人ID.
                     for (int s = StringUtils.tables.Length - 4; s >= 0; s--)
                     {
                         columns = new List<List<string>>();
@@ -490,7 +490,7 @@ namespace SYNOLOR.views
                             values.Add(new List<object>());
                             columns[k] = new List<string>();
                             values[k] = new List<object>();
-                            check(startIndex, dt, k, t, uuid);
+                            fillRow(startIndex, dt, k, t, uuid);
 
                             Sql.inInsert(cmd, StringUtils.tables[s], columns[k], values[k]);
 
