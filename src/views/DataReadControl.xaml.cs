@@ -69,9 +69,9 @@ namespace SYNOLOR.views
             // Replaces the whole list, so rows from an earlier file selection vanish even if they
             // were not imported.
             bindingData = new List<CandidateList>();
-            foreach (OleDbCommand e in cmds)
+            foreach (OleDbCommand cmd in cmds)
             {
-                DataTable dt = Sql.getCandidateListNotXuebu(e);
+                DataTable dt = Sql.getCandidateListNotXuebu(cmd);
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     DataRow dr = dt.Rows[i];
@@ -84,7 +84,7 @@ namespace SYNOLOR.views
                     data.number = dr["证件号码"].ToString();
                     // Each row keeps the command of the file it came from, so the later copy reads
                     // dependent tables from that same file.
-                    data.ownCmd = e;
+                    data.ownCmd = cmd;
                     // Department name is looked up in the main database; it is left empty when the
                     // ID is missing there.
                     DataTable xb = Sql.getXuebuById(DBUTils.getCon().CreateCommand(), dr["拟提名学部ID"].ToString());
