@@ -57,10 +57,10 @@ namespace SYNOLOR.views
                     if (dt.Rows[i]["遴选委员会UUID"].ToString() != "")
                     {
                         c.wyhId = dt.Rows[i]["遴选委员会UUID"].ToString();
-                        var xie = wyhList.Find(t => { return t["uuid"] == dt.Rows[i]["遴选委员会UUID"].ToString(); });
-                        if (xie != null)
+                        var wyh = wyhList.Find(t => { return t["uuid"] == dt.Rows[i]["遴选委员会UUID"].ToString(); });
+                        if (wyh != null)
                         {
-                            c.wyh = xie["name"];
+                            c.wyh = wyh["name"];
                         }
                     }
                 }
