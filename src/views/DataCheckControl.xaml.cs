@@ -116,7 +116,7 @@ namespace SYNOLOR.views
                 // Only the first row is read. An ID with no row makes Rows[0] throw, and the whole
                 // check stops.
                 DataRow dr = dt.Rows[0];
-                String tongmingqudao = dr["提名渠道ID"].ToString();
+                String tmqd = dr["提名渠道ID"].ToString();
                 String xuebuId = dr["拟提名学部ID"].ToString();
                 String name = dr["姓名"].ToString();
                 // The birth date is turned into a yyyyMMdd integer so that plain integer order
@@ -431,7 +431,7 @@ namespace SYNOLOR.views
                     re.AppendLine();
                 }
                  // For channel "1" the attachment classification must be filled in.
-                 if(BoolUtils.tmqd(tongmingqudao) =="1")
+                 if(BoolUtils.tmqd(tmqd) =="1")
                  {
                      if(dr["单位附件密级"] == null || dr["单位附件密级"].ToString() =="")
                     {
@@ -445,7 +445,7 @@ namespace SYNOLOR.views
                  }
                  // For every other channel the classification must be empty or "不涉密". Any other
                  // value is reported as surplus input.
-                 if(BoolUtils.tmqd(tongmingqudao) !="1")
+                 if(BoolUtils.tmqd(tmqd) !="1")
                  {
                      if (dr["单位附件密级"] != null && dr["单位附件密级"].ToString() != "" && dr["单位附件密级"].ToString() != "不涉密")
                     {
@@ -603,7 +603,7 @@ namespace SYNOLOR.views
                 // Nominator count and origin are checked only when tmqd maps the nomination
                 // channel to "0". For other channels the whole nominating-member section is
                 // skipped.
-                if (BoolUtils.tmqd(tongmingqudao) == "0")
+                if (BoolUtils.tmqd(tmqd) == "0")
                 {
                     dt = Sql.getTMYS(DBUTils.getCon().CreateCommand(), IDS[q]);
                     // Each nominator ID is looked up separately. Any number of unknown nominators
