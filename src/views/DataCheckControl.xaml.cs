@@ -123,10 +123,10 @@ namespace SYNOLOR.views
                 // matches date order. For example, 1960-03-15 becomes 19600315, which is >=
                 // 19560701, so the three-nominator rule applies. A date of 1955-12-01 becomes
                 // 19551201, which falls under the six-nominator rule.
-                int OldTo20 = Convert.ToInt32(StringUtils.parse(dr["出生日期"].ToString()).ToString("yyyyMMdd"));
+                int birthDate = Convert.ToInt32(StringUtils.parse(dr["出生日期"].ToString()).ToString("yyyyMMdd"));
                 // The cut-off date in the same yyyyMMdd form. A birth date on this day counts as
                 // "on or after", matching the >= test below.
-                int compare = 19560701;
+                int cutOff = 19560701;
 
                 // A field counts as missing when it is null or its text is empty.
                 // DBNull.ToString() gives an empty string, so database nulls are caught by the
@@ -635,7 +635,7 @@ namespace SYNOLOR.views
 
                     // dt still holds the nominator rows from getTMYS here, so Rows.Count is the
                     // number of nominating members, not a count from any earlier query.
-                    if (OldTo20 >= compare)
+                    if (birthDate >= cutOff)
                     {
                         // Candidates born on or after the cut-off need exactly 3 nominators. The
                         // same-division test runs only when the count is exactly 3, so a wrong
