@@ -65,10 +65,10 @@ namespace SYNOLOR.views
         {
             // The grid allows single selection only. A mouse-up on a row flips that row's flag, so
             // clicking the same row again clears it.
-            CandidateList cid = (list.SelectedItem as CandidateList);
-            if (cid != null)
+            CandidateList candidate = (list.SelectedItem as CandidateList);
+            if (candidate != null)
             {
-                cid.isSelected = !cid.isSelected;
+                candidate.isSelected = !candidate.isSelected;
                 // Setting ItemsSource to null and back makes the grid re-read every row, so the
                 // changed check box is redrawn.
                 list.ItemsSource = null;
@@ -735,9 +735,9 @@ namespace SYNOLOR.views
 
         private void All_Click(object sender, RoutedEventArgs e)
         {
-            foreach (CandidateList cid in bindingData)
+            foreach (CandidateList candidate in bindingData)
             {
-                cid.isSelected = true;
+                candidate.isSelected = true;
             }
             // Same rebinding as on click, so every check box shows the new state.
             list.ItemsSource = null;
@@ -746,9 +746,9 @@ namespace SYNOLOR.views
 
         private void No_Click(object sender, RoutedEventArgs e)
         {
-            foreach (CandidateList cid in bindingData)
+            foreach (CandidateList candidate in bindingData)
             {
-                cid.isSelected = false;
+                candidate.isSelected = false;
             }
             // Same rebinding so the cleared flags are redrawn.
             list.ItemsSource = null;
