@@ -607,20 +607,20 @@ namespace SYNOLOR.views
                 {
                     dt = Sql.getTMYS(DBUTils.getCon().CreateCommand(), IDS[q]);
                     // Each nominator ID is looked up separately. Any number of unknown nominators
-                    // produces a single message, since only whether count2 is non-zero matters.
+                    // produces a single message, since only whether unknownCount is non-zero matters.
                     if (dt.Rows.Count != 0)
                     {
-                        int count2 = 0;
+                        int unknownCount = 0;
                         for (int cind = 0; cind < dt.Rows.Count; cind++)
                         {
                             // A nominator counts as unknown when the lookup by its ID returns no
                             // rows.
                             if (Sql.getYuanshiById(DBUTils.getCon().CreateCommand(), dt.Rows[cind]["提名院士ID"].ToString()).Rows.Count == 0)
                             {
-                                count2 += 1;
+                                unknownCount += 1;
                             }
                         }
-                        if (count2 != 0)
+                        if (unknownCount != 0)
                         {
                             re.Append("信息:");
                             re.Append(name);
@@ -654,16 +654,16 @@ namespace SYNOLOR.views
                             // Counts nominators whose division ID equals the candidate's intended
                             // division by string comparison. With 3 nominators, 2 or 3 matches
                             // pass; 0 or 1 fail.
-                            int com = 0;
+                            int sameXuebuCount = 0;
                             for (int cind = 0; cind < dt.Rows.Count; cind++)
                             {
                                 if (dt.Rows[cind]["提名院士所在学部ID"].ToString() == xuebuId)
                                 {
-                                    com += 1;
+                                    sameXuebuCount += 1;
                                 }
 
                             }
-                            if (com < 2)
+                            if (sameXuebuCount < 2)
                             {
                                 re.Append("信息:");
                                 re.Append(name);
@@ -691,15 +691,15 @@ namespace SYNOLOR.views
                         {
                             // With 6 nominators, at least 4 must come from the candidate's
                             // intended division. For example, 4, 5 or 6 matches pass and 3 fails.
-                            int com = 0;
+                            int sameXuebuCount = 0;
                             for (int cind = 0; cind < dt.Rows.Count; cind++)
                             {
                                 if (dt.Rows[cind]["提名院士所在学部ID"].ToString() == xuebuId)
                                 {
-                                    com += 1;
+                                    sameXuebuCount += 1;
                                 }
                             }
-                            if (com < 4)
+                            if (sameXuebuCount < 4)
                             {
                                 re.Append("信息:");
                                 re.Append(name);
