@@ -332,17 +332,17 @@ namespace SYNOLOR.views
             DataTable lxs = Sql.getLXWYHMember(DBUTils.getCon().CreateCommand(), lx.id);
             for (int i = 0; i < lxs.Rows.Count; i++)
             {
-                LxWyyMemberList lx1 = new LxWyyMemberList();
-                lx1.id = lxs.Rows[i]["ID"].ToString();
-                lx1.xuhao = i + 1;
-                lx1.name = lxs.Rows[i]["姓名"].ToString();
-                lx1.unit = lxs.Rows[i]["工作单位"].ToString();
-                lx1.major = lxs.Rows[i]["专业"].ToString();
-                lx1.zcId = lxs.Rows[i]["技术职称ID"].ToString();
-                lx1.zc = lxs.Rows[i]["技术职称其他"].ToString();
-                lx1.zw = lxs.Rows[i]["遴选委员会职务"].ToString();
-                lx1.zcmc = lxs.Rows[i]["职称名称"].ToString();
-                lxWyyMemberLists.Add(lx1);
+                LxWyyMemberList lxm = new LxWyyMemberList();
+                lxm.id = lxs.Rows[i]["ID"].ToString();
+                lxm.xuhao = i + 1;
+                lxm.name = lxs.Rows[i]["姓名"].ToString();
+                lxm.unit = lxs.Rows[i]["工作单位"].ToString();
+                lxm.major = lxs.Rows[i]["专业"].ToString();
+                lxm.zcId = lxs.Rows[i]["技术职称ID"].ToString();
+                lxm.zc = lxs.Rows[i]["技术职称其他"].ToString();
+                lxm.zw = lxs.Rows[i]["遴选委员会职务"].ToString();
+                lxm.zcmc = lxs.Rows[i]["职称名称"].ToString();
+                lxWyyMemberLists.Add(lxm);
             }
 
             members.ItemsSource = null;
