@@ -130,14 +130,14 @@ namespace SYNOLOR.views
                 else
                 {
                     String p = "";
-                    List<string> existQudaoIds = new List<string>();
+                    List<string> existQudaoNames = new List<string>();
                     // For several candidates the default file name lists each distinct channel
                     // once, in order of first appearance, e.g. "A-B".
                     foreach (var s in selected)
                     {
-                        if (!existQudaoIds.Contains(s.qudaoName))
+                        if (!existQudaoNames.Contains(s.qudaoName))
                         {
-                            existQudaoIds.Add(s.qudaoName);
+                            existQudaoNames.Add(s.qudaoName);
                             p += s.qudaoName + "-";
                         }
                     }
