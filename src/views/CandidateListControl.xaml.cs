@@ -151,8 +151,8 @@ namespace SYNOLOR.views
         /// <param name="e"></param>
         private void Bianji_Click(object sender, RoutedEventArgs e)
         {
-            Button bnt = sender as Button;
-            string param = bnt.Tag.ToString();
+            Button btn = sender as Button;
+            string param = btn.Tag.ToString();
             // Part 0 is the ID and part 1 the UUID, in the order getCandidateList joined them.
             id = param.Split('&')[0];
             uuid = param.Split('&')[1];
@@ -365,14 +365,14 @@ namespace SYNOLOR.views
         private void Shangchu_Click(object sender, RoutedEventArgs e)
         {
             // The 删除 button's Tag holds only the numeric ID, bound in the XAML.
-            Button bnt = sender as Button;
+            Button btn = sender as Button;
             if (MsgUtils.OK == MsgUtils.showMyConfirm("确定删除该条记录"))
             {
                 try
                 {
                     // The list is reloaded only after a successful delete. Any exception from the
                     // delete or the reload shows the failure message instead.
-                    Sql.deleteCandidate(DBUTils.getCon().CreateCommand(), bnt.Tag.ToString());
+                    Sql.deleteCandidate(DBUTils.getCon().CreateCommand(), btn.Tag.ToString());
                     getCandidateList();
                     MsgUtils.showMyInfo("删除成功", MsgUtils.SUCCESS);
                 }
