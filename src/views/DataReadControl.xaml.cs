@@ -69,9 +69,9 @@ namespace SYNOLOR.views
             // Replaces the whole list, so rows from an earlier file selection vanish even if they
             // were not imported.
             bindingData = new List<CandidateList>();
-            foreach (OleDbCommand e in cmds)
+            foreach (OleDbCommand cmd in cmds)
             {
-                DataTable dt = Sql.getCandidateListNotXuebu(e);
+                DataTable dt = Sql.getCandidateListNotXuebu(cmd);
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     DataRow dr = dt.Rows[i];
@@ -84,7 +84,7 @@ namespace SYNOLOR.views
                     data.number = dr["证件号码"].ToString();
                     // Each row keeps the command of the file it came from, so the later copy reads
                     // dependent tables from that same file.
-                    data.ownCmd = e;
+                    data.ownCmd = cmd;
                     // Department name is looked up in the main database; it is left empty when the
                     // ID is missing there.
                     DataTable xb = Sql.getXuebuById(DBUTils.getCon().CreateCommand(), dr["拟提名学部ID"].ToString());
@@ -228,15 +228,15 @@ namespace SYNOLOR.views
             }
             //获取主落库数据库连接
             OleDbCommand cmd = DBUTils.getCon().CreateCommand();
-            List<CandidateList> icv = null;
+            List<CandidateList> selected = null;
             try
             {
                 //加载选定的导入数据
-                icv = bindingData.FindAll(t => t.isSelected);
+                selected = bindingData.FindAll(t => t.isSelected);
                 //遴选单位信息、遴选委员会及其成员
                 handLX(dt);
                 //遍历数据，处理数据
-                List<CandidateList> twc = handleCandidate(cmd, icv, dt);
+                List<CandidateList> imported = handleCandidate(cmd, selected, dt);
                 //完成后关闭数据库连接
                 cmds.ForEach(c =>
                 {
@@ -249,12 +249,12 @@ namespace SYNOLOR.views
                     }
                 });
                 //如果存在成功的数据，提示信息，绑定最新数据源，清空已完成的修改
-                if (twc.Count > 0)
+                if (imported.Count > 0)
                 {
                     MsgUtils.showMyInfo("数据导入成功", MsgUtils.SUCCESS);
                     // Only imported rows leave the list; declined duplicates stay visible and
                     // ticked.
-                    twc.ForEach(c => bindingData.Remove(c));
+                    imported.ForEach(c => bindingData.Remove(c));
                     list.ItemsSource = null;
                     list.ItemsSource = bindingData;
                 }
@@ -390,7 +390,7 @@ namespace SYNOLOR.views
         /**
          * 生成sql
          * */
-        private void check(int startIndex, DataTable dt, int m, CandidateList t, string uuid)
+        private void fillRow(int startIndex, DataTable dt, int m, CandidateList t, string uuid)
         {
             for (int j = startIndex; j < dt.Columns.Count; j++)
             {
@@ -471,18 +471,18 @@ namespace SYNOLOR.views
                 if (flag == 1)
                 {
                     // Walks backwards from index Length-4, the candidate table, so its row is
-                    // inserted first; check depends on that row to resolve 候选人ID.
+                    // inserted first; fillRow depends on that row to resolve 候选人ID.
                     for (int s = StringUtils.tables.Length - 4; s >= 0; s--)
                     {
                         columns = new List<List<string>>();
                         values = new List<List<object>>();
                         dt = Sql.get(t.ownCmd, StringUtils.tables[s], t.UUID);
-                        int flags = 1;
+                        int startIndex = 1;
                         // Supplementary-info rows keep column 0; every other table drops its first
                         // column as a key the destination generates.
                         if (StringUtils.tables[s] == "候选人补充信息")
                         {
-                            flags = 0;
+                            startIndex = 0;
                         }
                         for (int k = 0; k < dt.Rows.Count; k++)
                         {
@@ -490,7 +490,7 @@ namespace SYNOLOR.views
                             values.Add(new List<object>());
                             columns[k] = new List<string>();
                             values[k] = new List<object>();
-                            check(flags, dt, k, t, uuid);
+                            fillRow(startIndex, dt, k, t, uuid);
 
                             Sql.inInsert(cmd, StringUtils.tables[s], columns[k], values[k]);
 

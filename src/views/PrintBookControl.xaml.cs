@@ -43,10 +43,10 @@ namespace SYNOLOR.views
         System.Windows.Threading.DispatcherTimer timer1 = new System.Windows.Threading.DispatcherTimer();
         System.Windows.Threading.DispatcherTimer timer2 = new System.Windows.Threading.DispatcherTimer();
         /// <summary>
-        /// Export format read by B_DoWork; set from the clicked button's Tag before the worker
+        /// Export format read by Worker_DoWork; set from the clicked button's Tag before the worker
         /// starts, so only "doc" and "pdf" produce output and any other tag does nothing.
         /// </summary>
-        private string flag = "";
+        private string exportFormat = "";
         private void Timer2_Tick(object sender, EventArgs e)
         {
             timer2.Stop();
@@ -128,7 +128,7 @@ namespace SYNOLOR.views
         /// Prints the book for the highlighted row only, not for the checked candidates, using its
         /// ID and nomination channel.
         /// </summary>
-        private void Bianji_Click(object sender, RoutedEventArgs e)
+        private void Print_Click(object sender, RoutedEventArgs e)
         {
             if (this.list.SelectedItem == null)
             {
@@ -170,18 +170,18 @@ namespace SYNOLOR.views
                 ids.Add(arg);
             }
             this.loading.Visibility = Visibility.Visible;
-            System.ComponentModel.BackgroundWorker B = new System.ComponentModel.BackgroundWorker();
-            B.WorkerReportsProgress = true;
-            B.DoWork += new System.ComponentModel.DoWorkEventHandler(B_DoWork);
-            // flag must be set before RunWorkerAsync, because B_DoWork reads it on the worker
+            System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
+            worker.WorkerReportsProgress = true;
+            worker.DoWork += new System.ComponentModel.DoWorkEventHandler(Worker_DoWork);
+            // exportFormat must be set before RunWorkerAsync, because Worker_DoWork reads it on the worker
             // thread.
-            flag = btn.Tag.ToString();
-            B.RunWorkerAsync(ids);
+            exportFormat = btn.Tag.ToString();
+            worker.RunWorkerAsync(ids);
             // The completed handler is attached after the worker has started; it is still expected
             // to fire because RunWorkerCompleted is raised through the UI thread's context.
-            B.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(B_RunWorkerCompleted);
+            worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
         }
-        private void B_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        private void Worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             this.loading.Visibility = Visibility.Hidden;
         }
@@ -189,16 +189,16 @@ namespace SYNOLOR.views
         /// Runs off the UI thread. Any exception is caught here, so RunWorkerCompleted still hides
         /// the overlay.
         /// </summary>
-        private void B_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void Worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             try
             {
                 List<Dictionary<string, string>> ids = e.Argument as List<Dictionary<string, string>>;
-                if (flag == "doc")
+                if (exportFormat == "doc")
                 {
                     WordUtilsNew.exportMultiCandidateBook(ids, true, false);
                 }
-                else if (flag == "pdf")
+                else if (exportFormat == "pdf")
                 {
                     WordUtilsNew.exportMultiCandidateBook(ids, false, true);
                 }
@@ -246,8 +246,7 @@ namespace SYNOLOR.views
             // created.
             var ids = selected.Select(t => { return t.ID.ToString(); }).Distinct().ToList();
             //生成存盘文件前先校验
-            int cnt1 = Convert.ToInt32(DataCheckControl.check(ids)["count"]);
-            if (cnt1 != 0)
+            if (Convert.ToInt32(DataCheckControl.check(ids)["count"]) != 0)
             {
                 MsgUtils.showMyInfo("存盘失败！（信息校验未通过，可在“数据交互=》数据校验”进行信息校验）", MsgUtils.INFO);
                 return;
@@ -268,10 +267,10 @@ namespace SYNOLOR.views
                 conncopy = DBUTils.customCon(myFile.FullName);
                 // Constraints are dropped first so the table drops and row deletions that follow
                 // are not blocked by relationships.
-                var star = Sql.getConstraint(conncopy.CreateCommand());
-                for (int i = 0; i < star.Rows.Count; i++)
+                var constraints = Sql.getConstraint(conncopy.CreateCommand());
+                for (int i = 0; i < constraints.Rows.Count; i++)
                 {
-                    Sql.deleteConstraint(conncopy.CreateCommand(), star.Rows[i][4].ToString(), star.Rows[i][7].ToString());
+                    Sql.deleteConstraint(conncopy.CreateCommand(), constraints.Rows[i][4].ToString(), constraints.Rows[i][7].ToString());
                 }
                 for (int i = 0; i < StringUtils.needDropTables.Length; i++)
                 {
@@ -286,19 +285,19 @@ namespace SYNOLOR.views
                 // The connection must be closed before the file is copied or deleted, or Access
                 // may still hold a lock on it; on an exception the catch closes it.
                 conncopy.Close();
-                Microsoft.Win32.SaveFileDialog bcq = new Microsoft.Win32.SaveFileDialog();
-                bcq.Filter = "access文件(*.mdb)|*.mdb";
+                Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+                sfd.Filter = "access文件(*.mdb)|*.mdb";
                 // A default file name is offered only when exactly one candidate is saved, built
                 // as channel-department-name.
                 if(ids.Count == 1)
                 {
-                    bcq.FileName = selected[0].qudaoName + "-" + selected[0].xuebu + "-" + selected[0].name;
+                    sfd.FileName = selected[0].qudaoName + "-" + selected[0].xuebu + "-" + selected[0].name;
                 }
-                bcq.Title = "数据导出";
-                if (bcq.ShowDialog() == true)
+                sfd.Title = "数据导出";
+                if (sfd.ShowDialog() == true)
                 {
-                    myFile.CopyTo(bcq.FileName, true);
-                    MsgUtils.showMyInfo("数据存盘成功(" + bcq.FileName + ")", MsgUtils.SUCCESS);
+                    myFile.CopyTo(sfd.FileName, true);
+                    MsgUtils.showMyInfo("数据存盘成功(" + sfd.FileName + ")", MsgUtils.SUCCESS);
                 }
                 // The temporary copy is deleted whether the dialog was confirmed or cancelled. It
                 // is not deleted when an exception is thrown.

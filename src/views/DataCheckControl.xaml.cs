@@ -65,10 +65,10 @@ namespace SYNOLOR.views
         {
             // The grid allows single selection only. A mouse-up on a row flips that row's flag, so
             // clicking the same row again clears it.
-            CandidateList cid = (list.SelectedItem as CandidateList);
-            if (cid != null)
+            CandidateList candidate = (list.SelectedItem as CandidateList);
+            if (candidate != null)
             {
-                cid.isSelected = !cid.isSelected;
+                candidate.isSelected = !candidate.isSelected;
                 // Setting ItemsSource to null and back makes the grid re-read every row, so the
                 // changed check box is redrawn.
                 list.ItemsSource = null;
@@ -116,17 +116,17 @@ namespace SYNOLOR.views
                 // Only the first row is read. An ID with no row makes Rows[0] throw, and the whole
                 // check stops.
                 DataRow dr = dt.Rows[0];
-                String tongmingqudao = dr["提名渠道ID"].ToString();
+                String tmqd = dr["提名渠道ID"].ToString();
                 String xuebuId = dr["拟提名学部ID"].ToString();
                 String name = dr["姓名"].ToString();
                 // The birth date is turned into a yyyyMMdd integer so that plain integer order
                 // matches date order. For example, 1960-03-15 becomes 19600315, which is >=
                 // 19560701, so the three-nominator rule applies. A date of 1955-12-01 becomes
                 // 19551201, which falls under the six-nominator rule.
-                int OldTo20 = Convert.ToInt32(StringUtils.parse(dr["出生日期"].ToString()).ToString("yyyyMMdd"));
+                int birthDate = Convert.ToInt32(StringUtils.parse(dr["出生日期"].ToString()).ToString("yyyyMMdd"));
                 // The cut-off date in the same yyyyMMdd form. A birth date on this day counts as
                 // "on or after", matching the >= test below.
-                int compare = 19560701;
+                int cutOff = 19560701;
 
                 // A field counts as missing when it is null or its text is empty.
                 // DBNull.ToString() gives an empty string, so database nulls are caught by the
@@ -431,7 +431,7 @@ namespace SYNOLOR.views
                     re.AppendLine();
                 }
                  // For channel "1" the attachment classification must be filled in.
-                 if(BoolUtils.tmqd(tongmingqudao) =="1")
+                 if(BoolUtils.tmqd(tmqd) =="1")
                  {
                      if(dr["单位附件密级"] == null || dr["单位附件密级"].ToString() =="")
                     {
@@ -445,7 +445,7 @@ namespace SYNOLOR.views
                  }
                  // For every other channel the classification must be empty or "不涉密". Any other
                  // value is reported as surplus input.
-                 if(BoolUtils.tmqd(tongmingqudao) !="1")
+                 if(BoolUtils.tmqd(tmqd) !="1")
                  {
                      if (dr["单位附件密级"] != null && dr["单位附件密级"].ToString() != "" && dr["单位附件密级"].ToString() != "不涉密")
                     {
@@ -603,24 +603,24 @@ namespace SYNOLOR.views
                 // Nominator count and origin are checked only when tmqd maps the nomination
                 // channel to "0". For other channels the whole nominating-member section is
                 // skipped.
-                if (BoolUtils.tmqd(tongmingqudao) == "0")
+                if (BoolUtils.tmqd(tmqd) == "0")
                 {
                     dt = Sql.getTMYS(DBUTils.getCon().CreateCommand(), IDS[q]);
                     // Each nominator ID is looked up separately. Any number of unknown nominators
-                    // produces a single message, since only whether count2 is non-zero matters.
+                    // produces a single message, since only whether unknownCount is non-zero matters.
                     if (dt.Rows.Count != 0)
                     {
-                        int count2 = 0;
+                        int unknownCount = 0;
                         for (int cind = 0; cind < dt.Rows.Count; cind++)
                         {
                             // A nominator counts as unknown when the lookup by its ID returns no
                             // rows.
                             if (Sql.getYuanshiById(DBUTils.getCon().CreateCommand(), dt.Rows[cind]["提名院士ID"].ToString()).Rows.Count == 0)
                             {
-                                count2 += 1;
+                                unknownCount += 1;
                             }
                         }
-                        if (count2 != 0)
+                        if (unknownCount != 0)
                         {
                             re.Append("信息:");
                             re.Append(name);
@@ -635,7 +635,7 @@ namespace SYNOLOR.views
 
                     // dt still holds the nominator rows from getTMYS here, so Rows.Count is the
                     // number of nominating members, not a count from any earlier query.
-                    if (OldTo20 >= compare)
+                    if (birthDate >= cutOff)
                     {
                         // Candidates born on or after the cut-off need exactly 3 nominators. The
                         // same-division test runs only when the count is exactly 3, so a wrong
@@ -654,16 +654,16 @@ namespace SYNOLOR.views
                             // Counts nominators whose division ID equals the candidate's intended
                             // division by string comparison. With 3 nominators, 2 or 3 matches
                             // pass; 0 or 1 fail.
-                            int com = 0;
+                            int sameXuebuCount = 0;
                             for (int cind = 0; cind < dt.Rows.Count; cind++)
                             {
                                 if (dt.Rows[cind]["提名院士所在学部ID"].ToString() == xuebuId)
                                 {
-                                    com += 1;
+                                    sameXuebuCount += 1;
                                 }
 
                             }
-                            if (com < 2)
+                            if (sameXuebuCount < 2)
                             {
                                 re.Append("信息:");
                                 re.Append(name);
@@ -691,15 +691,15 @@ namespace SYNOLOR.views
                         {
                             // With 6 nominators, at least 4 must come from the candidate's
                             // intended division. For example, 4, 5 or 6 matches pass and 3 fails.
-                            int com = 0;
+                            int sameXuebuCount = 0;
                             for (int cind = 0; cind < dt.Rows.Count; cind++)
                             {
                                 if (dt.Rows[cind]["提名院士所在学部ID"].ToString() == xuebuId)
                                 {
-                                    com += 1;
+                                    sameXuebuCount += 1;
                                 }
                             }
-                            if (com < 4)
+                            if (sameXuebuCount < 4)
                             {
                                 re.Append("信息:");
                                 re.Append(name);
@@ -735,9 +735,9 @@ namespace SYNOLOR.views
 
         private void All_Click(object sender, RoutedEventArgs e)
         {
-            foreach (CandidateList cid in bindingData)
+            foreach (CandidateList candidate in bindingData)
             {
-                cid.isSelected = true;
+                candidate.isSelected = true;
             }
             // Same rebinding as on click, so every check box shows the new state.
             list.ItemsSource = null;
@@ -746,9 +746,9 @@ namespace SYNOLOR.views
 
         private void No_Click(object sender, RoutedEventArgs e)
         {
-            foreach (CandidateList cid in bindingData)
+            foreach (CandidateList candidate in bindingData)
             {
-                cid.isSelected = false;
+                candidate.isSelected = false;
             }
             // Same rebinding so the cleared flags are redrawn.
             list.ItemsSource = null;
