@@ -263,7 +263,7 @@ CREATE TABLE 候选人主要兼职 (
   CONSTRAINT fk_jianzhi FOREIGN KEY (候选人ID) REFERENCES 候选人 (ID)
 );
 
--- ShehuiZhiwuController reads [6] to [12].
+-- ShehuiZhiwuControl reads [6] to [12].
 CREATE TABLE 候选人社会职务 (
   ID COUNTER CONSTRAINT pk_候选人社会职务 PRIMARY KEY,
   增选年度 TEXT(10),
@@ -519,7 +519,7 @@ CREATE TABLE 字典学位 (
   是否有效 TEXT(10)
 );
 
--- 类别 1 are the democratic parties (ShehuiZhiwuController). 是否有效 is a number here.
+-- 类别 1 are the democratic parties (ShehuiZhiwuControl). 是否有效 is a number here.
 CREATE TABLE 字典党派 (
   ID COUNTER CONSTRAINT pk_字典党派 PRIMARY KEY,
   名称 TEXT(255),
