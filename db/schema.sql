@@ -186,7 +186,7 @@ CREATE TABLE 候选人工作单位 (
   CONSTRAINT fk_gongzuo FOREIGN KEY (候选人ID) REFERENCES 候选人 (ID)
 );
 
--- dangpaicontrol reads [6] and [7] [8] [9] [11] [12]. [10] is spare. The dates are text: the
+-- DangpaiControl reads [6] and [7] [8] [9] [11] [12]. [10] is spare. The dates are text: the
 -- end may be "至今".
 CREATE TABLE 候选人所属党派 (
   ID COUNTER CONSTRAINT pk_候选人所属党派 PRIMARY KEY,
