@@ -130,7 +130,7 @@ CREATE TABLE 候选人补充信息 (
 -- [1] 增选年度, [2] 候选人ID, [3] 候选人UUID, [4] 备用1 and [5] 备用2 (spare, so that 序号 is
 -- at [6]), [6] 序号, and their own fields from [7] on in the order the views read them.
 
--- concatinfocontrol reads [0] and [7] to [17]. [6] is spare (no 序号 here).
+-- ContactInfoControl reads [0] and [7] to [17]. [6] is spare (no 序号 here).
 CREATE TABLE 候选人联系信息 (
   ID COUNTER CONSTRAINT pk_候选人联系信息 PRIMARY KEY,
   增选年度 TEXT(10),

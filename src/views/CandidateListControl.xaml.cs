@@ -26,7 +26,7 @@ namespace SYNOLOR.views
         private int selectedIndex = -1;
         private TextBlock title;
         private BaseInfoControl baseInfoControl;
-        private ConcatInfoControl concatInfoControl;
+        private ContactInfoControl contactInfoControl;
         private WorkInfoControl workInfoControl;
         private DangpaiControl dangpaiControl;
         private XueliControl xueliControl;
@@ -207,12 +207,12 @@ namespace SYNOLOR.views
                     uc = baseInfoControl;
                     selectedIndex = 0;
                     break;
-                case "concatInfo":
-                    if (concatInfoControl == null)
+                case "contactInfo":
+                    if (contactInfoControl == null)
                     {
-                        concatInfoControl = new ConcatInfoControl(id, this.uuid, this);
+                        contactInfoControl = new ContactInfoControl(id, this.uuid, this);
                     }
-                    uc = concatInfoControl;
+                    uc = contactInfoControl;
                     selectedIndex = 1;
                     break;
                 case "workInfo":

@@ -9,16 +9,16 @@ using System.Data.OleDb;
 namespace SYNOLOR.views.candidate
 {
     /// <summary>
-    /// ConcatInfoControl.xaml 的交互逻辑
+    /// ContactInfoControl.xaml 的交互逻辑
     /// </summary>
-    public partial class ConcatInfoControl : UserControl
+    public partial class ContactInfoControl : UserControl
     {
         private string id;
         private string uuid;
         private string lxID = "";
         private CandidateListControl candidateListControl;
 
-        public ConcatInfoControl(string ID, string UUID, CandidateListControl candidateListControl)
+        public ContactInfoControl(string ID, string UUID, CandidateListControl candidateListControl)
         {
             InitializeComponent();
             this.id = ID;
