@@ -57,7 +57,7 @@ namespace SYNOLOR.views.candidate
             this.uuid = UUID;
             // Runs before the pickers are filled. It also sets input.IsEnabled from the 10-entry
             // limit.
-            this.getCandidateZhichengList();
+            this.getCandidateJingliList();
             initCountry();
             initZhicheng();
             // candidateListControl is assigned only after the pickers are filled, so handlers that
@@ -153,7 +153,7 @@ namespace SYNOLOR.views.candidate
             }
         }
 
-        private void getCandidateZhichengList()
+        private void getCandidateJingliList()
         {
             jingliLists = new List<JingliList>();
             DataTable dt = Sql.getCandidateJingliList(DBUTils.getCon().CreateCommand(), this.id);
@@ -353,7 +353,7 @@ namespace SYNOLOR.views.candidate
                 this.candidateListControl.flag5.Visibility = Visibility.Hidden;
                 // On success the list is reloaded from the database, so jingliLists and the grid
                 // hold fresh objects afterwards.
-                getCandidateZhichengList();
+                getCandidateJingliList();
                 MsgUtils.showMyInfo("操作成功", MsgUtils.SUCCESS);
             }
             else
