@@ -50,7 +50,7 @@ namespace SYNOLOR.views.candidate
             this.initProvince();
             this.initDWXZItems();
             this.initCYXZItems();
-            this.initMWLBItems();
+            this.initBMLBItems();
             this.initGZY();
             this.getCandidate();
             this.getWorkInfo();
@@ -323,7 +323,7 @@ namespace SYNOLOR.views.candidate
             this.county.IsEnabled = true;
         }
 
-        private void initMWLBItems()
+        private void initBMLBItems()
         {
             DataTable bMBM = Sql.getDICDWBM(DBUTils.getCon().CreateCommand());
             this.bmlb.ItemsSource = bMBM.DefaultView;
