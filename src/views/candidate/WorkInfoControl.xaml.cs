@@ -224,8 +224,7 @@ namespace SYNOLOR.views.candidate
 
         private void initProvince()
         {
-            DataTable provinceCityByJibie = Sql.getProvinceCityByJibie(DBUTils.getCon().CreateCommand(), "1");
-            this.province.ItemsSource = provinceCityByJibie.DefaultView;
+            this.province.ItemsSource = Sql.getProvinceCityByJibie(DBUTils.getCon().CreateCommand(), "1").DefaultView;
             this.province.SelectedValuePath = "ID";
             this.province.DisplayMemberPath = "名称";
             this.province.SelectionChanged += Province_SelectionChanged;
@@ -325,8 +324,7 @@ namespace SYNOLOR.views.candidate
 
         private void initBMLBItems()
         {
-            DataTable bMBM = Sql.getDICDWBM(DBUTils.getCon().CreateCommand());
-            this.bmlb.ItemsSource = bMBM.DefaultView;
+            this.bmlb.ItemsSource = Sql.getDICDWBM(DBUTils.getCon().CreateCommand()).DefaultView;
             this.bmlb.SelectedValuePath = "ID";
             this.bmlb.DisplayMemberPath = "名称";
             this.bmlb.SelectionChanged += Bmlb_SelectionChanged;
@@ -435,16 +433,14 @@ namespace SYNOLOR.views.candidate
 
         private void initCYXZItems()
         {
-            DataTable cYXZ = Sql.getDICCYXZ(DBUTils.getCon().CreateCommand());
-            this.cyxz.ItemsSource = cYXZ.DefaultView;
+            this.cyxz.ItemsSource = Sql.getDICCYXZ(DBUTils.getCon().CreateCommand()).DefaultView;
             this.cyxz.SelectedValuePath = "ID";
             this.cyxz.DisplayMemberPath = "名称";
         }
 
         private void initDWXZItems()
         {
-            DataTable dWXZ = Sql.getDICDWXZ(DBUTils.getCon().CreateCommand());
-            this.dwxz.ItemsSource = dWXZ.DefaultView;
+            this.dwxz.ItemsSource = Sql.getDICDWXZ(DBUTils.getCon().CreateCommand()).DefaultView;
             this.dwxz.SelectedValuePath = "ID";
             this.dwxz.DisplayMemberPath = "名称";
             this.dwxz.SelectionChanged += Dwxz_SelectionChanged;
@@ -482,8 +478,7 @@ namespace SYNOLOR.views.candidate
             // hidden-field checks apply only while the related field is visible.
             if (this.qc.Text == "" || this.yb.Text == "" || this.gddh.Text == "" || this.dwxz.SelectedValue == null || this.bmlb.SelectedValue == null || (this.bmlb.SelectedValue.ToString() != "3" && this.ssbm.SelectedValue == null) || this.zggb.SelectedValue == null || (SYNOLOR.util.BoolUtils.isChina(this.country.SelectedValue.ToString()) && this.province.SelectedValue == null) || (SYNOLOR.util.BoolUtils.isCompany(this.dwxz.SelectedValue.ToString()) && this.qylb.Text == "") || (this.yy.Visibility == Visibility.Visible && this.yy.SelectedValue == null) || (this.ssbmw.Visibility == Visibility.Visible && this.ssbmw.Text == "") || (this.ssbmw1.Visibility == Visibility.Visible && this.ssbmw1.SelectedValue == null))
             {
-                var re = MsgUtils.showMyConfirm("有必填项未填，是否保存");
-                if (re == MsgUtils.Cancel)
+                if (MsgUtils.showMyConfirm("有必填项未填，是否保存") == MsgUtils.Cancel)
                 {
                     return;
                 }
