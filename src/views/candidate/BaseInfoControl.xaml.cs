@@ -482,39 +482,39 @@ namespace SYNOLOR.views.candidate
 
         private void Save_Click(object sender, RoutedEventArgs e)
         {
-            string str1 = name.Text;
-            string str2 = value(gender);
-            string str3 = birth.Text;
-            string str4 = type.Text;
-            string str8 = number.Text;
-            string str13 = value(xuebu);
-            if (str1.Length == 0 || str2.Length == 0 || str3.Length == 0 || str4.Length == 0 || str8.Length == 0 || str13.Length == 0)
+            string nameV = name.Text;
+            string genderV = value(gender);
+            string birthV = birth.Text;
+            string typeV = type.Text;
+            string numberV = number.Text;
+            string xuebuId = value(xuebu);
+            if (nameV.Length == 0 || genderV.Length == 0 || birthV.Length == 0 || typeV.Length == 0 || numberV.Length == 0 || xuebuId.Length == 0)
             {
                 MsgUtils.showMyInfo("请将信息填写完整(带*号的项都为必填项)", MsgUtils.INFO);
                 return;
             }
-            if (str4.Length > 10)
+            if (typeV.Length > 10)
             {
                 MsgUtils.showMyInfo("证件类型名称过长", MsgUtils.INFO);
                 return;
             }
-            if (str4 == "身份证")
+            if (typeV == "身份证")
             {
-                if (str8.Length != 18 && str8.Length != 15)
+                if (numberV.Length != 18 && numberV.Length != 15)
                 {
                     MsgUtils.showMyInfo("请填写18位身份证号码", MsgUtils.INFO);
                     return;
                 }
-                if (!CheckUtils.checkIdCard(str8))
+                if (!CheckUtils.checkIdCard(numberV))
                 {
                     MsgUtils.showMyInfo("身份证格式有误", MsgUtils.INFO);
                     return;
                 }
             }
             // The same type and number on another live candidate is refused.
-            if (Sql.getCandidateByTypeAndNumberAndNotId(DBUTils.getCon().CreateCommand(), id, str4, str8).Rows.Count > 0)
+            if (Sql.getCandidateByTypeAndNumberAndNotId(DBUTils.getCon().CreateCommand(), id, typeV, numberV).Rows.Count > 0)
             {
-                MsgUtils.showMyInfo("证件号为:" + str8 + "的信息已存在", MsgUtils.ERROR);
+                MsgUtils.showMyInfo("证件号为:" + numberV + "的信息已存在", MsgUtils.ERROR);
                 return;
             }
             if (jgCounty.Text.Length > 20 || csCounty.Text.Length > 20)
@@ -544,13 +544,13 @@ namespace SYNOLOR.views.candidate
 
             MsgUtils.enableFalse();
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            dic.Add("a", str1);
-            dic.Add("b", str13);
-            dic.Add("c", str2);
-            dic.Add("d", str3);
+            dic.Add("a", nameV);
+            dic.Add("b", xuebuId);
+            dic.Add("c", genderV);
+            dic.Add("d", birthV);
             dic.Add("e", value(national));
-            dic.Add("f", str4);
-            dic.Add("g", str8);
+            dic.Add("f", typeV);
+            dic.Add("g", numberV);
             dic.Add("h", value(jgCountry));
             dic.Add("i", jgChina ? value(jgProvince) : "");
             dic.Add("j", jgChina ? jgCounty.Text : "");
