@@ -55,21 +55,21 @@ namespace SYNOLOR.views.candidate
 
         private void Save_Click(object sender, RoutedEventArgs e)
         {
-            string f1 = yddd.Text;
-            string f2 = gddd.Text;
-            string f3 = cz.Text;
-            string f4 = dzyx.Text;
-            string f5 = txdz.Text;
-            string f6 = yzbm.Text;
-            string f7 = poxm.Text;
-            string f8 = jtdz.Text;
-            string f9 = jtyzbm.Text;
-            string f10 = lxr.Text;
-            string f11 = lxdh.Text;
+            string ydddV = yddd.Text;
+            string gdddV = gddd.Text;
+            string czV = cz.Text;
+            string dzyxV = dzyx.Text;
+            string txdzV = txdz.Text;
+            string yzbmV = yzbm.Text;
+            string poxmV = poxm.Text;
+            string jtdzV = jtdz.Text;
+            string jtyzbmV = jtyzbm.Text;
+            string lxrV = lxr.Text;
+            string lxdhV = lxdh.Text;
 
             // The fields labelled with * in the form are not enforced. The user is only asked to
             // confirm, and can save with them empty.
-            if (f1=="" || f4 =="" || f5 == "" || f6 == "")
+            if (ydddV=="" || dzyxV =="" || txdzV == "" || yzbmV == "")
             {
                 if (MsgUtils.showMyConfirm("有必填项未填，是否保存") == MsgUtils.Cancel)
                 {
@@ -79,25 +79,25 @@ namespace SYNOLOR.views.candidate
 
             // Mobile and fax are validated only when something was typed, so an empty value
             // passes.
-            if (f1!="" && (!CheckUtils.checkMobilePhone(f1)))
+            if (ydddV!="" && (!CheckUtils.checkMobilePhone(ydddV)))
             {
                 MsgUtils.showMyInfo("移动电话格式错误", MsgUtils.INFO);
                 return;
             }
 
-            if (!CheckUtils.checkTelePhone(f2))
+            if (!CheckUtils.checkTelePhone(gdddV))
             {
                 MsgUtils.showMyInfo("固定电话格式错误", MsgUtils.INFO);
                 return;
             }
 
-            if (f3!="" && (!CheckUtils.checkFax(f3)))
+            if (czV!="" && (!CheckUtils.checkFax(czV)))
             {
                 MsgUtils.showMyInfo("传真格式错误", MsgUtils.INFO);
                 return;
             }
 
-            if (!CheckUtils.checkEmail(f4))
+            if (!CheckUtils.checkEmail(dzyxV))
             {
                 MsgUtils.showMyInfo("电子邮箱格式错误", MsgUtils.INFO);
                 return;
@@ -105,17 +105,17 @@ namespace SYNOLOR.views.candidate
 
             MsgUtils.enableFalse();
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            dic.Add("a", f1);
-            dic.Add("b", f2);
-            dic.Add("c",f3);
-            dic.Add("d", f4);
-            dic.Add("e", f5);
-            dic.Add("f", f6);
-            dic.Add("g", f7);
-            dic.Add("h", f8);
-            dic.Add("i", f9);
-            dic.Add("j", f10);
-            dic.Add("k", f11);
+            dic.Add("a", ydddV);
+            dic.Add("b", gdddV);
+            dic.Add("c",czV);
+            dic.Add("d", dzyxV);
+            dic.Add("e", txdzV);
+            dic.Add("f", yzbmV);
+            dic.Add("g", poxmV);
+            dic.Add("h", jtdzV);
+            dic.Add("i", jtyzbmV);
+            dic.Add("j", lxrV);
+            dic.Add("k", lxdhV);
             dic.Add("m", id);
             dic.Add("n", uuid);
 
