@@ -111,8 +111,8 @@ namespace SYNOLOR.views.candidate
 
             Doc.Save(); 
 
-            fontCountV = (int)Doc.ComputeStatistics(Microsoft.Office.Interop.Word.WdStatistic.wdStatisticCharacters);
-            pageCountV = (int)Doc.ComputeStatistics(Microsoft.Office.Interop.Word.WdStatistic.wdStatisticPages);
+            fontCountV = Doc.ComputeStatistics(Microsoft.Office.Interop.Word.WdStatistic.wdStatisticCharacters);
+            pageCountV = Doc.ComputeStatistics(Microsoft.Office.Interop.Word.WdStatistic.wdStatisticPages);
             Doc.ComputeStatistics(Microsoft.Office.Interop.Word.WdStatistic.wdStatisticParagraphs);
 
             // Over 3000 characters or over 4 pages sets Cancel, which keeps the document open in
