@@ -241,18 +241,18 @@ namespace SYNOLOR.views.candidate
                 string year = Sql.getYear(cmd).Rows[0][0].ToString();
                 for (int i = 0; i < chengguoLists.Count; i++)
                 {
-                    Dictionary<string, string> dt = new Dictionary<string, string>();
-                    dt.Add("a", year);
-                    dt.Add("b", id);
-                    dt.Add("c", uuid);
+                    Dictionary<string, string> dic = new Dictionary<string, string>();
+                    dic.Add("a", year);
+                    dic.Add("b", id);
+                    dic.Add("c", uuid);
                     // The stored order number is the list index plus one, not the item's xuhao, so
                     // the database order always follows list order.
-                    dt.Add("d", "" + (i + 1));
-                    dt.Add("e", chengguoLists[i].chengguo);
-                    dt.Add("f", chengguoLists[i].gongxian);
-                    dt.Add("g", chengguoLists[i].name);
+                    dic.Add("d", "" + (i + 1));
+                    dic.Add("e", chengguoLists[i].chengguo);
+                    dic.Add("f", chengguoLists[i].gongxian);
+                    dic.Add("g", chengguoLists[i].name);
                     cmd = DBUTils.getCon().CreateCommand(); cmd.Transaction = tran;
-                    Sql.insertCandidateZhongyaochengguo(cmd, dt);
+                    Sql.insertCandidateZhongyaochengguo(cmd, dic);
                 }
                 tran.Commit();
             }
