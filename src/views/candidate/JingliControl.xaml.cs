@@ -73,10 +73,9 @@ namespace SYNOLOR.views.candidate
         private void Timeout_Tick(object sender, EventArgs e)
         {
             timeout.Stop();
-            List<DropDownList> list_temp = new List<DropDownList>();
             // Filters the full list rather than the current source, so deleting characters widens
             // the results again. Empty text matches every item, because Contains("") is true.
-            list_temp = list1.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.jszc.Text.Trim()); });
+            List<DropDownList> list_temp = list1.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.jszc.Text.Trim()); });
             this.jszc.ItemsSource = null;
             this.jszc.ItemsSource = list_temp;
             this.jszc.IsDropDownOpen = true;
@@ -88,8 +87,7 @@ namespace SYNOLOR.views.candidate
         private void Timeout1_Tick(object sender, EventArgs e)
         {
             timeout1.Stop();
-            List<DropDownList> list_temp = new List<DropDownList>();
-            list_temp = list2.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.country.Text.Trim()); });
+            List<DropDownList> list_temp = list2.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.country.Text.Trim()); });
             this.country.ItemsSource = null;
             this.country.ItemsSource = list_temp;
             this.country.IsDropDownOpen = true;

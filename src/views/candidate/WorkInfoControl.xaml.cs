@@ -72,8 +72,7 @@ namespace SYNOLOR.views.candidate
         private void Timeoutx_Tick(object sender, EventArgs e)
         {
             timeoutx.Stop();
-            List<DropDownList> listz = new List<DropDownList>();
-            listz = listx.FindAll(t => t.名称.Contains(this.country.Text.Trim()));
+            List<DropDownList> listz = listx.FindAll(t => t.名称.Contains(this.country.Text.Trim()));
             // Clearing ItemsSource first makes the ComboBox rebuild its items, even when the new
             // list holds the same entries.
             country.ItemsSource = null;
@@ -84,8 +83,7 @@ namespace SYNOLOR.views.candidate
         private void Timeout_Tick(object sender, EventArgs e)
         {
             timeout.Stop();
-            List<DropDownList> listz = new List<DropDownList>();
-            listz = list.FindAll(t => t.名称.Contains(this.ssbm.Text.Trim()));
+            List<DropDownList> listz = list.FindAll(t => t.名称.Contains(this.ssbm.Text.Trim()));
             ssbm.ItemsSource = null;
             ssbm.ItemsSource = listz;
             ssbm.IsDropDownOpen = true;
@@ -93,8 +91,7 @@ namespace SYNOLOR.views.candidate
         private void Timeout1_Tick(object sender, EventArgs e)
         {
             timeout1.Stop();
-            List<DropDownList> listz = new List<DropDownList>();
-            listz = list1.FindAll(t => t.名称.Contains(this.ssbmw1.Text.Trim()));
+            List<DropDownList> listz = list1.FindAll(t => t.名称.Contains(this.ssbmw1.Text.Trim()));
             ssbmw1.ItemsSource = null;
             ssbmw1.ItemsSource = listz;
             ssbmw1.IsDropDownOpen = true;

@@ -73,7 +73,7 @@ namespace SYNOLOR.views.candidate
             }
 
             List<DropDownList> list = new List<DropDownList>();
-            DataTable dt = new DataTable();
+            DataTable dt;
             // The id list is passed only when it is non-empty; otherwise the plain per-division
             // query is used.
             if (this.ysIds.Count > 0)
