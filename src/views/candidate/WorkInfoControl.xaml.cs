@@ -261,9 +261,9 @@ namespace SYNOLOR.views.candidate
                 dropDownList.名称 = provinceCityByParentID.Rows[i]["名称"].ToString();
                 list.Add(dropDownList);
             }
-            var dropDownList1 = new DropDownList();
-            dropDownList1.名称 = "（手工填写）";
-            list.Add(dropDownList1);
+            var hand = new DropDownList();
+            hand.名称 = "（手工填写）";
+            list.Add(hand);
             this.county.ItemsSource = null;
             this.county.ItemsSource = list;
             this.county.SelectedValuePath = "名称";
