@@ -130,7 +130,7 @@ CREATE TABLE 候选人补充信息 (
 -- [1] 增选年度, [2] 候选人ID, [3] 候选人UUID, [4] 备用1 and [5] 备用2 (spare, so that 序号 is
 -- at [6]), [6] 序号, and their own fields from [7] on in the order the views read them.
 
--- concatinfocontrol reads [0] and [7] to [17]. [6] is spare (no 序号 here).
+-- ContactInfoControl reads [0] and [7] to [17]. [6] is spare (no 序号 here).
 CREATE TABLE 候选人联系信息 (
   ID COUNTER CONSTRAINT pk_候选人联系信息 PRIMARY KEY,
   增选年度 TEXT(10),
@@ -186,7 +186,7 @@ CREATE TABLE 候选人工作单位 (
   CONSTRAINT fk_gongzuo FOREIGN KEY (候选人ID) REFERENCES 候选人 (ID)
 );
 
--- dangpaicontrol reads [6] and [7] [8] [9] [11] [12]. [10] is spare. The dates are text: the
+-- DangpaiControl reads [6] and [7] [8] [9] [11] [12]. [10] is spare. The dates are text: the
 -- end may be "至今".
 CREATE TABLE 候选人所属党派 (
   ID COUNTER CONSTRAINT pk_候选人所属党派 PRIMARY KEY,
@@ -263,7 +263,7 @@ CREATE TABLE 候选人主要兼职 (
   CONSTRAINT fk_jianzhi FOREIGN KEY (候选人ID) REFERENCES 候选人 (ID)
 );
 
--- ShehuiZhiwuController reads [6] to [12].
+-- ShehuiZhiwuControl reads [6] to [12].
 CREATE TABLE 候选人社会职务 (
   ID COUNTER CONSTRAINT pk_候选人社会职务 PRIMARY KEY,
   增选年度 TEXT(10),
@@ -519,7 +519,7 @@ CREATE TABLE 字典学位 (
   是否有效 TEXT(10)
 );
 
--- 类别 1 are the democratic parties (ShehuiZhiwuController). 是否有效 is a number here.
+-- 类别 1 are the democratic parties (ShehuiZhiwuControl). 是否有效 is a number here.
 CREATE TABLE 字典党派 (
   ID COUNTER CONSTRAINT pk_字典党派 PRIMARY KEY,
   名称 TEXT(255),

@@ -57,7 +57,7 @@ namespace SYNOLOR.views.candidate
             this.uuid = UUID;
             // Runs before the pickers are filled. It also sets input.IsEnabled from the 10-entry
             // limit.
-            this.getCandidateZhichengList();
+            this.getCandidateJingliList();
             initCountry();
             initZhicheng();
             // candidateListControl is assigned only after the pickers are filled, so handlers that
@@ -73,10 +73,9 @@ namespace SYNOLOR.views.candidate
         private void Timeout_Tick(object sender, EventArgs e)
         {
             timeout.Stop();
-            List<DropDownList> list_temp = new List<DropDownList>();
             // Filters the full list rather than the current source, so deleting characters widens
             // the results again. Empty text matches every item, because Contains("") is true.
-            list_temp = list1.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.jszc.Text.Trim()); });
+            List<DropDownList> list_temp = list1.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.jszc.Text.Trim()); });
             this.jszc.ItemsSource = null;
             this.jszc.ItemsSource = list_temp;
             this.jszc.IsDropDownOpen = true;
@@ -88,8 +87,7 @@ namespace SYNOLOR.views.candidate
         private void Timeout1_Tick(object sender, EventArgs e)
         {
             timeout1.Stop();
-            List<DropDownList> list_temp = new List<DropDownList>();
-            list_temp = list2.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.country.Text.Trim()); });
+            List<DropDownList> list_temp = list2.FindAll(delegate (DropDownList t) { return t.名称.Contains(this.country.Text.Trim()); });
             this.country.ItemsSource = null;
             this.country.ItemsSource = list_temp;
             this.country.IsDropDownOpen = true;
@@ -153,7 +151,7 @@ namespace SYNOLOR.views.candidate
             }
         }
 
-        private void getCandidateZhichengList()
+        private void getCandidateJingliList()
         {
             jingliLists = new List<JingliList>();
             DataTable dt = Sql.getCandidateJingliList(DBUTils.getCon().CreateCommand(), this.id);
@@ -353,7 +351,7 @@ namespace SYNOLOR.views.candidate
                 this.candidateListControl.flag5.Visibility = Visibility.Hidden;
                 // On success the list is reloaded from the database, so jingliLists and the grid
                 // hold fresh objects afterwards.
-                getCandidateZhichengList();
+                getCandidateJingliList();
                 MsgUtils.showMyInfo("操作成功", MsgUtils.SUCCESS);
             }
             else

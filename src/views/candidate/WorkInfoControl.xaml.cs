@@ -50,7 +50,7 @@ namespace SYNOLOR.views.candidate
             this.initProvince();
             this.initDWXZItems();
             this.initCYXZItems();
-            this.initMWLBItems();
+            this.initBMLBItems();
             this.initGZY();
             this.getCandidate();
             this.getWorkInfo();
@@ -72,8 +72,7 @@ namespace SYNOLOR.views.candidate
         private void Timeoutx_Tick(object sender, EventArgs e)
         {
             timeoutx.Stop();
-            List<DropDownList> listz = new List<DropDownList>();
-            listz = listx.FindAll(t => t.名称.Contains(this.country.Text.Trim()));
+            List<DropDownList> listz = listx.FindAll(t => t.名称.Contains(this.country.Text.Trim()));
             // Clearing ItemsSource first makes the ComboBox rebuild its items, even when the new
             // list holds the same entries.
             country.ItemsSource = null;
@@ -84,8 +83,7 @@ namespace SYNOLOR.views.candidate
         private void Timeout_Tick(object sender, EventArgs e)
         {
             timeout.Stop();
-            List<DropDownList> listz = new List<DropDownList>();
-            listz = list.FindAll(t => t.名称.Contains(this.ssbm.Text.Trim()));
+            List<DropDownList> listz = list.FindAll(t => t.名称.Contains(this.ssbm.Text.Trim()));
             ssbm.ItemsSource = null;
             ssbm.ItemsSource = listz;
             ssbm.IsDropDownOpen = true;
@@ -93,8 +91,7 @@ namespace SYNOLOR.views.candidate
         private void Timeout1_Tick(object sender, EventArgs e)
         {
             timeout1.Stop();
-            List<DropDownList> listz = new List<DropDownList>();
-            listz = list1.FindAll(t => t.名称.Contains(this.ssbmw1.Text.Trim()));
+            List<DropDownList> listz = list1.FindAll(t => t.名称.Contains(this.ssbmw1.Text.Trim()));
             ssbmw1.ItemsSource = null;
             ssbmw1.ItemsSource = listz;
             ssbmw1.IsDropDownOpen = true;
@@ -224,8 +221,7 @@ namespace SYNOLOR.views.candidate
 
         private void initProvince()
         {
-            DataTable provinceCityByJibie = Sql.getProvinceCityByJibie(DBUTils.getCon().CreateCommand(), "1");
-            this.province.ItemsSource = provinceCityByJibie.DefaultView;
+            this.province.ItemsSource = Sql.getProvinceCityByJibie(DBUTils.getCon().CreateCommand(), "1").DefaultView;
             this.province.SelectedValuePath = "ID";
             this.province.DisplayMemberPath = "名称";
             this.province.SelectionChanged += Province_SelectionChanged;
@@ -265,9 +261,9 @@ namespace SYNOLOR.views.candidate
                 dropDownList.名称 = provinceCityByParentID.Rows[i]["名称"].ToString();
                 list.Add(dropDownList);
             }
-            var dropDownList1 = new DropDownList();
-            dropDownList1.名称 = "（手工填写）";
-            list.Add(dropDownList1);
+            var hand = new DropDownList();
+            hand.名称 = "（手工填写）";
+            list.Add(hand);
             this.county.ItemsSource = null;
             this.county.ItemsSource = list;
             this.county.SelectedValuePath = "名称";
@@ -323,10 +319,9 @@ namespace SYNOLOR.views.candidate
             this.county.IsEnabled = true;
         }
 
-        private void initMWLBItems()
+        private void initBMLBItems()
         {
-            DataTable bMBM = Sql.getDICDWBM(DBUTils.getCon().CreateCommand());
-            this.bmlb.ItemsSource = bMBM.DefaultView;
+            this.bmlb.ItemsSource = Sql.getDICDWBM(DBUTils.getCon().CreateCommand()).DefaultView;
             this.bmlb.SelectedValuePath = "ID";
             this.bmlb.DisplayMemberPath = "名称";
             this.bmlb.SelectionChanged += Bmlb_SelectionChanged;
@@ -435,16 +430,14 @@ namespace SYNOLOR.views.candidate
 
         private void initCYXZItems()
         {
-            DataTable cYXZ = Sql.getDICCYXZ(DBUTils.getCon().CreateCommand());
-            this.cyxz.ItemsSource = cYXZ.DefaultView;
+            this.cyxz.ItemsSource = Sql.getDICCYXZ(DBUTils.getCon().CreateCommand()).DefaultView;
             this.cyxz.SelectedValuePath = "ID";
             this.cyxz.DisplayMemberPath = "名称";
         }
 
         private void initDWXZItems()
         {
-            DataTable dWXZ = Sql.getDICDWXZ(DBUTils.getCon().CreateCommand());
-            this.dwxz.ItemsSource = dWXZ.DefaultView;
+            this.dwxz.ItemsSource = Sql.getDICDWXZ(DBUTils.getCon().CreateCommand()).DefaultView;
             this.dwxz.SelectedValuePath = "ID";
             this.dwxz.DisplayMemberPath = "名称";
             this.dwxz.SelectionChanged += Dwxz_SelectionChanged;
@@ -482,8 +475,7 @@ namespace SYNOLOR.views.candidate
             // hidden-field checks apply only while the related field is visible.
             if (this.qc.Text == "" || this.yb.Text == "" || this.gddh.Text == "" || this.dwxz.SelectedValue == null || this.bmlb.SelectedValue == null || (this.bmlb.SelectedValue.ToString() != "3" && this.ssbm.SelectedValue == null) || this.zggb.SelectedValue == null || (SYNOLOR.util.BoolUtils.isChina(this.country.SelectedValue.ToString()) && this.province.SelectedValue == null) || (SYNOLOR.util.BoolUtils.isCompany(this.dwxz.SelectedValue.ToString()) && this.qylb.Text == "") || (this.yy.Visibility == Visibility.Visible && this.yy.SelectedValue == null) || (this.ssbmw.Visibility == Visibility.Visible && this.ssbmw.Text == "") || (this.ssbmw1.Visibility == Visibility.Visible && this.ssbmw1.SelectedValue == null))
             {
-                var re = MsgUtils.showMyConfirm("有必填项未填，是否保存");
-                if (re == MsgUtils.Cancel)
+                if (MsgUtils.showMyConfirm("有必填项未填，是否保存") == MsgUtils.Cancel)
                 {
                     return;
                 }
