@@ -57,39 +57,39 @@ namespace SYNOLOR.views
         /// <param name="e"></param>
         private void Save_Click(object sender, RoutedEventArgs e)
         {
-            string nameText = name.Text;
-            string genderText = gender.Text;
-            string birthText = birth.Text;
-            string typeText = type.Text;
-            string numberText = number.Text;
-            string xuebuText = xuebu.Text;
+            string nameTmp = name.Text;
+            string genderTmp = gender.Text;
+            string birthTmp = birth.Text;
+            string typeTmp = type.Text;
+            string numberTmp = number.Text;
+            string xuebuTmp = xuebu.Text;
 
             // Every starred field must be non-empty; the department check also makes SelectedValue
             // below non-null.
-            if (nameText.Length == 0 || genderText.Length == 0 || birthText.Length == 0 || typeText.Length == 0 || numberText.Length == 0 || xuebuText.Length == 0)
+            if (nameTmp.Length == 0 || genderTmp.Length == 0 || birthTmp.Length == 0 || typeTmp.Length == 0 || numberTmp.Length == 0 || xuebuTmp.Length == 0)
             {
                 MsgUtils.showMyInfo("请将信息填写完整(带*号的项都为必填项)", MsgUtils.INFO);
                 return;
             }
             string xuebuId = xuebu.SelectedValue.ToString();
-            if (typeText.Length > 10)
+            if (typeTmp.Length > 10)
             {
                 MsgUtils.showMyInfo("证件类型名称过长", MsgUtils.INFO);
                 return;
             }
             // Duplicates are checked on the pair of ID type and number, so the same number under
             // another type is accepted.
-            System.Data.DataTable dt = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), typeText, numberText);
+            System.Data.DataTable dt = Sql.getCandidateCountByTypeAndNumber(DBUTils.getCon().CreateCommand(), typeTmp, numberTmp);
             if (Convert.ToInt32(dt.Rows[0][0].ToString()) > 0)
             {
-                MsgUtils.showMyInfo("证件号为:" + numberText + "的信息已存在，请勿重复添加", MsgUtils.ERROR);
+                MsgUtils.showMyInfo("证件号为:" + numberTmp + "的信息已存在，请勿重复添加", MsgUtils.ERROR);
                 return;
             }
-            if (typeText == "身份证")
+            if (typeTmp == "身份证")
             {
                 // The length check lets 15 or 18 characters through; CheckUtils.checkIdCard then
                 // checks the format.
-                if (numberText.Length != 18 && numberText.Length != 15)
+                if (numberTmp.Length != 18 && numberTmp.Length != 15)
                 {
                     MsgUtils.showMyInfo("请填写18位身份证号码", MsgUtils.INFO);
                     return;
@@ -108,11 +108,11 @@ namespace SYNOLOR.views
             string uuid = StringUtils.getUUID();
             Dictionary<string, Object> data = new Dictionary<string, Object>();
             data.Add("uuid", uuid);
-            data.Add("name", nameText);
-            data.Add("gender", genderText);
-            data.Add("birth", StringUtils.parse(birthText));
-            data.Add("type", typeText);
-            data.Add("number", numberText);
+            data.Add("name", nameTmp);
+            data.Add("gender", genderTmp);
+            data.Add("birth", StringUtils.parse(birthTmp));
+            data.Add("type", typeTmp);
+            data.Add("number", numberTmp);
             data.Add("xuebu", xuebuId);
             string id = "";
             try

@@ -482,39 +482,39 @@ namespace SYNOLOR.views.candidate
 
         private void Save_Click(object sender, RoutedEventArgs e)
         {
-            string nameV = name.Text;
-            string genderV = value(gender);
-            string birthV = birth.Text;
-            string typeV = type.Text;
-            string numberV = number.Text;
+            string nameTmp = name.Text;
+            string genderTmp = value(gender);
+            string birthTmp = birth.Text;
+            string typeTmp = type.Text;
+            string numberTmp = number.Text;
             string xuebuId = value(xuebu);
-            if (nameV.Length == 0 || genderV.Length == 0 || birthV.Length == 0 || typeV.Length == 0 || numberV.Length == 0 || xuebuId.Length == 0)
+            if (nameTmp.Length == 0 || genderTmp.Length == 0 || birthTmp.Length == 0 || typeTmp.Length == 0 || numberTmp.Length == 0 || xuebuId.Length == 0)
             {
                 MsgUtils.showMyInfo("请将信息填写完整(带*号的项都为必填项)", MsgUtils.INFO);
                 return;
             }
-            if (typeV.Length > 10)
+            if (typeTmp.Length > 10)
             {
                 MsgUtils.showMyInfo("证件类型名称过长", MsgUtils.INFO);
                 return;
             }
-            if (typeV == "身份证")
+            if (typeTmp == "身份证")
             {
-                if (numberV.Length != 18 && numberV.Length != 15)
+                if (numberTmp.Length != 18 && numberTmp.Length != 15)
                 {
                     MsgUtils.showMyInfo("请填写18位身份证号码", MsgUtils.INFO);
                     return;
                 }
-                if (!CheckUtils.checkIdCard(numberV))
+                if (!CheckUtils.checkIdCard(numberTmp))
                 {
                     MsgUtils.showMyInfo("身份证格式有误", MsgUtils.INFO);
                     return;
                 }
             }
             // The same type and number on another live candidate is refused.
-            if (Sql.getCandidateByTypeAndNumberAndNotId(DBUTils.getCon().CreateCommand(), id, typeV, numberV).Rows.Count > 0)
+            if (Sql.getCandidateByTypeAndNumberAndNotId(DBUTils.getCon().CreateCommand(), id, typeTmp, numberTmp).Rows.Count > 0)
             {
-                MsgUtils.showMyInfo("证件号为:" + numberV + "的信息已存在", MsgUtils.ERROR);
+                MsgUtils.showMyInfo("证件号为:" + numberTmp + "的信息已存在", MsgUtils.ERROR);
                 return;
             }
             if (jgCounty.Text.Length > 20 || csCounty.Text.Length > 20)
@@ -544,13 +544,13 @@ namespace SYNOLOR.views.candidate
 
             MsgUtils.enableFalse();
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            dic.Add("a", nameV);
+            dic.Add("a", nameTmp);
             dic.Add("b", xuebuId);
-            dic.Add("c", genderV);
-            dic.Add("d", birthV);
+            dic.Add("c", genderTmp);
+            dic.Add("d", birthTmp);
             dic.Add("e", value(national));
-            dic.Add("f", typeV);
-            dic.Add("g", numberV);
+            dic.Add("f", typeTmp);
+            dic.Add("g", numberTmp);
             dic.Add("h", value(jgCountry));
             dic.Add("i", jgChina ? value(jgProvince) : "");
             dic.Add("j", jgChina ? jgCounty.Text : "");

@@ -55,21 +55,21 @@ namespace SYNOLOR.views.candidate
 
         private void Save_Click(object sender, RoutedEventArgs e)
         {
-            string ydddV = yddd.Text;
-            string gdddV = gddd.Text;
-            string czV = cz.Text;
-            string dzyxV = dzyx.Text;
-            string txdzV = txdz.Text;
-            string yzbmV = yzbm.Text;
-            string poxmV = poxm.Text;
-            string jtdzV = jtdz.Text;
-            string jtyzbmV = jtyzbm.Text;
-            string lxrV = lxr.Text;
-            string lxdhV = lxdh.Text;
+            string ydddTmp = yddd.Text;
+            string gdddTmp = gddd.Text;
+            string czTmp = cz.Text;
+            string dzyxTmp = dzyx.Text;
+            string txdzTmp = txdz.Text;
+            string yzbmTmp = yzbm.Text;
+            string poxmTmp = poxm.Text;
+            string jtdzTmp = jtdz.Text;
+            string jtyzbmTmp = jtyzbm.Text;
+            string lxrTmp = lxr.Text;
+            string lxdhTmp = lxdh.Text;
 
             // The fields labelled with * in the form are not enforced. The user is only asked to
             // confirm, and can save with them empty.
-            if (ydddV=="" || dzyxV =="" || txdzV == "" || yzbmV == "")
+            if (ydddTmp=="" || dzyxTmp =="" || txdzTmp == "" || yzbmTmp == "")
             {
                 if (MsgUtils.showMyConfirm("有必填项未填，是否保存") == MsgUtils.Cancel)
                 {
@@ -79,25 +79,25 @@ namespace SYNOLOR.views.candidate
 
             // Mobile and fax are validated only when something was typed, so an empty value
             // passes.
-            if (ydddV!="" && (!CheckUtils.checkMobilePhone(ydddV)))
+            if (ydddTmp!="" && (!CheckUtils.checkMobilePhone(ydddTmp)))
             {
                 MsgUtils.showMyInfo("移动电话格式错误", MsgUtils.INFO);
                 return;
             }
 
-            if (!CheckUtils.checkTelePhone(gdddV))
+            if (!CheckUtils.checkTelePhone(gdddTmp))
             {
                 MsgUtils.showMyInfo("固定电话格式错误", MsgUtils.INFO);
                 return;
             }
 
-            if (czV!="" && (!CheckUtils.checkFax(czV)))
+            if (czTmp!="" && (!CheckUtils.checkFax(czTmp)))
             {
                 MsgUtils.showMyInfo("传真格式错误", MsgUtils.INFO);
                 return;
             }
 
-            if (!CheckUtils.checkEmail(dzyxV))
+            if (!CheckUtils.checkEmail(dzyxTmp))
             {
                 MsgUtils.showMyInfo("电子邮箱格式错误", MsgUtils.INFO);
                 return;
@@ -105,17 +105,17 @@ namespace SYNOLOR.views.candidate
 
             MsgUtils.enableFalse();
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            dic.Add("a", ydddV);
-            dic.Add("b", gdddV);
-            dic.Add("c",czV);
-            dic.Add("d", dzyxV);
-            dic.Add("e", txdzV);
-            dic.Add("f", yzbmV);
-            dic.Add("g", poxmV);
-            dic.Add("h", jtdzV);
-            dic.Add("i", jtyzbmV);
-            dic.Add("j", lxrV);
-            dic.Add("k", lxdhV);
+            dic.Add("a", ydddTmp);
+            dic.Add("b", gdddTmp);
+            dic.Add("c",czTmp);
+            dic.Add("d", dzyxTmp);
+            dic.Add("e", txdzTmp);
+            dic.Add("f", yzbmTmp);
+            dic.Add("g", poxmTmp);
+            dic.Add("h", jtdzTmp);
+            dic.Add("i", jtyzbmTmp);
+            dic.Add("j", lxrTmp);
+            dic.Add("k", lxdhTmp);
             dic.Add("m", id);
             dic.Add("n", uuid);
 
