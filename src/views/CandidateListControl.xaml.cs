@@ -239,7 +239,7 @@ namespace SYNOLOR.views
                     uc = xueliControl;
                     selectedIndex = 4;
                     break;
-                case "jinliInfo":
+                case "jingliInfo":
                     if (jingliControl == null)
                     {
                         jingliControl = new JingliControl(id, this.uuid, this);
@@ -280,7 +280,7 @@ namespace SYNOLOR.views
                     uc = awardControl;
                     selectedIndex = 9;
                     break;
-                case "zhaunliInfo":
+                case "zhuanliInfo":
                     if (inventControl == null)
                     {
                         inventControl = new InventControl(id, this.uuid, this);
@@ -362,7 +362,7 @@ namespace SYNOLOR.views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Shangchu_Click(object sender, RoutedEventArgs e)
+        private void Shanchu_Click(object sender, RoutedEventArgs e)
         {
             // The 删除 button's Tag holds only the numeric ID, bound in the XAML.
             Button btn = sender as Button;
